@@ -1,0 +1,93 @@
+using UnityEngine;
+using System.Collections;
+
+public class ScorpioneController : ActivableSpot {
+	bool CR_Running = false;
+	public Animator controllerAnimator;
+	
+	public ScorpioneController ()
+	{
+	}
+	
+	void Awake() {
+		spotName = gameObject.name;
+	}
+	
+	// Use this for initialization
+	void Start () {
+		activePlayer = MainSceneLevelManager.Brain.currentPlayer;
+	}
+	
+	void OnEnable() {
+		MainSceneLevelManager.onChangeCharacter += onChangeCharacter;
+	}
+	
+	void OnDisable()
+	{
+		MainSceneLevelManager.onChangeCharacter -= onChangeCharacter;
+	}
+	
+	void onChangeCharacter() {
+		activePlayer = MainSceneLevelManager.Brain.currentPlayer;
+	}
+	
+	/// <summary>
+	/// This is where the magic happens.
+	/// </summary>
+	void Update () {
+		// If our object is not animating, we can check for input.
+		if (!isAnimating && Input.GetButton("Fire1")) {
+			// PLAYER IS NOT MOVING AND MAIN ACTION ENABLED AND TUTORIAL OFF
+			if(!activePlayer.isMoving && activePlayer.mainAction && !MainSceneLevelManager.Brain.tutorialOn)
+			{
+				touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, gameObject.transform.position.z);
+
+				Collider2D hit = Physics2D.OverlapPoint(new Vector2(touchPosition.x, touchPosition.y));
+
+				//We hit an object!
+				if (hit && hit.tag == "Spot" && hit.name == spotName) 
+				{
+					if(!activePlayer.IsTappingSpot)
+					{
+						activePlayer.IsTappingSpot = true;
+						SelectCorrectActionToShow(touchPosition);
+					}
+				}
+			}			
+		}
+	}
+	
+	public void UnlockTapAction()
+	{
+		isAnimating = false;
+		CR_Running = false;
+		activePlayer.IsTappingSpot = false;
+	}
+	
+	/// <summary>
+	/// Elegge l'azione corretta da visualizzare per questo spot, dipendentemente al personaggio selezionato
+	/// </summary>
+	/// <param name='touch'>
+	/// Touch.
+	/// </param>
+	protected override void SelectCorrectActionToShow(Vector3 touch)
+	{
+		touchPosition = touch;
+		activePlayer.IsTappingSpot = true;
+		
+		switch(activePlayer.CharacterName)
+		{
+			// Magicamente il tap senza personaggi fa il sound Common!
+			default:
+			if(!CR_Running) { CR_Running = true; StartCoroutine(ActionCommon()); }
+			break;
+		}
+	}
+	
+	protected override IEnumerator ActionCommon()
+	{
+		TriggerAnimator("tap");
+
+		yield return null;
+	}
+}

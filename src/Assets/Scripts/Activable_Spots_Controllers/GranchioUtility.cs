@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GranchioUtility : MonoBehaviour
+{
+
+    public PaperaController controller;
+    void callback()
+    {
+        controller.UnlockTapAction();
+    }
+
+}

@@ -1,0 +1,106 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Masso1Caduta : ActivableSpot
+{
+    public ArticoHotspotController artico;
+    public Animator controllerAnimator;
+    public Animator controllerGhiaccio0;
+    public Animator controllerGhiaccio1;
+    public Animator controllerGhiaccio2;
+    public Animator controllerGhiaccio3;
+    public Animator controllerGhiaccio4;
+    public Animator controllerGhiaccio5;
+    GameObject[] listaGhiaccio;
+    public bool isFallen = false;
+
+    private void Awake()
+    {
+        spotName = this.gameObject.name;
+    }
+
+    public void Esplosione()
+    {
+        StartCoroutine(ExplosionPart1());
+    }
+
+    void Update()
+    {
+        if (artico.gameObject.activeSelf && !controllerAnimator.GetBool("masso_end"))
+        {
+            if (controllerGhiaccio1.GetBool("eliminato") || controllerGhiaccio2.GetBool("eliminato"))
+            {
+                if (!controllerAnimator.GetBool("Step_1"))
+                {
+                    controllerAnimator.SetTrigger("step_successivo");
+                    controllerAnimator.SetBool("Step_1", true);
+                }
+            }
+
+
+            if (controllerAnimator.GetBool("Step_1") && controllerGhiaccio3.GetBool("eliminato"))
+            {
+                if (!controllerAnimator.GetBool("Step_2"))
+                {
+                    controllerAnimator.SetTrigger("step_successivo");
+                    controllerAnimator.SetBool("Step_2", true);
+                }
+                if (controllerGhiaccio4.GetBool("eliminato"))
+                {
+                    if (!controllerAnimator.GetBool("Step_3"))
+                    {
+                        controllerAnimator.SetTrigger("step_successivo");
+                        controllerAnimator.SetBool("Step_3", true);
+                    }
+                    if (controllerGhiaccio5.GetBool("eliminato"))
+                    {
+                        if (!controllerAnimator.GetBool("masso_end"))
+                        {
+                            controllerAnimator.SetTrigger("step_successivo");
+                            controllerAnimator.SetBool("masso_end", true);
+                            StartCoroutine(ExplosionPart2());
+                        }
+                    }
+                }
+            }
+        }
+
+    }
+
+    IEnumerator ExplosionPart1()
+    {
+        listaGhiaccio = GameObject.FindGameObjectsWithTag("HotspotTermo_fase1");
+
+        foreach (GameObject Item in listaGhiaccio)
+        {
+            Item.GetComponent<Animator>().SetTrigger("sciogli subito");
+            yield return (new WaitForSeconds(0.3f)); 
+        }
+
+    }
+
+
+    IEnumerator ExplosionPart2()
+    {
+        yield return (new WaitForSeconds(2f)); 
+        isFallen = true;
+        artico.CheckCompletion();
+        listaGhiaccio = GameObject.FindGameObjectsWithTag("HotspotTermo_fase2");
+
+        foreach (GameObject Item in listaGhiaccio)
+        {
+            Item.GetComponent<Animator>().SetTrigger("sciogli subito");
+            yield return (new WaitForSeconds(0.3f)); 
+        }
+    }
+
+    private void IsNotPlaying()
+    {
+    }
+
+    public void PlayCadutaMassoSound()
+    {
+        AudioManager.Main.PlayNewSound("Sounds/SPOT/Termo_hotspot_masso", false, false, (Sound s) => { IsNotPlaying(); });
+    }
+}

@@ -1,0 +1,106 @@
+using System.Collections;
+using UnityEngine;
+
+
+public class VentoPowerController : MeteoHeroPower {
+    
+
+
+    protected override IEnumerator VentoPower(Vector3 touch)
+    {
+        
+        if (!isAnimating)
+        {
+            transform.GetComponent<Renderer>().sortingLayerName = "NearLevel";
+            transform.GetComponent<Renderer>().sortingOrder = 200;
+            isAnimating = true;
+            if (Input.GetButton("Fire1"))
+            {
+
+
+                while (Input.GetButton("Fire1"))
+                {
+
+
+                    calculateTouchPositionZBased();
+                    PowerMethod();
+                    yield return null;
+                }
+            }
+            else if (MainSceneLevelManager.Brain.currentPlayer.isAnimating)
+            {
+                touchPosition = touch;
+
+
+                while (MainSceneLevelManager.Brain.currentPlayer.isAnimating)
+                {
+
+                    PowerMethod();
+                    yield return null;
+                }
+            }
+            isAnimating = false;
+        }
+    }
+
+    public void Callback(Vector3 touch)
+    {
+      
+        transform.GetComponent<Renderer>().sortingLayerName = "NearLevel";
+        transform.GetComponent<Renderer>().sortingOrder = 200;
+        StartCoroutine(VentoPower(touch));
+
+
+    }
+
+
+    void PowerMethod()
+    {
+        if (touchPosition.z == 1)
+        {
+            transform.position = new Vector3(touchPosition.x, touchPosition.y, 1);
+            transform.GetComponent<Renderer>().sortingLayerName = "NearLevel";
+            transform.GetComponent<Renderer>().sortingOrder = 200;
+        }
+        else if (touchPosition.z == 2)
+        {
+            transform.position = new Vector3(touchPosition.x, touchPosition.y, 2);
+            transform.GetComponent<Renderer>().sortingLayerName = "NearLevel";
+            transform.GetComponent<Renderer>().sortingOrder = 200;
+        }
+        else if (touchPosition.z == 4)
+        {
+            transform.position = new Vector3(touchPosition.x, touchPosition.y, 4);
+            transform.GetComponent<Renderer>().sortingLayerName = "NearLevel";
+            transform.GetComponent<Renderer>().sortingOrder = 200;
+        }
+        else
+        {
+            this.transform.GetComponent<Renderer>().sortingLayerName = "NearLevel";
+            this.transform.GetComponent<Renderer>().sortingOrder = 200;
+        }
+    }
+
+
+    void calculateTouchPositionZBased()
+    {
+        touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, -10f);
+
+
+        if (touchPosition.y >= 5f)
+        {
+            touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, 1f);
+        }
+        else if (touchPosition.y < 5f && touchPosition.y >= 4.7f)
+        {
+            touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, 2f);
+        }
+        else if (touchPosition.y < 4.7f)
+        {
+            touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, 4f);
+        }
+
+    }
+
+
+}

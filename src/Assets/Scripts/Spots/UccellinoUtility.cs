@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UccellinoUtility : MonoBehaviour
+{
+	public UccellinoController controller;
+
+	void callback()
+	{
+		controller.UnlockTapAction();
+	}
+}

@@ -1,0 +1,380 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.Collections.Generic;
+using KetosGames.SceneTransition;
+
+public class CharactersGUI : MonoBehaviour
+{	
+	public TWGUIHandler guiHandler;
+
+	public GameObject otherButton;
+
+	protected string Btname;
+	protected Vector3 touchPosition;
+	protected GameObject multiButton;
+
+	public bool isAnimating;
+	public bool isOpened;
+
+	public Animator animator;
+
+	public int canvasWidth;
+	public int canvasHeight;
+
+	public int canvasHorizontalOffset;
+	public int canvasVerticalOffset;
+
+	public GameObject guiSceneChanger;
+
+
+
+	void Awake ()
+	{
+		Btname = gameObject.name;
+		multiButton = GameObject.Find("Multi-button");
+		RectTransform canvasRectTransform = transform.parent.gameObject.GetComponent<RectTransform>();
+		canvasWidth = (int) System.Math.Floor(canvasRectTransform.rect.width);
+		canvasHeight = (int) System.Math.Floor(canvasRectTransform.rect.height);
+	}
+
+
+
+	void Start ()
+	{
+		guiHandler = Camera.main.GetComponent<TWGUIHandler> ();
+		refreshMultiButton();
+	}
+
+
+
+    void Update()
+    {
+		if (!isAnimating && !MainSceneLevelManager.Brain.isChangingHero && !MainSceneLevelManager.Brain.tutorialOn && !MainSceneLevelManager.Brain.isExitingLevel)
+		{
+			if (Input.touchCount > 0) {
+				if (Input.GetTouch (0).phase == TouchPhase.Began) {
+					
+					touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
+					Collider2D touchedCollider;
+					touchedCollider = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+
+					if(touchedCollider && touchedCollider.tag == "ActiveObject" && touchedCollider.name == Btname) {
+
+						if (isOpened) {
+							AudioManager.Main.PlayNewSound ("Sounds/Schede/Pulsante", false, false, null);
+							isOpened = false;
+							otherButton.GetComponent<Animator> ().SetBool ("active", isOpened);
+							SetAnimatorBool ("open", isOpened);
+							StartCoroutine (UnlockPlayer ());
+						} else {
+							AudioManager.Main.PlayNewSound ("Sounds/Schede/Pulsante", false, false, null);
+							isOpened = true;
+							otherButton.GetComponent<Animator> ().SetBool ("active", isOpened);
+							SetAnimatorBool ("open", isOpened);
+							MainSceneLevelManager.Brain.GUIOpen = true;
+						}
+
+					} else if (touchedCollider && touchedCollider.tag != "ActiveObject" || !touchedCollider) {
+						
+						if (isOpened) {
+							AudioManager.Main.PlayNewSound ("Sounds/Schede/Pulsante", false, false, null);
+							isOpened = false;
+							otherButton.GetComponent<Animator> ().SetBool ("active", isOpened);
+							SetAnimatorBool ("open", isOpened);
+							StartCoroutine (UnlockPlayer ());
+						}
+					} else if(touchedCollider && touchedCollider.name == "Button-Centrale") {
+						AudioManager.Main.PlayNewSound ("Sounds/Schede/Pulsante", false, false, null);
+						if (guiSceneChanger)
+						{
+							guiSceneChanger.SetActive(true);
+						}
+						guiHandler.backToCentraleFromGame ();
+						gameObject.SetActive (false);
+						PlayerPrefs.DeleteKey("Grotta");
+					}
+				}
+			}
+		}
+    }
+
+
+
+	IEnumerator UnlockPlayer () {
+		yield return new WaitForSeconds (0.5f);
+		MainSceneLevelManager.Brain.GUIOpen = false;
+	}
+
+
+	public void SetAnimatorBool (string name, bool toggle) {
+		isAnimating = true;
+		if (animator.GetBool(name) != toggle) {
+			animator.SetBool(name,toggle);
+		}
+	}
+
+
+
+	public void TriggerAnimator (string name) {
+		isAnimating = true;
+		animator.SetTrigger(name);
+	}
+
+
+
+	public void UnlockTapAction () {
+		isAnimating = false;
+	}
+
+
+
+	public void switchToCharacter(int meteoIndex)
+	{
+		// this allows not to tap on anything, and not to bomb the player with commands
+		MainSceneLevelManager.Brain.isChangingHero = true;
+		MainSceneLevelManager.Brain.currentPlayer.isAnimating = true;
+		MainSceneLevelManager.Brain.GUIOpen = false;
+		
+		// starts exit animation
+		MainSceneLevelManager.Brain.currentPlayer.SetAnimatorBool ("Exit", true);
+		PlayerPrefs.SetInt(GameCommonVariables.SpawnPoint, (int)MainSceneLevelManager.Brain.currentPlayer.transform.position.x);
+		StartCoroutine (WaitForNewHero (meteoIndex));
+		
+		// toggles off the menu
+		isOpened = false;
+		SetAnimatorBool ("open", isOpened);
+		otherButton.GetComponent<Animator> ().SetBool ("active", isOpened);
+	}
+	
+	
+	IEnumerator WaitForNewHero(int index)
+	{
+		yield return new WaitForSeconds (1.3f);
+		
+		// loads the new scene
+		int nextSceneIndex = 0;
+		switch (index)
+		{
+		case 0:
+        {
+            if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+            {
+                nextSceneIndex = 9;
+            }
+            if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
+            {
+                nextSceneIndex = 15;
+            }
+            if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
+            {
+                nextSceneIndex = 21;
+            }
+            if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
+            {
+                nextSceneIndex = 27;
+            }
+            if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
+            {
+                nextSceneIndex = 33;
+            }
+                break;
+		}
+            case 1:
+                {
+                    if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                    {
+                        nextSceneIndex = 12;
+                    }
+                    if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
+                    {
+                        nextSceneIndex = 18;
+                    }
+                    if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
+                    {
+                        nextSceneIndex = 24;
+                    }
+                    if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
+                    {
+                        nextSceneIndex = 30;
+                    }
+                    if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
+                    {
+                        nextSceneIndex = 36;
+                    }
+                    break;
+                }
+            case 2:
+            {
+                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                {
+                    nextSceneIndex = 14;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
+                {
+                    nextSceneIndex = 20;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
+                {
+                    nextSceneIndex = 26;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
+                {
+                    nextSceneIndex = 32;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
+                {
+                    nextSceneIndex = 38;
+                }
+			    break;
+		    }
+		    case 3:
+            {
+                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                {
+                    nextSceneIndex = 11;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
+                {
+                    nextSceneIndex = 17;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
+                {
+                    nextSceneIndex = 23;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
+                {
+                    nextSceneIndex = 29;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
+                {
+                    nextSceneIndex = 35;
+                }
+                break;
+            }
+            case 4:
+            {
+                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                {
+                    nextSceneIndex = 13;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
+                {
+                    nextSceneIndex = 19;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
+                {
+                    nextSceneIndex = 25;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
+                {
+                    nextSceneIndex = 31;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
+                {
+                    nextSceneIndex = 37;
+                }
+                break;
+            }
+            case 5:
+            {
+                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                {
+                    nextSceneIndex = 10;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
+                {
+                    nextSceneIndex = 16;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
+                {
+                    nextSceneIndex = 22;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
+                {
+                    nextSceneIndex = 28;
+                }
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
+                {
+                    nextSceneIndex = 34;
+                }
+                break;
+            }
+		}
+		
+		SceneLoader.LoadScene(nextSceneIndex);
+	}
+
+
+
+	public void refreshMultiButton () {
+
+		int currentMeteo = 0;
+
+		if( PlayerPrefs.HasKey(GameCommonVariables.SelectedHero) ){
+			currentMeteo = PlayerPrefs.GetInt(GameCommonVariables.SelectedHero);
+		}
+
+
+		string currentHeroName = "NONE";
+		int angleRotation = 0;
+
+		switch (currentMeteo) {
+		case 0:
+			currentHeroName = "Fulmen";
+			angleRotation = 0;
+			break;
+		case 1:
+			currentHeroName = "Pluvia";
+			angleRotation = 180;
+			break;
+		case 2:
+			currentHeroName = "Ventum";
+			angleRotation = 300;
+			break;
+		case 3:
+			currentHeroName = "Nubes";
+			angleRotation = -120;
+			break;
+		case 4:
+			currentHeroName = "Thermo";
+			angleRotation = 60;
+			break;
+		case 5:
+			currentHeroName = "Nix";
+			angleRotation = 240;
+			break;
+		default:
+			break;
+		}
+
+		if (currentHeroName != "NONE") {
+		
+			Transform multiButtonIcon = multiButton.transform.FindChild("Icone");
+			Transform mask = multiButton.transform.FindChild("Mask");
+
+			mask.transform.rotation = Quaternion.Euler(0f,0f,angleRotation);
+		
+			Transform[] allChildren = multiButtonIcon.GetComponentsInChildren<Transform>(true);
+			foreach (Transform child in allChildren)
+			{
+				if (child.name != "Icone") {
+					
+					SpriteRenderer sprite = child.GetComponent<SpriteRenderer>();
+
+					if(child.name != "Ico_" + currentHeroName)
+					{
+						sprite.color = new Color(1f, 1f, 1f, 0f);
+					} else {
+						sprite.color = new Color(1f, 1f, 1f, 1f);
+					}
+				}
+			}
+		}
+		
+	}
+
+
+
+
+}

@@ -1,0 +1,210 @@
+using UnityEngine;
+using System.Collections;
+
+public class FolgoriteController : ActivableSpot {
+
+	bool CR_Action;
+	bool isPlayingSound;
+
+	public CardScript card;
+
+	void Awake(){
+		spotName = gameObject.name;
+	}
+
+	void Start () {
+		activePlayer = MainSceneLevelManager.Brain.currentPlayer;
+	}
+
+	void OnEnable()
+	{
+		MainSceneLevelManager.onChangeCharacter += onChangeCharacter;
+	}
+
+	void OnDisable()
+	{
+		MainSceneLevelManager.onChangeCharacter -= onChangeCharacter;
+	}
+
+	void onChangeCharacter()
+	{
+		activePlayer = MainSceneLevelManager.Brain.currentPlayer;
+	}
+
+	void Update () {
+
+		if (!isAnimating && Input.GetButton ("Fire1") && !activePlayer.isMoving && activePlayer.mainAction && !MainSceneLevelManager.Brain.tutorialOn) {
+			touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
+			Collider2D Hit = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+			if (Hit && Hit.tag == "Spot" && Hit.name == spotName && !activePlayer.IsTappingSpot) {
+				activePlayer.IsTappingSpot = true;
+				SelectCorrectActionToShow(touchPosition);
+			}
+		}
+	}
+
+	public void UnlockTapAction(){
+		isAnimating = false;
+		CR_Action = false;
+		activePlayer.IsTappingSpot = false;
+	}
+
+	protected override void SelectCorrectActionToShow(Vector3 touch){
+
+		touchPosition = touch;
+		activePlayer.IsTappingSpot = true;
+
+		switch (activePlayer.CharacterName) 
+		{
+		case GameCommonVariables.Termo_Name: 
+			if (!CR_Action) 
+			{
+				StartCoroutine (ActionTermo ());
+			}
+			break;
+
+		case GameCommonVariables.Fulmine_Name: 
+			if (!CR_Action) 
+			{
+				StartCoroutine (ActionFulmine ());
+			}
+			break;
+		case GameCommonVariables.Pioggia_Name: 
+			if (!CR_Action) 
+			{
+				StartCoroutine (ActionPioggia ());
+			}
+			break;
+		case GameCommonVariables.Neve_Name: 
+			if (!CR_Action) 
+			{
+				StartCoroutine (ActionNeve ());
+			}
+			break;
+		case GameCommonVariables.Nuvola_Name: 
+			if (!CR_Action) 
+			{
+				StartCoroutine (ActionNuvola ());
+			}
+			break;
+		case GameCommonVariables.Vento_Name: 
+			if (!CR_Action) 
+			{
+				StartCoroutine (ActionVento ());
+			}
+			break;
+
+		default:
+			break;
+		}
+
+
+
+
+	}
+
+	protected override IEnumerator ActionFulmine(){
+		CR_Action = true;
+
+		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition,0);
+		yield return new WaitForSeconds(0.5f);
+
+		TriggerAnimator ("fulmine");
+
+
+		activePlayer.TriggerAnimator (GameCommonVariables.Fulmine_yeah);
+
+
+
+		if (!PlayerPrefs.HasKey (GameCommonVariables.CardPHfulmine)) {
+			card.animator.SetTrigger ("tap");
+		}
+	}
+
+	protected override IEnumerator ActionTermo(){
+		CR_Action = true;
+		activePlayer.isCold = false;
+		if (!activePlayer.isAnimating)
+		{
+			activePlayer.TriggerMainActionFromSpot (touchPosition);
+			yield return new WaitForSeconds (3f);
+		}
+		yield return new WaitForSeconds (1f);
+		activePlayer.TriggerMainActionStopFromSpot (2);
+		isAnimating = false;
+		CR_Action = false;
+		activePlayer.IsTappingSpot = false;
+	}
+
+	protected override IEnumerator ActionPioggia(){
+		CR_Action = true;
+
+		if (!activePlayer.isAnimating)
+		{
+			activePlayer.TriggerMainActionFromSpot(touchPosition);
+			yield return new WaitForSeconds (2.5f);
+		}
+		activePlayer.IsTappingSpot = false;
+
+		activePlayer.TriggerMainActionStopFromSpot(1);
+
+
+		CR_Action = false;
+		isAnimating = false;
+	}
+	protected override IEnumerator ActionNeve(){
+		CR_Action = true;
+
+		if (!activePlayer.isAnimating)
+		{
+			activePlayer.TriggerMainActionFromSpot(touchPosition);
+			yield return new WaitForSeconds (2.5f);
+		}
+		activePlayer.TriggerMainActionStopFromSpot(1);
+
+		CR_Action = false;
+		isAnimating = false;
+		activePlayer.IsTappingSpot = false;
+
+		yield return null;
+	}
+	protected override IEnumerator ActionVento(){
+		CR_Action = true;
+
+		if (!activePlayer.isAnimating){
+			activePlayer.TriggerMainActionFromSpot (touchPosition);
+			yield return new WaitForSeconds (2.5f);
+		}
+
+		activePlayer.TriggerMainActionStopFromSpot (1);
+
+		CR_Action = false;
+		isAnimating = false;
+		activePlayer.IsTappingSpot = false;
+	}
+	protected override IEnumerator ActionNuvola(){
+		CR_Action = true;
+
+		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition,1);
+
+		yield return new WaitForSeconds (2.5f);
+
+		CR_Action = false;
+		isAnimating = false;
+		activePlayer.IsTappingSpot = false;
+	}
+
+	void IsNotPlaying(){
+		isPlayingSound = false;
+	}
+
+	public void PlaySound(){
+		if (!isPlayingSound) {
+			isPlayingSound = true;
+			AudioManager.Main.PlayNewSound ("Sounds/SPOT/Folgorite", false,false, s => {
+				IsNotPlaying();
+			});
+		}
+	}
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PaperaUtility : MonoBehaviour {
+
+	public PaperaController controller;
+
+    void callback() {
+    	controller.UnlockTapAction();
+    }
+
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+using KetosGames.SceneTransition;
+
+public class EcoMappa : ActivableSpot
+{
+	private const string LeftScene = "Grotta";
+	private const string RightScene = "Steppa";
+	private const string MainScene = "Bosco";
+	private const int spawnPoint = -105;
+	private TargetScript target;
+	private bool isActive;
+
+	private void Awake ()
+	{
+		spotName = gameObject.name;
+	}
+
+	void Start ()
+	{
+		target = GameObject.Find ("Target").GetComponent<TargetScript> ();
+		SetAnimatorBool ("active", true);
+		isActive = true;
+	}
+
+	void Update ()
+	{
+		if (!target.isMoving && isActive && !CentraleLevelManager.LevelManager.isShowingCard && !CentraleLevelManager.LevelManager.isParentalGateOn)
+			if (Input.touchCount > 0) {
+				if (Input.GetTouch (0).phase == TouchPhase.Ended && !CentraleLevelManager.LevelManager.cameraCentrale.CameraMoving) {
+					touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
+					Collider2D collider = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+					if (collider && collider.tag == "ActiveObject" && collider.name == spotName) {
+						ResetKeys ();
+						int sceneNumber = returnSceneFromHero (PlayerPrefs.GetInt (GameCommonVariables.SelectedHero));
+						PlayerPrefs.SetInt (GameCommonVariables.SpawnPoint, spawnPoint);
+						SceneLoader.LoadScene (sceneNumber);
+					}
+				}
+			}
+	}
+
+	private int returnSceneFromHero (int heroIndex)
+	{
+		switch (heroIndex) {
+		case 0:
+			return 9;
+		case 5:
+			return 10;
+		case 3:
+			return 11;
+		case 1:
+			return 12;
+		case 4:
+			return 13;
+		case 2:
+			return 14;
+		default:
+			return 9;
+		}
+	}
+
+	private void ResetKeys ()
+	{
+		//reset chiavi
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBosco))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotBosco);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotRovi))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotRovi);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotDeserto))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotDeserto);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaro))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotFaro);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArtico))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotArtico);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotBurrone);
+	}
+}

@@ -1,0 +1,86 @@
+using UnityEngine;
+using KetosGames.SceneTransition;
+
+public class FaroHotspot : ActivableSpot
+{
+	private const string LeftScene = "Steppa";
+	private const string RightScene = "Artico";
+	private const string MainScene = "Mare";
+	private const int spawnPoint = -30;
+	private TargetScript target;
+	private bool isActive;
+
+	// Use this for initialization
+	private void Awake ()
+	{
+		spotName = gameObject.name;
+	}
+
+	void Start ()
+	{
+		target = GameObject.Find ("Target").GetComponent<TargetScript> ();
+		//check if this spot is active or not
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaroMappa)) {
+			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotFaroMappa);
+			if (value == 1) {
+				SetAnimatorBool ("active", true);
+				isActive = true;
+			} else {
+				SetAnimatorBool ("active", false);
+				isActive = false;
+			}
+		}
+	}
+
+	void Update ()
+	{
+		if (!target.isMoving && isActive && !CentraleLevelManager.LevelManager.isShowingCard && !CentraleLevelManager.LevelManager.isParentalGateOn)
+			if (Input.touchCount > 0) {
+				if (Input.GetTouch (0).phase == TouchPhase.Ended && !CentraleLevelManager.LevelManager.cameraCentrale.CameraMoving) {
+					touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
+					Collider2D collider = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+					if (collider && collider.tag == "ActiveObject" && collider.name == spotName) {
+						ResetKeys ();
+						PlayerPrefs.SetInt (GameCommonVariables.SelectedHero, 2);
+						int sceneNumber = returnSceneFromHero (PlayerPrefs.GetInt (GameCommonVariables.SelectedHero));
+						PlayerPrefs.SetInt (GameCommonVariables.SpawnPoint, spawnPoint);
+						SceneLoader.LoadScene (sceneNumber);
+					}
+				}
+			}
+	}
+
+	private int returnSceneFromHero (int heroIndex)
+	{
+		switch (heroIndex) {
+		case 0:
+			return 21;
+		case 5:
+			return 22;
+		case 3:
+			return 23;
+		case 1:
+			return 24;
+		case 4:
+			return 25;
+		case 2:
+			return 26;
+		default:
+			return 21;
+		}
+	}
+
+	private void ResetKeys ()
+	{
+		//reset chiavi Artico, Burrone
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaro))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotFaro);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArtico))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotArtico);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotBurrone);
+	}
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+using KetosGames.SceneTransition;
+
+public class GhiacciHotspot : ActivableSpot
+{
+	private const string LeftScene = "Mare";
+	private const string RightScene = "Grotta";
+	private const string MainScene = "Artico";
+	private const int spawnPoint = -57;
+	private TargetScript target;
+	private bool isActive;
+
+	// Use this for initialization
+	private void Awake ()
+	{
+		spotName = gameObject.name;
+	}
+
+	void Start ()
+	{
+		target = GameObject.Find ("Target").GetComponent<TargetScript> ();
+		//check if this spot is active or not
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArticoMappa)) {
+			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotArticoMappa);
+			if (value == 1) {
+				SetAnimatorBool ("active", true);
+				isActive = true;
+			} else {
+				SetAnimatorBool ("active", false);
+				isActive = false;
+			}
+		}
+	}
+
+	void Update ()
+	{
+		if (!target.isMoving && isActive && !CentraleLevelManager.LevelManager.isShowingCard && !CentraleLevelManager.LevelManager.isParentalGateOn)
+			if (Input.touchCount > 0) {
+				if (Input.GetTouch (0).phase == TouchPhase.Ended && !CentraleLevelManager.LevelManager.cameraCentrale.CameraMoving) {
+					touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
+					Collider2D collider = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+					if (collider && collider.tag == "ActiveObject" && collider.name == spotName) {
+						ResetKeys ();
+						PlayerPrefs.SetInt (GameCommonVariables.SelectedHero, 4);
+						int sceneNumber = returnSceneFromHero (PlayerPrefs.GetInt (GameCommonVariables.SelectedHero));
+						PlayerPrefs.SetInt (GameCommonVariables.SpawnPoint, spawnPoint);
+						SceneLoader.LoadScene (sceneNumber);
+					}
+				}
+			}
+	}
+
+	private int returnSceneFromHero (int heroIndex)
+	{
+		switch (heroIndex) {
+		case 0:
+			return 27;
+		case 5:
+			return 28;
+		case 3:
+			return 29;
+		case 1:
+			return 30;
+		case 4:
+			return 31;
+		case 2:
+			return 32;
+		default:
+			return 27;
+		}
+	}
+
+	private void ResetKeys ()
+	{
+		//reset chiavi Artico, Burrone
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, 1);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArtico))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotArtico);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotBurrone);
+	}
+}

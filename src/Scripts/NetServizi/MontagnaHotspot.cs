@@ -1,0 +1,85 @@
+using UnityEngine;
+using KetosGames.SceneTransition;
+
+public class MontagnaHotspot : ActivableSpot
+{
+	private const string LeftScene = "Artico";
+	private const string RightScene = "Bosco";
+	private const string MainScene = "Grotta";
+	private const int spawnPoint = 36;
+	private TargetScript target;
+	private bool isActive;
+
+	// Use this for initialization
+	private void Awake ()
+	{
+		spotName = gameObject.name;
+	}
+
+	void Start ()
+	{
+		target = GameObject.Find ("Target").GetComponent<TargetScript> ();
+		//check if this spot is active or not
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurroneMappa)) {
+			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotBurroneMappa);
+			if (value == 1) {
+				SetAnimatorBool ("active", true);
+				isActive = true;
+			} else {
+				SetAnimatorBool ("active", false);
+				isActive = false;
+			}
+		}
+	}
+
+	void Update ()
+	{
+		if (!target.isMoving && isActive && !CentraleLevelManager.LevelManager.isShowingCard && !CentraleLevelManager.LevelManager.isParentalGateOn) {
+			if (Input.touchCount > 0) {
+				if (Input.GetTouch (0).phase == TouchPhase.Ended && !CentraleLevelManager.LevelManager.cameraCentrale.CameraMoving) {
+					touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
+					Collider2D collider = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+					if (collider && collider.tag == "ActiveObject" && collider.name == spotName) {
+						ResetKeys ();
+						PlayerPrefs.SetInt (GameCommonVariables.SelectedHero, 5);
+						int sceneNumber = returnSceneFromHero (PlayerPrefs.GetInt (GameCommonVariables.SelectedHero));
+						PlayerPrefs.SetInt (GameCommonVariables.SpawnPoint, spawnPoint);
+						SceneLoader.LoadScene (sceneNumber);
+					}
+				}
+			}
+		}
+	}
+
+	private int returnSceneFromHero (int heroIndex)
+	{
+		switch (heroIndex) {
+		case 0:
+			return 33;
+		case 5:
+			return 34;
+		case 3:
+			return 35;
+		case 1:
+			return 36;
+		case 4:
+			return 37;
+		case 2:
+			return 38;
+		default:
+			return 33;
+		}
+	}
+
+	private void ResetKeys ()
+	{
+		//reset chiavi
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotArtico, 1);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotBurrone);
+	}
+}

@@ -1,0 +1,86 @@
+using UnityEngine;
+using KetosGames.SceneTransition;
+
+public class RoviHotspot : ActivableSpot
+{
+	private const string LeftScene = "Bosco";
+	private const string RightScene = "Mare";
+	private const string MainScene = "Steppa";
+	private const int spawnPoint = -110;
+	private TargetScript target;
+	private bool isActive;
+
+	private void Awake ()
+	{
+		spotName = gameObject.name;
+	}
+
+	void Start ()
+	{
+		target = GameObject.Find ("Target").GetComponent<TargetScript> ();
+		//check if this spot is active or not
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotRoviMappa)) {
+			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotRoviMappa);
+			if (value == 1) {
+				SetAnimatorBool ("active", true);
+				isActive = true;
+			} else {
+				SetAnimatorBool ("active", false);
+				isActive = false;
+			}
+		}
+	}
+
+	void Update ()
+	{
+		if (!target.isMoving && isActive && !CentraleLevelManager.LevelManager.isShowingCard && !CentraleLevelManager.LevelManager.isParentalGateOn)
+			if (Input.touchCount > 0) {
+				if (Input.GetTouch (0).phase == TouchPhase.Ended && !CentraleLevelManager.LevelManager.cameraCentrale.CameraMoving) {
+					touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
+					Collider2D collider = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
+					if (collider && collider.tag == "ActiveObject" && collider.name == spotName) {
+						ResetKeys ();
+						PlayerPrefs.SetInt (GameCommonVariables.SelectedHero, 0);
+						int sceneNumber = returnSceneFromHero (PlayerPrefs.GetInt (GameCommonVariables.SelectedHero));
+						SceneLoader.LoadScene (sceneNumber);
+					}
+				}
+			}
+	}
+
+	private int returnSceneFromHero (int heroIndex)
+	{
+		switch (heroIndex) {
+		case 0:
+			return 15;
+		case 5:
+			return 16;
+		case 3:
+			return 17;
+		case 1:
+			return 18;
+		case 4:
+			return 19;
+		case 2:
+			return 20;
+		default:
+			return 15;
+		}
+	}
+
+	private void ResetKeys ()
+	{
+		//reset chiavi
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotRovi))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotRovi);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotDeserto))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotDeserto);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaro))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotFaro);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArtico))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotArtico);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))
+			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotBurrone);
+	}
+}
