@@ -10,6 +10,12 @@ public static class GameCommonVariables {
 	private const string vento = "Vento";
 	private const string nuvola = "Nuvola";
 	private const string termo = "Termo";
+	public const string Fulmine_Name = fulmine;
+	public const string Pioggia_Name = pioggia;
+	public const string Neve_Name = neve;
+	public const string Vento_Name = vento;
+	public const string Nuvola_Name = nuvola;
+	public const string Termo_Name = termo;
 	private const string selectedHero = "selectedHero";
 	private const string jumpToLeft = "Left";
 	private const string jumpToRight = "Right";

@@ -67,7 +67,7 @@ public class MassiTermo : ActivableSpot
 		switch (activePlayer.CharacterName)
 		{
 
-			case GameCommonVariables.Termo:
+			case GameCommonVariables.Termo_Name:
 				if (!CR_Running)
 				{
 					CR_Running = true;
@@ -75,7 +75,7 @@ public class MassiTermo : ActivableSpot
 				}
 				break;
 
-			case GameCommonVariables.Neve:
+			case GameCommonVariables.Neve_Name:
 				if (!CR_Running)
 				{
 					CR_Running = true;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ActionCode;
-using ActionCode.AudioTouch;
 
 public class WeatherSystem : MonoBehaviour {
     //Weather System:
@@ -69,7 +67,7 @@ public class WeatherSystem : MonoBehaviour {
         rain = currentRain.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
         snow = currentSnow.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
 
-        audioPioggia = AudioManager.Main.NewSound("Sounds/Heroes/Pioggia/Pioggia_Potere", isLooping: true);
+        audioPioggia = AudioManager.Main.NewSound("Sounds/Heroes/Pioggia/Pioggia_Potere", loop: true);
     }
 
     void OnEnable()

@@ -74,6 +74,7 @@ public struct TransitionMode
 public enum WorldPlace
 {
     bosco = 0,
+    centrale = bosco,
     steppa = 1,
     mare = 2,
     artico = 3,

@@ -82,7 +82,7 @@ public class PallaDiNeveController : ActivableSpot
         {
             if (!Input.GetButton("Fire1"))
             {
-                activePlayer.TriggerMainActionStopFromSpot();
+                activePlayer.TriggerMainActionStopFromSpot(0);
             }
             else
             {
@@ -101,42 +101,42 @@ public class PallaDiNeveController : ActivableSpot
 			activePlayer.IsTappingSpot = true;
             switch(activePlayer.CharacterName)
 			{
-			case GameCommonVariables.Neve:
+			case GameCommonVariables.Neve_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionNeve());
 				}
 				break;
 
-				case GameCommonVariables.Termo:
+				case GameCommonVariables.Termo_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionTermo());
 				}
 				break;
 
-				case GameCommonVariables.Fulmine:
+				case GameCommonVariables.Fulmine_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionFulmine());
 				}
 				break;
 
-				case GameCommonVariables.Pioggia:
+				case GameCommonVariables.Pioggia_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionPioggia());
 				}
 				break;
 
-				case GameCommonVariables.Nuvola:
+				case GameCommonVariables.Nuvola_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionNuvola());
 				}
 				break;
 
-				case GameCommonVariables.Vento:
+				case GameCommonVariables.Vento_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionVento());
@@ -169,7 +169,7 @@ public class PallaDiNeveController : ActivableSpot
 			yield return new WaitForSeconds(1.5f);
 			if(tapToFall == 0)
 			{
-				activePlayer.TriggerMainActionStopFromSpot();
+				activePlayer.TriggerMainActionStopFromSpot(0);
 			}
 			grotta.CheckCompletion();
 		}

@@ -77,7 +77,7 @@ public class PostHotspotNeve : ActivableSpot
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = true;
 		switch (MainSceneLevelManager.Brain.currentPlayer.CharacterName)
 		{
-			case GameCommonVariables.Termo:
+			case GameCommonVariables.Termo_Name:
 				if (!CR_Action)
 				{
 					
@@ -85,7 +85,7 @@ public class PostHotspotNeve : ActivableSpot
 				}
 				break;
 
-			case GameCommonVariables.Fulmine:
+			case GameCommonVariables.Fulmine_Name:
 				if (!CR_Action)
 				{
 					
@@ -93,7 +93,7 @@ public class PostHotspotNeve : ActivableSpot
 				}
 				break;
 
-			case GameCommonVariables.Pioggia:
+			case GameCommonVariables.Pioggia_Name:
 				if (!CR_Action)
 				{
 					
@@ -101,7 +101,7 @@ public class PostHotspotNeve : ActivableSpot
 				}
 				break;
 
-			case GameCommonVariables.Neve:
+			case GameCommonVariables.Neve_Name:
 				if (!CR_Action)
 				{
 					
@@ -109,7 +109,7 @@ public class PostHotspotNeve : ActivableSpot
 				}
 				break;
 
-			case GameCommonVariables.Nuvola:
+			case GameCommonVariables.Nuvola_Name:
 				if (!CR_Action)
 				{
 					
@@ -117,7 +117,7 @@ public class PostHotspotNeve : ActivableSpot
 				}
 				break;
 
-			case GameCommonVariables.Vento:
+			case GameCommonVariables.Vento_Name:
 				if (!CR_Action)
 				{
 					

@@ -59,42 +59,42 @@ public class TroncoHandler : ActivableSpot
 			activePlayer.IsTappingSpot = true;
             switch(activePlayer.CharacterName)
 			{
-			case GameCommonVariables.Neve:
+			case GameCommonVariables.Neve_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionNeve());
 				}
 				break;
 
-			case GameCommonVariables.Termo:
+			case GameCommonVariables.Termo_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionTermo());
 				}
 				break;
 
-			case GameCommonVariables.Fulmine:
+			case GameCommonVariables.Fulmine_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionFulmine());
 				}
 				break;
 
-			case GameCommonVariables.Pioggia:
+			case GameCommonVariables.Pioggia_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionPioggia());
 				}
 				break;
 
-			case GameCommonVariables.Nuvola:
+			case GameCommonVariables.Nuvola_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionNuvola());
 				}
 				break;
 
-			case GameCommonVariables.Vento:
+			case GameCommonVariables.Vento_Name:
 				if (!CR_Action)
 				{
 					StartCoroutine(ActionVento());
@@ -111,7 +111,7 @@ public class TroncoHandler : ActivableSpot
 		activePlayer.TriggerMainActionFromSpot(touchPosition);
 		yield return new WaitForSeconds(3);
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot();
+		activePlayer.TriggerMainActionStopFromSpot(0);
 		CR_Action = false;
 	}
 

@@ -4,14 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-public enum WorldPlace
-{
-    artico,
-    spiaggia,
-    vulcano,
-    mare
-}
-
 public class MainSceneLevelManager : MonoBehaviour
 {
 	

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameData;
-using MVP;
-using WeatherSystem;
 
 
 public class BoscoHotspotController : ActivableHotspot {

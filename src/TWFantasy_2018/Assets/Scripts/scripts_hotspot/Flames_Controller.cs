@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameData;
-using WeatherSystem;
 
 public class Flames_Controller : ActivableSpot
 {

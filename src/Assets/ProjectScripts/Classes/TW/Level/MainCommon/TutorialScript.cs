@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using TempusHandler;
 
 public class TutorialScript : ActivableSpot{
 	public Animator TutorialAnimatore;

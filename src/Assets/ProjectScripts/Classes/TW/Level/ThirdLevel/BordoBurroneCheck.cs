@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using TempusHandler;
 
 public class BordoCheck : MonoBehaviour {
 	public GameObject bordoExit;
