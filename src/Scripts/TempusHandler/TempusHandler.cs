@@ -210,18 +210,7 @@ public class TempusHandler : MonoBehaviour {
 
         // All'inizio Tempus non è in scena.
         isInTheScene = false;
-        if (balloon != null)
-        {
-            balloon.SetActive(false);
-        }
-    }
-
-    void OnDestroy()
-    {
-        if (Tempus == this)
-        {
-            Tempus = null;
-        }
+        balloon.SetActive(false);
     }
 
     /// <summary>
@@ -242,14 +231,8 @@ public class TempusHandler : MonoBehaviour {
         // Una nuova frase annulla un'uscita già programmata.
         StopAllCoroutines();
 
-        if (testo != null)
-        {
-            testo.text = text;
-        }
-        if (balloon != null)
-        {
-            balloon.SetActive(true);
-        }
+        testo.text = text;
+        balloon.SetActive(true);
         isInTheScene = true;
 
         if (leaveAfter)
@@ -261,10 +244,7 @@ public class TempusHandler : MonoBehaviour {
     /// <summary>Tempus esce subito di scena.</summary>
     public void sendAway()
     {
-        if (balloon != null)
-        {
-            balloon.SetActive(false);
-        }
+        balloon.SetActive(false);
         isInTheScene = false;
     }
 

@@ -31,14 +31,6 @@ public class TempusWelcomeMessageHandler : MonoBehaviour {
         dictionary.Add("EN", sub_EN);
     }
 
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
     /// <summary>
     /// Chiamato da TWLevelMover2D quando la mappa è caricata: al primo arrivo (chiave a 0 o assente)
     /// Tempus entra con il messaggio di benvenuto ed esce da solo; poi la chiave passa a 1.
@@ -51,10 +43,7 @@ public class TempusWelcomeMessageHandler : MonoBehaviour {
             return;
         }
 
-        if (TempusHandler.Tempus != null)
-        {
-            TempusHandler.Tempus.callWithMessage(dictionary[PlayerPrefs.GetString("Lingua")]["Welcome"], true, WelcomeSeconds);
-        }
+        TempusHandler.Tempus.callWithMessage(dictionary[PlayerPrefs.GetString("Lingua")]["Welcome"], true, WelcomeSeconds);
 
         PlayerPrefs.SetInt(WelcomeMessageKey, 1);
         PlayerPrefs.Save();
