@@ -492,7 +492,7 @@ public class WeatherSystem : MonoBehaviour {
             if (touch.y < -1.6f)
                 y = -1.6f;
 
-            nuvolaPower.RemoveAt(0);
+            nuvolaPower[0].GetComponent<NuvolaPowerController>().DeactivatePower();
             GameObject go = Instantiate(MeteoHeroPower[2], new Vector3(touch.x, y, z), Quaternion.Euler(0, 0, 0)) as GameObject;
             AudioManager.Main.PlayNewSound("Sounds/Heroes/Nuvola/Nuvola_Potere");
             go.GetComponent<NuvolaPowerController>().ActivatePower();

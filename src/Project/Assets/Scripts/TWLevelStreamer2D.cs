@@ -81,7 +81,7 @@ public class TWLevelStreamer2D : MonoBehaviour
                 }
                 else if (MainSceneLevelManager.Brain.MissingCards == 0 && fromButton)
                 {
-                    TempusHandler.Tempus.callByDictionary(GameCommonVariables.LanguageITA, "tuttecard", true, 8);
+                    TempusHandler.Tempus.callByDictionary(PlayerPrefs.GetString("Lingua"), "tuttecard", true, 8);
                 }
             }
             else if (value == 0)

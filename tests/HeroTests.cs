@@ -1,0 +1,266 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The level start, moving a hero and each hero's power (issue 4).</summary>
+public class HeroTests : GameTest
+{
+    // A point on the ground, clear of the hero (he stands at x 0): the finger's ray meets the plane z 4 there.
+    static readonly Vector3 Ground = new Vector3(6f, -4f, 4f);
+
+    Level level;
+
+    Level Build(string hero, float heroX = 0f, bool tutorialDone = true)
+    {
+        level = Level.Build(hero, WorldPlace.bosco, heroX, tutorialDone);
+        Host.Frame();
+        return level;
+    }
+
+    // The scene goes away as Unity unloads it: the heroes leave the static events of PlayerHandler.
+    public override void Dispose()
+    {
+        if (level != null && level.Hero)
+            level.Hero.gameObject.SetActive(false);
+        base.Dispose();
+    }
+
+    bool Triggered(string trigger)
+    {
+        return Host.Triggers(level.HeroAnimator).Contains(trigger);
+    }
+
+    // The clip of the hero's pose ends: the engine calls its animation event.
+    void ClipEnds()
+    {
+        level.Hero.SendMessage("UnlockTapAction");
+        Host.Frame();
+    }
+
+    static GameObject[] Powers()
+    {
+        return GameObject.FindGameObjectsWithTag("MHPower");
+    }
+
+    [Fact]
+    public void TheHeroStartsAtTheSpawnPointWhichIsConsumed()
+    {
+        PlayerPrefs.SetInt("spawnPoint", 40);
+        Build("Termo");
+
+        Assert.Equal(40f, level.Hero.transform.position.x);
+        Assert.False(PlayerPrefs.HasKey("spawnPoint"));
+        Assert.Equal(4, PlayerPrefs.GetInt("selectedHero"));
+        Assert.False(level.Manager.tutorialOn);
+        Assert.True(level.Music.isEnabled);
+    }
+
+    [Fact]
+    public void ComingFromTheLeftTheHeroWalksInAndTheCameraFollowsHimAtTheEnd()
+    {
+        PlayerPrefs.SetInt("TransitionMode", 1);
+        Build("Vento", 50f);
+        Assert.Equal(0f, level.Hero.transform.position.x);
+        Assert.Null(level.CameraController.target);
+
+        Host.Run(1.5f);
+        Assert.True(level.HeroAnimator.GetBool("Corre"));
+        Assert.InRange(level.Hero.transform.position.x, 0.5f, 10f);
+
+        Host.Run(4f);
+        Assert.InRange(level.Hero.transform.position.x, 30f, 31f);
+        Assert.Same(level.Hero.transform, level.CameraController.target);
+        Assert.False(level.HeroAnimator.GetBool("Corre"));
+        Assert.True(Triggered("Frenata"));
+        Assert.False(PlayerPrefs.HasKey("TransitionMode"));
+        Host.Run(2f);
+        Assert.InRange(level.Camera.transform.position.x, 29f, 31f);
+    }
+
+    [Fact]
+    public void DraggingLeftTheHeroRunsAfterTheFingerFacingLeftAndBrakesWhenItLifts()
+    {
+        Build("Pioggia");
+        Host.TouchDown(Host.ScreenPoint(new Vector3(0f, -4f, 2f)));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(new Vector3(-8f, -4f, 2f)));
+        Host.Frame();
+        Host.Run(1f);
+
+        Assert.True(level.HeroAnimator.GetBool("Corre"));
+        Assert.True(level.Hero.GetComponent<SpriteRenderer>().flipX);
+        Assert.InRange(level.Hero.transform.position.x, -8f, -1f);
+        Assert.True(TWLevelStreamer2D.Instance.moveToLeft);
+
+        Release();
+        Assert.False(level.HeroAnimator.GetBool("Corre"));
+        Assert.True(Triggered("Frenata"));
+        float stopped = level.Hero.transform.position.x;
+        Host.Run(0.5f);
+        Assert.Equal(stopped, level.Hero.transform.position.x);
+    }
+
+    [Fact]
+    public void AHotspotInTheWayMakesTheRunningHeroStepBack()
+    {
+        Build("Neve");
+        Host.TouchDown(Host.ScreenPoint(new Vector3(0f, -4f, 2f)));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(new Vector3(8f, -4f, 2f)));
+        Host.Run(0.5f);
+        Assert.True(level.HeroAnimator.GetBool("Corre"));
+
+        level.Hero.BlockByHotspot(true);
+        Assert.True(Triggered("Arretra"));
+        Assert.False(Triggered("Frenata"));
+        Assert.False(level.HeroAnimator.GetBool("Corre"));
+    }
+
+    [Theory]
+    [InlineData("Fulmine", "Fulmina", "Fulmina_Base")]
+    [InlineData("Pioggia", "Pioggia", "Pioggia_Base")]
+    [InlineData("Neve", "Neve", "Neve_Base")]
+    [InlineData("Nuvola", "Nuvola", "Nuvola_Base")]
+    [InlineData("Termo", "Termo_Hot", "Termo_Base")]
+    [InlineData("Vento", "Vento", "Vento_Base")]
+    public void AFingerHeldOnTheGroundCallsTheHerosWeatherThereUntilItLifts(string hero, string action, string basePose)
+    {
+        Build(hero);
+        Hold(Ground, 1.5f);
+
+        Assert.True(Triggered(action));
+        Assert.True(level.Hero.mainAction);
+        var weather = level.Weather;
+        var rain = weather.pioggia[0].transform;
+        var snow = weather.neve[0].transform;
+        switch (hero)
+        {
+            case "Fulmine":
+                Assert.True(weather.fulmini[0].isPlaying);
+                Assert.Equal(Ground.x, weather.fulmini[0].transform.position.x, 2);
+                break;
+            case "Pioggia":
+                Assert.True(rain.Find("PS_RainStreak").GetComponent<ParticleSystem>().isPlaying);
+                Assert.Equal(Ground.x, rain.position.x, 2);
+                Assert.Equal(Ground.y, rain.Find("Collider_PlaneTransform").position.y, 2);
+                break;
+            case "Neve":
+                Assert.True(snow.Find("PS_RainStreak").GetComponent<ParticleSystem>().isPlaying);
+                Assert.Equal(Ground.x, snow.position.x, 2);
+                break;
+            default:
+                var power = Powers().Single();
+                Assert.StartsWith(hero == "Termo" ? "TermoCaldo" : hero, power.name);
+                Assert.Equal(Ground.x, power.transform.position.x, 2);
+                break;
+        }
+
+        Release();
+        Host.Run(1f);
+        Assert.False(level.Hero.mainAction);
+        Assert.True(Triggered(basePose));
+        ClipEnds();
+        Assert.False(rain.Find("PS_RainStreak").GetComponent<ParticleSystem>().isPlaying);
+        Assert.False(snow.Find("PS_RainStreak").GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal(hero == "Nuvola" ? 1 : 0, Powers().Length);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void NoPowerWhileTheTutorialIsOnOrAGuiIsOpen(bool tutorial)
+    {
+        Build("Fulmine", 0f, !tutorial);
+        if (tutorial)
+            Assert.True(level.Tempus.isInTheScene);
+        else
+            level.Manager.GUIOpen = true;
+        Assert.True(level.Manager.tutorialOn == tutorial);
+
+        Hold(Ground, 1f);
+        Release();
+        Assert.DoesNotContain(level.Weather.fulmini, f => f.isPlaying);
+        Assert.Empty(Host.Triggers(level.HeroAnimator));
+    }
+
+    [Fact]
+    public void NuvolaKeepsFourCloudsAtMostEachLastingTenSeconds()
+    {
+        Build("Nuvola");
+        var clouds = new System.Collections.Generic.List<GameObject>();
+        foreach (float x in new[] { -18f, -12f, -6f, 6f, 12f })
+        {
+            Hold(new Vector3(x, -4f, 4f), 1.5f);
+            Release();
+            clouds.Add(level.Weather.nuvolaPower.Last());
+            ClipEnds();
+        }
+        Host.Run(0.5f);
+        Assert.False(clouds[0]);
+        Assert.Equal(clouds.Skip(1), level.Weather.nuvolaPower);
+        Assert.Equal(4, Powers().Length);
+
+        // a cloud can be dragged
+        var from = clouds[4].transform.position;
+        Host.TouchDown(Host.ScreenPoint(from));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(from + new Vector3(4f, 0f, 0f)));
+        Host.Run(1f);
+        Release();
+        Assert.InRange(clouds[4].transform.position.x, from.x + 1f, from.x + 5f);
+
+        Host.Run(10f);
+        Assert.Empty(Powers());
+        Assert.Empty(level.Weather.nuvolaPower);
+    }
+
+    [Fact]
+    public void NeveInTheDesertOnlyShowsHerDisappointment()
+    {
+        Build("Neve");
+        level.Manager.isDeserto = true;
+        Hold(Ground, 1.5f);
+        Release();
+
+        Assert.True(Triggered("Neve_Deluso"));
+        Assert.DoesNotContain(level.Weather.neve, n => n.transform.Find("PS_RainStreak").GetComponent<ParticleSystem>().isPlaying);
+    }
+
+    [Fact]
+    public void OnTheIceTermoSwitchesToColdAndTheSpotChoosesHisEnding()
+    {
+        Build("Termo");
+        // the spot (an ice block) asks for the cold power and calls it at the finger
+        level.Hero.isCold = true;
+        level.Hero.TriggerMainActionFromSpot(Ground);
+        Host.Run(2f);
+        Assert.True(Triggered("Passaggio_Potere"));
+        Assert.True(Triggered("Termo_Cold"));
+        Assert.False(Triggered("Termo_Hot"));
+        Assert.StartsWith("TermoFreddo", Powers().Single().name);
+
+        level.Hero.TriggerMainActionStopFromSpot(EsitoHotspot.esitoImbarazzato);
+        Host.Frame();
+        Assert.Single(Powers());
+        level.Hero.IsTappingSpot = false;   // the spot's clip ends
+        Host.Run(0.2f);
+        Assert.Empty(Powers());
+        Assert.True(Triggered("Termo_Imbarazzato"));
+    }
+
+    [Fact]
+    public void VentosGustFromASpotCanEndInAFart()
+    {
+        Build("Vento");
+        level.Hero.TriggerMainActionFromSpot(Ground);
+        Host.Run(2.5f);
+        Assert.StartsWith("Vento", Powers().Single().name);
+
+        level.Hero.TriggerMainActionStopFromSpot(EsitoHotspot.scoreggia);
+        level.Hero.IsTappingSpot = false;
+        Host.Run(0.2f);
+        Assert.Empty(Powers());
+        Assert.True(Triggered("Scoreggia"));
+        Assert.False(Triggered("Vento_Base"));
+    }
+}
