@@ -10,18 +10,20 @@ public class HeroTests : GameTest
 
     Level level;
 
-    Level Build(string hero, float heroX = 0f, bool tutorialDone = true)
+    Level Build(string hero, WorldPlace place = WorldPlace.bosco, float heroX = 0f, bool tutorialDone = true)
     {
-        level = Level.Build(hero, WorldPlace.bosco, heroX, tutorialDone);
+        level = Level.Build(hero, place, heroX, tutorialDone);
         Host.Frame();
         return level;
     }
 
-    // The scene goes away as Unity unloads it: the heroes leave the static events of PlayerHandler.
+    // The scene goes away as Unity unloads it: its objects leave the static events (PlayerHandler's, onChangeCharacter).
     public override void Dispose()
     {
-        if (level != null && level.Hero)
-            level.Hero.gameObject.SetActive(false);
+        if (level != null)
+            foreach (var part in new Component[] { level.Hero, level.Weather, level.Manager })
+                if (part)
+                    part.gameObject.SetActive(false);
         base.Dispose();
     }
 
@@ -55,26 +57,30 @@ public class HeroTests : GameTest
         Assert.True(level.Music.isEnabled);
     }
 
-    [Fact]
-    public void ComingFromTheLeftTheHeroWalksInAndTheCameraFollowsHimAtTheEnd()
+    [Theory]
+    [InlineData(1, WorldPlace.bosco, "Vento", 30f, "Frenata")]
+    [InlineData(2, WorldPlace.mare, "Termo", -30f, "SurfC")]
+    public void TheHeroWalksInFromTheWayHeCameAndThenTheCameraFollowsHim(int mode, WorldPlace place, string hero, float endX, string endTrigger)
     {
-        PlayerPrefs.SetInt("TransitionMode", 1);
-        Build("Vento", 50f);
+        // 1: from the world on the left; 2: by sea, into the sea world from the right
+        PlayerPrefs.SetInt("TransitionMode", mode);
+        Build(hero, place, 50f);
         Assert.Equal(0f, level.Hero.transform.position.x);
         Assert.Null(level.CameraController.target);
 
         Host.Run(1.5f);
-        Assert.True(level.HeroAnimator.GetBool("Corre"));
-        Assert.InRange(level.Hero.transform.position.x, 0.5f, 10f);
+        Assert.Equal(mode == 1, level.HeroAnimator.GetBool("Corre"));
+        Assert.InRange(level.Hero.transform.position.x * endX, 1f, 900f);
+        Assert.Equal(endX < 0, level.Hero.GetComponent<SpriteRenderer>().flipX);
 
         Host.Run(4f);
-        Assert.InRange(level.Hero.transform.position.x, 30f, 31f);
+        Assert.InRange(level.Hero.transform.position.x, endX - 1f, endX + 1f);
         Assert.Same(level.Hero.transform, level.CameraController.target);
         Assert.False(level.HeroAnimator.GetBool("Corre"));
-        Assert.True(Triggered("Frenata"));
+        Assert.True(Triggered(endTrigger));
         Assert.False(PlayerPrefs.HasKey("TransitionMode"));
         Host.Run(2f);
-        Assert.InRange(level.Camera.transform.position.x, 29f, 31f);
+        Assert.InRange(level.Camera.transform.position.x, endX - 1f, endX + 1f);
     }
 
     [Fact]
@@ -170,7 +176,7 @@ public class HeroTests : GameTest
     [InlineData(true)]
     public void NoPowerWhileTheTutorialIsOnOrAGuiIsOpen(bool tutorial)
     {
-        Build("Fulmine", 0f, !tutorial);
+        Build("Fulmine", WorldPlace.bosco, 0f, !tutorial);
         if (tutorial)
             Assert.True(level.Tempus.isInTheScene);
         else
