@@ -17,16 +17,6 @@ public class HeroTests : GameTest
         return level;
     }
 
-    // The scene goes away as Unity unloads it: its objects leave the static events (PlayerHandler's, onChangeCharacter).
-    public override void Dispose()
-    {
-        if (level != null)
-            foreach (var part in new Component[] { level.Hero, level.Weather, level.Manager })
-                if (part)
-                    part.gameObject.SetActive(false);
-        base.Dispose();
-    }
-
     bool Triggered(string trigger)
     {
         return Host.Triggers(level.HeroAnimator).Contains(trigger);

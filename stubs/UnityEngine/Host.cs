@@ -106,9 +106,12 @@ namespace UnityEngine
         // Every trigger ever set on the animator, in order (also those reset since).
         public static IReadOnlyList<string> Triggers(Animator a) { return a.m_TriggerHistory.AsReadOnly(); }
 
-        // Unloads the whole world at once (no messages) and puts every engine state back to its start.
+        // Unloads the whole world as a scene unloads (OnDisable/OnDestroy, so the game's static events are left)
+        // and puts every engine state back to its start.
         public static void Reset()
         {
+            foreach (var go in World.objects.ToArray())
+                if (!go.m_Destroyed && go.transform.m_Parent == null && go.IsLive) World.DestroyObject(go);
             foreach (var go in World.objects) go.m_Destroyed = true;
             foreach (var c in World.components) c.m_Destroyed = true;
             World.objects.Clear();
@@ -163,7 +166,7 @@ namespace UnityEngine
         }
 
         // OnDisable (if enabled), then OnDestroy (if it woke up), for the object and its children; then it is gone.
-        static void DestroyObject(GameObject root)
+        internal static void DestroyObject(GameObject root)
         {
             var all = new List<GameObject>();
             Subtree(root, all);
