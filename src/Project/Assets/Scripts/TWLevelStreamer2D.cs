@@ -293,7 +293,7 @@ public class TWLevelStreamer2D : MonoBehaviour
 
         if (levelName != RightScene.name)
         {
-            ResourceRequest asyncRequest = Resources.LoadAsync(levelName);
+            ResourceRequest asyncRequest = Resources.LoadAsync(UsefulFunction.GetWorldPathFromName(levelName));
             yield return asyncRequest;
 
             RightScene = asyncRequest.asset as GameObject;
@@ -349,7 +349,7 @@ public class TWLevelStreamer2D : MonoBehaviour
 
         if (levelName != LeftScene.name)
         {
-            ResourceRequest asyncRequest = Resources.LoadAsync(levelName);
+            ResourceRequest asyncRequest = Resources.LoadAsync(UsefulFunction.GetWorldPathFromName(levelName));
             yield return asyncRequest;
 
             LeftScene = asyncRequest.asset as GameObject;

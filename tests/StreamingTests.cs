@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StreamingTests : GameTest
+{
+    const float Width = 223f;
+
+    /// <summary>A world prefab as the host adds it: "World/name", a child "floor" with its BoxCollider2D.</summary>
+    static GameObject World(string name)
+    {
+        var world = Host.NewPrefab(name);
+        var floor = new GameObject("floor");
+        floor.transform.parent = world.transform;
+        floor.AddComponent<BoxCollider2D>().size = new Vector2(Width, 2f);
+        Host.AddAsset("World/" + name, world);
+        return world;
+    }
+
+    static void AllWorlds()
+    {
+        foreach (var name in new[] { "Bosco", "Steppa", "Mare", "Artico", "Grotta" })
+            World(name);
+    }
+
+    /// <summary>A RemoveLevel trigger inside a world prefab, at localX from its centre, across the hero's path.</summary>
+    static void Remover(GameObject world, string levelName, float localX)
+    {
+        var trigger = new GameObject("Remove" + levelName);
+        trigger.transform.parent = world.transform;
+        trigger.transform.localPosition = new Vector3(localX, -15.73539f, 2f);
+        trigger.AddComponent<BoxCollider>().size = new Vector3(1f, 4f, 1f);
+        trigger.AddComponent<RemoveLevel>().levelNameToRemove = levelName;
+    }
+
+    /// <summary>The finger held a little ahead of the hero until he is past x; then he brakes.</summary>
+    static void WalkTo(PlayerHandler hero, float x)
+    {
+        float ahead = x > hero.transform.position.x ? 4f : -4f;
+        Host.TouchDown(Host.ScreenPoint(hero.transform.position));
+        Host.Frame();
+        for (int i = 0; i < 3000 && (ahead > 0 ? hero.transform.position.x < x : hero.transform.position.x > x); i++)
+        {
+            Host.TouchMove(Host.ScreenPoint(hero.transform.position + new Vector3(ahead, 0, 0)));
+            Host.Frame();
+        }
+        Release();
+        hero.SendMessage("UnlockTapAction"); // the end of his "Frenata" clip
+        Host.Frame();
+    }
+
+    static float X(string name)
+    {
+        return GameObject.Find(name).transform.position.x;
+    }
+
+    [Fact]
+    public void TheWorldsFollowTheHeroAroundTheRing()
+    {
+        AllWorlds();
+        var steppa = (GameObject)Resources.Load("World/Steppa");
+        Remover(steppa, "Grotta", -100f);
+        Remover(steppa, "Bosco", 50f);
+        var level = Level.Build("Fulmine");
+        Host.Frame();
+        level.Streamer.SendMessage("LoadWord");
+        Host.Run(0.5f);
+
+        Assert.False(level.Streamer.loadingImage.activeSelf);
+        Assert.Equal(new List<string> { "Bosco", "Grotta" }, level.Streamer.currentLevels);
+        Assert.Equal(0f, X("Bosco"));
+        Assert.Equal(-Width, X("Grotta"));
+        Assert.Equal(-1.5f * Width, level.Streamer.GetWorldStartX());
+        Assert.Equal(0.5f * Width, level.Streamer.GetWorldFarXPoint());
+
+        level.Streamer.AddRightLevel("Steppa");
+        Host.Run(0.5f);
+        Assert.Equal(Width, X("Steppa"));
+        Assert.Equal(1.5f * Width, level.Streamer.GetWorldFarXPoint());
+
+        WalkTo(level.Hero, Width - 90f);
+        Assert.Equal(new List<string> { "Bosco", "Steppa" }, level.Streamer.currentLevels);
+        Assert.Null(GameObject.Find("Grotta"));
+        Assert.Equal(-0.5f * Width, level.Streamer.GetWorldStartX());
+
+        WalkTo(level.Hero, Width + 60f);
+        Assert.Equal(new List<string> { "Steppa" }, level.Streamer.currentLevels);
+        Assert.Null(GameObject.Find("Bosco"));
+        Assert.Equal("Bosco", level.Streamer.LeftScene.name);
+        Assert.Equal("Mare", level.Streamer.RightScene.name);
+        level.Streamer.AddRightLevel("Mare");
+        Host.Run(0.5f);
+        Assert.Equal(2 * Width, X("Mare"));
+        Assert.Equal(0.5f * Width, level.Streamer.GetWorldStartX());
+        Assert.Equal(2.5f * Width, level.Streamer.GetWorldFarXPoint());
+    }
+
+    [Fact]
+    public void TheSceneKeysPlaceTheWorldsOnceAndAreConsumed()
+    {
+        AllWorlds();
+        var keys = new[] { GameCommonVariables.MainScene, GameCommonVariables.LeftScene, GameCommonVariables.RightScene, GameCommonVariables.NearLeft };
+        PlayerPrefs.SetString(keys[0], "Steppa");
+        PlayerPrefs.SetString(keys[1], "Bosco");
+        PlayerPrefs.SetString(keys[2], "Mare");
+        PlayerPrefs.SetInt(keys[3], 1);
+        var level = Level.Build("Neve");
+        Host.Frame();
+        level.Streamer.SendMessage("LoadWord");
+        Host.Run(0.5f);
+
+        Assert.Equal(new List<string> { "Steppa", "Bosco" }, level.Streamer.currentLevels);
+        Assert.Equal(-Width, X("Bosco"));
+        Assert.Equal("Mare", level.Streamer.RightScene.name);
+        foreach (var key in keys)
+            Assert.False(PlayerPrefs.HasKey(key), key);
+
+        // a world already in place is not put again
+        level.Streamer.AddRightLevel("Bosco");
+        Host.Run(0.5f);
+        Assert.Equal(2, level.Streamer.currentLevels.Count);
+        Assert.Equal(0.5f * Width, level.Streamer.GetWorldFarXPoint());
+
+        // a world that is not the one preloaded is fetched by its name
+        level.Streamer.AddLeftLevel("Grotta");
+        Host.Run(0.5f);
+        Assert.Equal(-2 * Width, X("Grotta"));
+        Assert.Equal(-2.5f * Width, level.Streamer.GetWorldStartX());
+    }
+}
