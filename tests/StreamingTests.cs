@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StreamingTests : GameTest
@@ -126,5 +127,96 @@ public class StreamingTests : GameTest
         Host.Run(0.5f);
         Assert.Equal(-2 * Width, X("Grotta"));
         Assert.Equal(-2.5f * Width, level.Streamer.GetWorldStartX());
+    }
+
+    /// <summary>A trigger across the hero's path at x, with the cave's light controller T.</summary>
+    static T CaveTrigger<T>(float x, GameObject wall) where T : MonoBehaviour
+    {
+        var trigger = Inactive(typeof(T).Name);
+        trigger.transform.position = new Vector3(x, -4f, 2f);
+        trigger.AddComponent<BoxCollider>().size = new Vector3(1f, 4f, 1f);
+        var controller = trigger.AddComponent<T>();
+        typeof(T).GetField("parete").SetValue(controller, wall);
+        trigger.SetActive(true);
+        return controller;
+    }
+
+    [Fact]
+    public void TheCaveLightFollowsTheHeroInAndOut()
+    {
+        PlayerPrefs.SetInt("Grotta", 1);
+        var level = Level.Build("Termo");
+        var light = level.Streamer.occhioDiBue.AddComponent<Animator>();
+        var wall = new GameObject("Parete");
+        CaveTrigger<OcchioDiBueRemoveController>(-6f, wall);
+        CaveTrigger<OcchioDiBueAddController>(6f, wall);
+        Host.Run(0.5f);
+        Assert.True(light.GetBool("Active"));
+        Assert.False(wall.activeSelf);
+
+        WalkTo(level.Hero, -8f);
+        Host.Run(0.5f);
+        Assert.False(light.GetBool("Active"));
+        Assert.True(wall.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Grotta"));
+
+        WalkTo(level.Hero, 8f);
+        Host.Run(0.5f);
+        Assert.True(light.GetBool("Active"));
+        Assert.False(wall.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Grotta"));
+    }
+
+    /// <summary>The special penguin as a world scene holds him: a spot with its collider and Animator.</summary>
+    static GameObject SpecialPenguin()
+    {
+        var penguin = Inactive("PinguinoSpeciale");
+        penguin.tag = "Spot";
+        penguin.transform.position = new Vector3(5f, -3f, 2f);
+        penguin.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+        penguin.AddComponent<PinguinoSpeciale>().animator = penguin.AddComponent<Animator>();
+        penguin.SetActive(true);
+        return penguin;
+    }
+
+    [Fact]
+    public void TheSpecialPenguinFoundInAWorldShowsOnTheMap()
+    {
+        Level.Build("Vento");
+        var penguin = SpecialPenguin();
+        var gui = new GameObject("GUI").AddComponent<TWGUIHandler>();
+        Host.Frame();
+        Tap(penguin.transform.position);
+        Assert.Contains("tap", Host.Triggers(penguin.GetComponent<Animator>()));
+        Assert.Equal(1, PlayerPrefs.GetInt("PinguinoSpeciale"));
+        penguin.SendMessage("UnlockTapAction"); // the end of his clip: he leaves
+        Host.Frame();
+        Assert.True(penguin == null);
+
+        Pinguino onMap = null;
+        GameObject again = null;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.buildIndex == 1)
+            {
+                var map = Inactive("Pinguino");
+                onMap = map.AddComponent<Pinguino>();
+                onMap.pinguino = Inactive("PinguinoSpeciale", map);
+                map.SetActive(true);
+                gui = new GameObject("GUI").AddComponent<TWGUIHandler>();
+            }
+            else
+            {
+                Level.Build("Pioggia");
+                again = SpecialPenguin();
+            }
+        };
+        gui.backToCentraleFromGame();
+        Host.Run(0.2f);
+        Assert.True(onMap.pinguino.activeSelf);
+
+        gui.playScene((int)SceneNumber.boscoPioggia);
+        Host.Run(0.2f);
+        Assert.False(again.activeSelf);
     }
 }
