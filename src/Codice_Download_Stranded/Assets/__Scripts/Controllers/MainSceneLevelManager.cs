@@ -64,6 +64,7 @@ public class MainSceneLevelManager : MonoBehaviour
         }
 
         PlayerPrefs.SetInt(GameCommonVariables.SelectedHero, currentPlayer.meteoheroesIndex);
+        currentHero = currentPlayer.gameObject;
         if (PlayerPrefs.HasKey(GameCommonVariables.SpawnPoint))
         {
             spawnX = PlayerPrefs.GetInt(GameCommonVariables.SpawnPoint);
