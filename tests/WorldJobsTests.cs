@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -104,7 +103,7 @@ public class WorldJobsTests : GameTest
     public void TheHeroMenuOpensAndAnotherHeroLoadsHisSceneOfThisWorld()
     {
         var level = Level.Build("Fulmine", WorldPlace.steppa, heroX: 7f);
-        var gui = HeroMenu(level);
+        var gui = HeroMenu();
         var neve = HeroButton(gui, "Bt_Neve", 5, new Vector3(-4f, 4f, 0f));
         Host.Frame();
 
@@ -134,7 +133,7 @@ public class WorldJobsTests : GameTest
     public void TheSameHerosButtonOnlyClosesTheMenuAndTheCentraleButtonGoesToTheMap()
     {
         var level = Level.Build("Fulmine");
-        var gui = HeroMenu(level);
+        var gui = HeroMenu();
         var fulmine = HeroButton(gui, "Bt_Fulmine", 0, new Vector3(-4f, 4f, 0f));
         var centrale = new GameObject("Button-Centrale");
         centrale.tag = "ActiveObject";
@@ -164,7 +163,7 @@ public class WorldJobsTests : GameTest
     public void AddingAHeroSwapsHimInPlaceAndTheCameraFollowsHim()
     {
         var level = Level.Build("Fulmine", heroX: 12f);
-        level.Manager.buttonGUI = HeroMenu(level);
+        level.Manager.buttonGUI = HeroMenu();
         var prefab = Level.NewHero("Neve", new Vector3(0f, -3.5f, 2f), prefab: true);
         Host.AddAsset("HeroesGame/Neve", prefab.gameObject);
         int changed = 0;
@@ -189,10 +188,25 @@ public class WorldJobsTests : GameTest
         Assert.False(level.Manager.GUIOpen);
     }
 
+    [Fact]
+    public void TheHeroScenesLoaderHidesTheLevelChangerAndStartsTheMusic()
+    {
+        MainCamera();
+        var music = new GameObject("SoundManager").AddComponent<SoundManager>();
+        var loader = Inactive("LoadCharacter").AddComponent<LoadCharacterPrefab>();
+        loader.soundManager = music;
+        loader.changeLevel = new GameObject("ChangeLevel");
+        loader.indexHeroToLoad = 5;
+        loader.gameObject.SetActive(true);
+        Host.Frame();
+        Assert.False(loader.changeLevel.activeSelf);
+        Assert.True(music.isEnabled);
+    }
+
     static readonly Vector3 MenuButton = new Vector3(-8f, 4f, 0f);
 
     /// <summary>The hero button (CharactersGUI) on its canvas, with the Multi-button icons and the other button.</summary>
-    static CharactersGUI HeroMenu(Level level)
+    static CharactersGUI HeroMenu()
     {
         var multi = new GameObject("Multi-button");
         new GameObject("Mask").transform.parent = multi.transform;
@@ -229,5 +243,180 @@ public class WorldJobsTests : GameTest
         bt.referenceCharacterGUI = gui;
         go.SetActive(true);
         return bt;
+    }
+
+    // ---- J20 leaving the level ----
+
+    [Fact]
+    public void WalkingIntoTheRightEdgeRunsTheHeroOutAndLoadsTheNextSceneRight()
+    {
+        var level = Level.Build("Fulmine");
+        level.Manager.nextSceneRight = SceneNumber.steppaFulmine;
+        level.Manager.nextSceneLeft = SceneNumber.grottaFulmine;
+        Trigger("Bordo", "Untagged", 6f).AddComponent<BordoExit>();
+        Host.Frame();
+        PlayerPrefs.SetInt("spawnPoint", 3);
+
+        Drag(level.Hero, 12f, 1.5f);
+        Assert.True(level.Manager.isExitingLevel);
+        Assert.Null(level.CameraController.target);
+        float x = level.Hero.transform.position.x;
+        Release();
+        Host.Run(1f);
+        Assert.True(level.Hero.transform.position.x > x + 7f);
+        Host.Run(1.5f);
+        Assert.Equal(15, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1, PlayerPrefs.GetInt("TransitionMode"));
+        Assert.False(PlayerPrefs.HasKey("spawnPoint"));
+    }
+
+    [Fact]
+    public void FulmineCrossesTheSeaOnlyFromHisOwnShoreWithHisJump()
+    {
+        var level = Level.Build("Fulmine", WorldPlace.mare);
+        level.Manager.nextSceneRight = SceneNumber.articoFulmine;
+        Trigger("Mare", "SeaLeft", 5f);
+        Trigger("MareTermo", "SeaLeftTermo", 12f);
+        Host.Frame();
+
+        Drag(level.Hero, 8f, 1.5f);
+        Assert.False(PlayerPrefs.HasKey("TransitionMode"));
+        Assert.DoesNotContain("SuperCorsaA", Host.Triggers(level.HeroAnimator));
+
+        Host.TouchMove(Host.ScreenPoint(new Vector3(16f, -4f, 2f)));
+        Host.Run(1.5f);
+        Assert.Equal(2, PlayerPrefs.GetInt("TransitionMode"));
+        Assert.Contains("SuperCorsaA", Host.Triggers(level.HeroAnimator));
+        Release();
+        Host.Run(2f);
+        Assert.Equal(27, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void TheCardExitFadesIntoItsScene()
+    {
+        Level.Build("Fulmine");
+        var exit = new GameObject("CardExit");
+        exit.tag = "ActiveObject";
+        exit.transform.position = new Vector3(5f, 2f, 1f);
+        exit.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+        exit.AddComponent<CardExitScene>().nextSceneIndex = 9;
+        Host.Frame();
+
+        Tap(exit.transform.position);
+        Host.Run(0.5f);
+        Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void TheBridgeLiftsTheHeroAlongItAndANewHeroStartsAtHisBridgeHeight()
+    {
+        var level = Level.Build("Fulmine");
+        level.Manager.buttonGUI = HeroMenu();
+        var bridge = Inactive("02-ponte-fronte");
+        bridge.transform.position = new Vector3(20f, 0f, 3f);
+        bridge.transform.localScale = new Vector3(3f, 1f, 1f);
+        bridge.AddComponent<SpriteRenderer>().sprite = new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(10f, 2f, 0f)) };
+        var controller = bridge.AddComponent<BridgeController>();
+        controller.bridgeTransform = bridge;
+        bridge.SetActive(true);
+        Host.AddAsset("HeroesGame/Neve", Level.NewHero("Neve", new Vector3(0f, -3.5f, 2f), prefab: true).gameObject);
+        Host.Frame();
+
+        Drag(level.Hero, 8f, 4f);
+        float y1 = level.Hero.transform.position.y;
+        Host.TouchMove(Host.ScreenPoint(new Vector3(16f, -4f, 2f)));
+        Host.Run(4f);
+        float y2 = level.Hero.transform.position.y;
+        Assert.True(level.Hero.isOnTheBridge);
+        Assert.True(y1 > -1f);
+        Assert.True(y2 > y1 + 1f);
+        Release();
+
+        level.Manager.addAMeteoHeroToTheScene(5);
+        Host.Frame();
+        var neve = level.Manager.currentPlayer;
+        Assert.Equal("Neve", neve.name);
+        Assert.True(neve.isOnTheBridge);
+        Assert.Equal(0.25f, neve.transform.position.y, 2);
+    }
+
+    static GameObject Trigger(string name, string tag, float x)
+    {
+        var go = new GameObject(name);
+        go.tag = tag;
+        go.transform.position = new Vector3(x, -4f, 2f);
+        go.AddComponent<BoxCollider>().size = new Vector3(1f, 10f, 4f);
+        return go;
+    }
+
+    /// <summary>A finger put on the hero and dragged along the ground to toX, held there.</summary>
+    static void Drag(PlayerHandler hero, float toX, float seconds)
+    {
+        Host.TouchDown(Host.ScreenPoint(hero.transform.position));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(new Vector3(toX, hero.transform.position.y, 2f)));
+        Host.Run(seconds);
+    }
+
+    // ---- J21 the tutorial ----
+
+    [Fact]
+    public void TheFirstGameRunsTheTutorialPageByPageAndEndsWithTheMissingCards()
+    {
+        PlayerPrefs.SetInt("Fulmine", 1);
+        var level = Level.Build("Fulmine", tutorialDone: false);
+        var arrow = Inactive("FrecciaTutorial", level.Tutorial.gameObject);
+        arrow.tag = "Spot";
+        arrow.transform.position = new Vector3(8f, 3f, 0f);
+        arrow.AddComponent<BoxCollider2D>();
+        arrow.AddComponent<TutorialArrow>().tutorial = level.Tutorial;
+        arrow.SetActive(true);
+        Host.Frame();
+
+        Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
+        Assert.True(level.Manager.tutorialOn);
+        Assert.Contains("enabled", Host.Triggers(level.Tutorial.animator));
+        Assert.Contains("Iniziamo l'allenamento", level.Tempus.testo.text);
+
+        Tap(arrow.transform.position);
+        Assert.Contains("tap", Host.Triggers(level.Tutorial.animator));
+        level.Tutorial.fraseTutorial2();
+        Assert.Contains("tieni il dito fermo", level.Tempus.testo.text);
+        level.Tutorial.fraseTutorial3();
+        level.Tutorial.fraseTutorial4();
+        Assert.Contains("cambi eroe", level.Tempus.testo.text);
+        Assert.Contains("change", Host.Triggers(level.Streamer.buttonChanger.GetComponent<Animator>()));
+
+        // the world came from the map's button: the loading image's clip puts it in place
+        foreach (var world in new[] { "Bosco", "Grotta", "Steppa" })
+            Host.AddAsset("World/" + world, World(world));
+        level.Streamer.SendMessage("LoadWord");
+        Host.Run(0.2f);
+        Assert.True(level.Streamer.FromButton);
+        level.Tutorial.endTutorial();
+        Assert.False(level.Manager.tutorialOn);
+        Assert.False(level.Tutorial.gameObject.activeSelf);
+        Assert.Equal("Forza con l’allenamento! Ci sono ancora 11 MeteoCard da scoprire.", level.Tempus.testo.text);
+    }
+
+    [Fact]
+    public void AfterTheFirstGameTheTutorialIsHidden()
+    {
+        var level = Level.Build("Fulmine");
+        Host.Frame();
+        Assert.False(level.Tutorial.gameObject.activeSelf);
+        Assert.False(level.Manager.tutorialOn);
+        Assert.False(level.Tempus.isInTheScene);
+    }
+
+    static GameObject World(string name)
+    {
+        var world = Host.NewPrefab(name);
+        var floor = new GameObject("floor");
+        floor.transform.parent = world.transform;
+        floor.transform.localPosition = new Vector3(0f, -40f, 0f);
+        floor.AddComponent<BoxCollider2D>().size = new Vector2(223f, 1f);
+        return world;
     }
 }

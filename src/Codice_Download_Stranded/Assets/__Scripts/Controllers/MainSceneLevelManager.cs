@@ -65,6 +65,7 @@ public class MainSceneLevelManager : MonoBehaviour
 
         PlayerPrefs.SetInt(GameCommonVariables.SelectedHero, currentPlayer.meteoheroesIndex);
         currentHero = currentPlayer.gameObject;
+        CountMissingCards();
         if (PlayerPrefs.HasKey(GameCommonVariables.SpawnPoint))
         {
             spawnX = PlayerPrefs.GetInt(GameCommonVariables.SpawnPoint);
