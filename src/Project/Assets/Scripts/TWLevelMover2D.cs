@@ -63,6 +63,7 @@ public class TWLevelMover2D : MonoBehaviour
 
     public void MoveToLeftLevel(int movingLevelIndex)
     {
+        UpdateWorldStartX(); // the near end, while moving left
         GameObject movingLevel = currentLevels[movingLevelIndex];
 
         float levelWidth = movingLevel.transform.FindChild("floor").GetComponent<BoxCollider2D>().size.x;
