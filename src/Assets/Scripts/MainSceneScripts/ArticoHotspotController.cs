@@ -9,7 +9,7 @@ public class ArticoHotspotController : ActivableHotspot
     public Masso1Caduta masso1;
     public Masso2Caduta masso2;
     public Masso3Caduta masso3;
-    public Masso1Caduta masso4;
+    public Masso4Caduta masso4;
     public GameObject porta;
     public GameObject massoCaduto1;
     public GameObject massoCaduto2;
