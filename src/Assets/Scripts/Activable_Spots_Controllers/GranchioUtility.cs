@@ -3,7 +3,7 @@ using UnityEngine;
 public class GranchioUtility : MonoBehaviour
 {
 
-    public PaperaController controller;
+    public GranchioController controller;
     void callback()
     {
         controller.UnlockTapAction();

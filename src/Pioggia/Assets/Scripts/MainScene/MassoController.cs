@@ -8,6 +8,10 @@ public class MassoController : ActivableSpot {
 		spotName = this.gameObject.name;
 	}
 
+	void Start() {
+		activePlayer = MainSceneLevelManager.Brain.currentPlayer;
+	}
+
     void Update () {
 		if(!isAnimating && Input.GetButton("Fire1") && !activePlayer.isMoving && activePlayer.mainAction) {
 			touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, this.transform.position.z);
