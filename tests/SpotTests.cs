@@ -19,17 +19,21 @@ public class SpotTests : GameTest
     }
 
     // The scene goes as Unity unloads it: the hero leaves the static events of PlayerHandler.
-    void Unload()
+    void Leave()
     {
         if (level != null && level.Hero)
             level.Hero.gameObject.SetActive(false);
+    }
+
+    void Unload()
+    {
+        Leave();
         Host.Reset();
     }
 
     public override void Dispose()
     {
-        if (level != null && level.Hero)
-            level.Hero.gameObject.SetActive(false);
+        Leave();
         base.Dispose();
     }
 
@@ -83,7 +87,8 @@ public class SpotTests : GameTest
     {
         var level = Build("Fulmine");
         var albero = Spot<AlberoSeccoController>("AlberoSecco");
-        Host.AddAsset("Sounds/SPOT/Albero secco_fulmine-01", new AudioClip { length = 2f });
+        var sound = new AudioClip { length = 2f };
+        Host.AddAsset("Sounds/SPOT/Albero secco_fulmine-01", sound);
 
         PowerOnto(On(albero));
 
@@ -93,8 +98,9 @@ public class SpotTests : GameTest
         Assert.Equal(2, hero.Count(t => t == "Fulmina"));
         Assert.Contains(level.Weather.fulmini, f => f.isPlaying && Mathf.Abs(f.transform.position.x - On(albero).x) < 0.1f);
 
+        // The engine's animation event of the spot's clip plays its sound.
         albero.SendMessage("PlayFulmineSound");
-        Assert.Contains(level.Camera.GetComponents<AudioSource>(), s => s.isPlaying && s.clip != null);
+        Assert.Contains(level.Camera.GetComponents<AudioSource>(), s => s.isPlaying && s.clip == sound);
     }
 
     [Fact]
@@ -117,7 +123,7 @@ public class SpotTests : GameTest
     [Fact]
     public void CrabStaysLockedUntilItsAnimationCallsBackThroughGranchioUtility()
     {
-        Build("Fulmine");
+        var level = Build("Fulmine");
         var granchio = Spot<GranchioController>("Granchio");
         var utility = new GameObject("GranchioAnim").AddComponent<GranchioUtility>();
         utility.controller = granchio;
@@ -132,9 +138,12 @@ public class SpotTests : GameTest
         Host.TouchMove(Host.ScreenPoint(On(granchio)));
         Host.Run(2f);
         Assert.Single(Host.Triggers(granchio.animator));
+        Assert.True(level.Hero.IsTappingSpot);
 
+        // The crab's clip ends: its event calls GranchioUtility.callback.
         utility.SendMessage("callback");
         Assert.True(granchio.controllerAnimator.enabled);
+        Assert.False(level.Hero.IsTappingSpot);
         Host.TouchMove(Host.ScreenPoint(Ground));
         Host.Frame();
         Host.TouchMove(Host.ScreenPoint(On(granchio)));
@@ -168,9 +177,12 @@ public class SpotTests : GameTest
     {
         var level = Build("Fulmine", tutorialDone: false);
         var corvo = Spot<CorvoController>("Corvo");
+        var gabbiano = Spot<GabbianoVolaController>("Gabbiano", 8f);
         PowerOnto(On(corvo));
         Assert.False(level.Hero.mainAction);
-        Assert.Empty(Host.Triggers(corvo.animator));
+        Host.TouchMove(Host.ScreenPoint(On(gabbiano)));
+        Host.Run(1f);
+        Assert.Empty(SpotTriggers(corvo).Concat(SpotTriggers(gabbiano)));
         Release();
 
         Unload();
@@ -214,7 +226,8 @@ public class SpotTests : GameTest
         Assert.Contains("Nuvola", Host.Triggers(level.HeroAnimator));
     }
 
-    // Every spot of the issue with each hero, the power held onto it (the four plain tap spots: a finger held on them).
+    // Every spot of the issue with each hero, once with the power held onto it (the four plain tap spots: a tap), once
+    // with a tap without the power (DoTapAction).
     // The first reaction per hero (Fulmine Pioggia Vento Nuvola Termo Neve): a trigger (or its prefix: "tap" for "tap2")
     // or a bool of the spot's animators; "-" none; "@X" only the hero's trigger X.
     static readonly Dictionary<Type, string> Reactions = new Dictionary<Type, string>
@@ -265,29 +278,33 @@ public class SpotTests : GameTest
         foreach (var entry in Reactions)
         {
             var expected = entry.Value.Split(' ');
-            for (int h = 0; h < Level.Heroes.Length; h++)
+            for (int h = 0; h < 12; h++)
             {
                 Unload();
-                var level = Build(Level.Heroes[h]);
+                var level = Build(Level.Heroes[h % 6]);
                 var spot = Spot(entry.Key, entry.Key.Name);
                 int before = 0;
-                if (tapSpots.Contains(entry.Key))
-                    Hold(On(spot), 2f);
+                if (h >= 6 || tapSpots.Contains(entry.Key))
+                {
+                    // A tap without the power: the finger held on the spot, then lifted.
+                    Hold(On(spot), 0.5f);
+                    Release();
+                }
                 else
                 {
                     Hold(Ground, 1.5f);
                     before = Host.Triggers(level.HeroAnimator).Count;
                     Host.TouchMove(Host.ScreenPoint(On(spot)));
-                    Host.Run(4f);
                 }
+                Host.Run(4f);
                 var animators = spot.GetComponentsInChildren<Animator>();
                 var triggers = SpotTriggers(spot);
-                string e = expected[h];
+                string e = expected[h % 6];
                 bool ok = e == "-" ? triggers.Count == 0
                     : e[0] == '@' ? triggers.Count == 0 && Host.Triggers(level.HeroAnimator).Skip(before).Contains(e.Substring(1))
                     : triggers.Any(t => t.StartsWith(e)) || animators.Any(a => a.GetBool(e));
                 if (!ok || Host.Exceptions.Count > 0)
-                    wrong.Add(entry.Key.Name + " " + Level.Heroes[h] + ": " + string.Join(",", triggers) + " " + string.Join(" ", Host.Exceptions));
+                    wrong.Add(entry.Key.Name + " " + Level.Heroes[h % 6] + (h < 6 ? " power: " : " tap: ") + string.Join(",", triggers) + " " + string.Join(" ", Host.Exceptions));
             }
         }
         Assert.Empty(wrong);
