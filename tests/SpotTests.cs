@@ -18,25 +18,6 @@ public class SpotTests : GameTest
         return level;
     }
 
-    // The scene goes as Unity unloads it: the hero leaves the static events of PlayerHandler.
-    void Leave()
-    {
-        if (level != null && level.Hero)
-            level.Hero.gameObject.SetActive(false);
-    }
-
-    void Unload()
-    {
-        Leave();
-        Host.Reset();
-    }
-
-    public override void Dispose()
-    {
-        Leave();
-        base.Dispose();
-    }
-
     /// <summary>A spot as the scene holds it: tagged "Spot", a BoxCollider2D, an Animator, the script; its other animators as children.</summary>
     static ActivableSpot Spot(Type type, string name, float x = 4f)
     {
@@ -185,7 +166,7 @@ public class SpotTests : GameTest
         Assert.Empty(SpotTriggers(corvo).Concat(SpotTriggers(gabbiano)));
         Release();
 
-        Unload();
+        Host.Reset();
         level = Build("Fulmine");
         corvo = Spot<CorvoController>("Corvo");
         Tap(On(corvo));
@@ -280,7 +261,7 @@ public class SpotTests : GameTest
             var expected = entry.Value.Split(' ');
             for (int h = 0; h < 12; h++)
             {
-                Unload();
+                Host.Reset();
                 var level = Build(Level.Heroes[h % 6]);
                 var spot = Spot(entry.Key, entry.Key.Name);
                 int before = 0;
