@@ -74,6 +74,46 @@ public class ForestSteppeHotspotTests : GameTest
         return forest;
     }
 
+    class Steppe
+    {
+        public SteppaHotspotController Hotspot;
+        public List<RoviController> Brambles = new List<RoviController>();
+        public CorrentiAscensionali Current;
+        public CorrentiAscensionali2 Current2;
+        public Animator Crow;
+        public CardScript Card, TermoCard;
+    }
+
+    /// <summary>The steppe: five brambles, and behind them the two thermal currents, hidden (untagged) until they burn.</summary>
+    static Steppe BuildSteppe()
+    {
+        var steppe = new Steppe();
+        var go = Inactive("HotspotSteppa");
+        steppe.Hotspot = go.AddComponent<SteppaHotspotController>();
+        steppe.Hotspot.rovi = new List<GameObject>();
+        for (int i = 1; i <= 5; i++)
+        {
+            var bramble = Spot<RoviController>("Rovo" + i, new Vector3(8f + 1.5f * (i - 1), -3f, 2f));
+            bramble.hotspot_Steppa = steppe.Hotspot;
+            steppe.Hotspot.rovi.Add(bramble.gameObject);
+            steppe.Brambles.Add(bramble);
+        }
+        steppe.Crow = new GameObject("Corvo").AddComponent<Animator>();
+        steppe.TermoCard = Card("PHTermo", new Vector3(30f, 2f, 2f));
+        steppe.Current = Spot<CorrentiAscensionali>("CorrentiAscensionali", new Vector3(18f, -2f, 2f), false);
+        steppe.Current2 = Spot<CorrentiAscensionali2>("CorrentiAscensionali2", new Vector3(21f, -2f, 2f), false);
+        steppe.Current.Corvo = steppe.Current2.Corvo = steppe.Crow;
+        steppe.Current.card = steppe.Current2.card = steppe.TermoCard;
+        steppe.Current.tag = steppe.Current2.tag = "Untagged";
+        steppe.Current.gameObject.SetActive(true);
+        steppe.Current2.gameObject.SetActive(true);
+        steppe.Hotspot.spotToReveal = new[] { steppe.Current.gameObject, steppe.Current2.gameObject };
+        steppe.Card = Card("Fulmine", new Vector3(26f, 0f, 2f));
+        steppe.Hotspot.card = steppe.Card;
+        go.SetActive(true);
+        return steppe;
+    }
+
     static string Phrase(Level level, string key)
     {
         var table = (Dictionary<string, Dictionary<string, string>>)typeof(TempusHandler)
@@ -93,7 +133,11 @@ public class ForestSteppeHotspotTests : GameTest
         Release();
         Host.Run(0.5f);
         level.Hero.SendMessage("UnlockTapAction");   // the end of his Arretra (or Frenata) clip
-        Host.Run(2f);
+        for (int i = 0; i < 6; i++)
+        {
+            Host.Run(0.5f);
+            level.Hero.SendMessage("StopStepBack");  // the event that ends his stepping back
+        }
     }
 
     static Flames_Controller Lit(Forest forest)
@@ -150,5 +194,42 @@ public class ForestSteppeHotspotTests : GameTest
         Assert.True(forest.Card.animator.GetBool("tap"));
         Host.Run(3f);
         Assert.Equal(Phrase(level, "primacard"), level.Tempus.testo.text);
+    }
+
+    [Fact]
+    public void FulmineBurnsTheBramblesTheHiddenSpotsOpenAndTheCardAppears()
+    {
+        var level = Level.Build("Fulmine", WorldPlace.steppa, -6f);
+        var steppe = BuildSteppe();
+        Host.Frame();
+        Walk(level, 8f);
+        Assert.True(steppe.Hotspot.ObjectIsActive);
+        Assert.True(level.CameraController.isZoomed);
+        Assert.Equal(Phrase(level, "HS_2"), level.Tempus.testo.text);
+
+        foreach (var bramble in steppe.Brambles)
+            for (int tap = 1; tap <= 5; tap++)
+            {
+                Assert.True(bramble.gameObject.activeSelf);
+                Tap(bramble.transform.position);
+                Host.Run(1.1f);
+                Assert.True(bramble.animator.GetBool("BruciaRovo"));
+                bramble.animator.ResetTrigger("BruciaRovo");
+                if (tap < 5)
+                    bramble.SendMessage("UnlockTapAction");   // the end of the BruciaRovo clip
+            }
+
+        Assert.Equal(0, steppe.Hotspot.RoviRimasti);
+        Assert.False(level.Bars[0].animator.GetBool("isOpen"));
+        Assert.False(level.CameraController.isZoomed);
+        Assert.Equal("Spot", steppe.Current.tag);
+        Assert.Equal("Spot", steppe.Current2.tag);
+        Assert.Contains("Fulmina_Yeah", Host.Triggers(level.HeroAnimator));
+        Assert.Equal(Phrase(level, "HS_2_Fulmen_1"), level.Tempus.testo.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("hotspotRovi"));
+        Assert.Equal(1, PlayerPrefs.GetInt("hotspotRoviMappa"));
+        Assert.True(steppe.Card.animator.GetBool("tap"));
+        Host.Run(3f);
+        Assert.False(level.Tempus.isInTheScene);
     }
 }
