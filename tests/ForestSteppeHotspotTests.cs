@@ -232,4 +232,38 @@ public class ForestSteppeHotspotTests : GameTest
         Host.Run(3f);
         Assert.False(level.Tempus.isInTheScene);
     }
+
+    [Theory]
+    [InlineData("bosco", "Fulmine", "Fulmina_Imbarazzato", "HS_1_Fulmen_2")]
+    [InlineData("bosco", "Vento", "Vento_Imbarazzato", "HS_1_Ventum_1")]
+    [InlineData("bosco", "Termo", "Termo_Imbarazzato", "HS_1_Thermo_2")]
+    [InlineData("bosco", "Neve", "Neve_Deluso", "HS_1_Nix_2")]
+    [InlineData("bosco", "Nuvola", "Nuvola_Deluso", "HS_1_Nubes_1")]
+    [InlineData("steppa", "Pioggia", "Pioggia_Imbarazzato", "HS_2_Pluvia_2")]
+    [InlineData("steppa", "Vento", "Vento_Imbarazzato", "HS_2_Ventum_2")]
+    [InlineData("steppa", "Termo", "Termo_Imbarazzato", "HS_2_Thermo_1")]
+    [InlineData("steppa", "Neve", "Neve_Deluso", "HS_2_Nix_2")]
+    [InlineData("steppa", "Nuvola", "Forbici", "HS_2_Nubes_1")]
+    public void AWrongHeroGetsHisOutcomeAndAHintAndTheHotspotStaysUnsolved(string world, string hero, string outcome, string hint)
+    {
+        bool bosco = world == "bosco";
+        var level = Level.Build(hero, bosco ? WorldPlace.bosco : WorldPlace.steppa, -6f);
+        var forest = bosco ? BuildForest() : null;
+        var steppe = bosco ? null : BuildSteppe();
+        Host.Frame();
+        Walk(level, 8f);
+        var spot = bosco ? (ActivableSpot)forest.Flames[0] : steppe.Brambles[0];
+        Hold(spot.transform.position, 0.3f);
+        Release();
+        Host.Run(4f);
+
+        Assert.Contains(outcome, Host.Triggers(level.HeroAnimator));
+        Assert.Equal(Phrase(level, hint), level.Tempus.testo.text);
+        Assert.True(spot.gameObject.activeSelf);
+        Assert.True(bosco ? forest.Hotspot.ObjectIsActive : steppe.Hotspot.ObjectIsActive);
+        Assert.False(PlayerPrefs.HasKey(bosco ? "hotspotBosco" : "hotspotRovi"));
+        Assert.Empty(Host.Triggers((bosco ? forest.Card : steppe.Card).animator));
+        if (bosco && hero != "Neve" && hero != "Nuvola")
+            Assert.True(spot.animator.GetBool("AlzaFiamma"));   // the fire grows
+    }
 }

@@ -138,6 +138,7 @@ public class RoviController : ActivableSpot
             yield return new WaitForSeconds(2.5f);
         }
 
+        activePlayer.IsTappingSpot = false;
         activePlayer.TriggerMainActionStopFromSpot(2);
 
 		hotspot_Steppa.MessagePlayerWithTempus ();
@@ -244,6 +245,7 @@ public class RoviController : ActivableSpot
         }
 
 			yield return new WaitForSeconds (1);
+			MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
 			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (2);
         hotspot_Steppa.MessagePlayerWithTempus();
         CR_Action = false;
@@ -259,6 +261,7 @@ public class RoviController : ActivableSpot
 			yield return new WaitForSeconds (2.5f);
 		}
 
+		activePlayer.IsTappingSpot = false;
 		activePlayer.TriggerMainActionStopFromSpot(2);
 
         hotspot_Steppa.MessagePlayerWithTempus();
