@@ -140,6 +140,14 @@ public class ForestSteppeHotspotTests : GameTest
         }
     }
 
+    static bool Plays(Level level, string clip)
+    {
+        foreach (var source in level.Camera.GetComponents<AudioSource>())
+            if (source.isPlaying && source.clip != null && source.clip.name == clip)
+                return true;
+        return false;
+    }
+
     static Flames_Controller Lit(Forest forest)
     {
         foreach (var flame in forest.Flames)
@@ -265,5 +273,66 @@ public class ForestSteppeHotspotTests : GameTest
         Assert.Empty(Host.Triggers((bosco ? forest.Card : steppe.Card).animator));
         if (bosco && hero != "Neve" && hero != "Nuvola")
             Assert.True(spot.animator.GetBool("AlzaFiamma"));   // the fire grows
+    }
+
+    [Fact]
+    public void WalkingAwayFromTheFireTakesOffTheBarsTempusAndTheHotspotMusic()
+    {
+        Host.AddAsset("Sounds/Mondo", new AudioClip { name = "mondo", length = 60f });
+        Host.AddAsset("Sounds/Hotspot", new AudioClip { name = "hotspot", length = 60f });
+        var level = Level.Build("Pioggia", WorldPlace.bosco, -6f);
+        var forest = BuildForest();
+        Host.Frame();
+        Assert.True(Plays(level, "mondo"));
+        Walk(level, 10f);
+        Assert.True(Plays(level, "hotspot"));
+        Assert.False(Plays(level, "mondo"));
+        Assert.True(level.Tempus.isInTheScene);
+
+        var hero = level.Hero.transform;
+        Host.TouchDown(Host.ScreenPoint(hero.position));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(new Vector3(-10f, hero.position.y, 2f)));
+        for (int i = 0; i < 200 && forest.Hotspot.ObjectIsActive; i++)
+            Host.Frame();
+        Release();
+        Host.Frame();
+
+        Assert.False(forest.Hotspot.ObjectIsActive);
+        Assert.True(hero.position.x < -1f);
+        Assert.False(level.Bars[0].animator.GetBool("isOpen"));
+        Assert.False(level.CameraController.isZoomed);
+        Assert.False(level.Tempus.isInTheScene);
+        Assert.True(Plays(level, "mondo"));
+        Assert.False(Plays(level, "hotspot"));
+        Assert.False(PlayerPrefs.HasKey("hotspotBosco"));
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ASolvedHotspotLoadsSolved(bool bosco)
+    {
+        PlayerPrefs.SetInt(bosco ? "hotspotBosco" : "hotspotRovi", 1);
+        var level = Level.Build(bosco ? "Nuvola" : "Termo", bosco ? WorldPlace.bosco : WorldPlace.steppa, 6f);
+        var forest = bosco ? BuildForest() : null;
+        var steppe = bosco ? null : BuildSteppe();
+        Host.Run(1f);
+
+        Assert.False(level.Hero.isBlockedByHotspot);
+        Assert.False(level.CameraController.isZoomed);
+        Assert.False(level.Tempus.isInTheScene);
+        if (bosco)
+        {
+            Assert.False(forest.Hotspot.gameObject.activeSelf);
+            Assert.True(forest.Post.activeSelf);
+            Assert.False(forest.Flames[0].gameObject.activeSelf);   // no wood was set on fire
+        }
+        else
+        {
+            Assert.False(steppe.Hotspot.gameObject.activeSelf);
+            Assert.Equal("Spot", steppe.Current.tag);
+            Assert.Equal("Spot", steppe.Current2.tag);
+        }
     }
 }
