@@ -6,11 +6,32 @@ using Xunit;
 /// <summary>The hotspots of the forest (the fire, Pioggia) and of the steppe (the brambles, Fulmine), and the spots after them.</summary>
 public class ForestSteppeHotspotTests : GameTest
 {
+    Level level;
+    readonly List<GameObject> scene = new List<GameObject>();
+
+    Level Build(string hero, WorldPlace place, float heroX)
+    {
+        level = Level.Build(hero, place, heroX);
+        return level;
+    }
+
+    // The scene goes away as Unity unloads it: its objects leave the static events (PlayerHandler's, onChangeCharacter).
+    public override void Dispose()
+    {
+        if (level != null)
+            scene.AddRange(new[] { level.Hero.gameObject, level.Weather.gameObject, level.Manager.gameObject });
+        foreach (var go in scene)
+            if (go)
+                go.SetActive(false);
+        base.Dispose();
+    }
+
     // ---------- the objects the scenes hold ----------
 
-    static GameObject SpotObject(string name, Vector3 position, GameObject parent = null)
+    GameObject SpotObject(string name, Vector3 position, GameObject parent = null)
     {
         var go = Inactive(name, parent);
+        scene.Add(go);
         go.tag = "Spot";
         go.transform.position = position;
         go.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 2f);
@@ -18,7 +39,7 @@ public class ForestSteppeHotspotTests : GameTest
         return go;
     }
 
-    static T Spot<T>(string name, Vector3 position, bool active = true) where T : ActivableSpot
+    T Spot<T>(string name, Vector3 position, bool active = true) where T : ActivableSpot
     {
         var go = SpotObject(name, position);
         var spot = go.AddComponent<T>();
@@ -28,7 +49,7 @@ public class ForestSteppeHotspotTests : GameTest
     }
 
     /// <summary>A MeteoCard lying in the world, and the game UI its Start looks up.</summary>
-    static CardScript Card(string key, Vector3 position)
+    CardScript Card(string key, Vector3 position)
     {
         if (GameObject.Find("CanvasGameUI") == null)
         {
@@ -48,11 +69,20 @@ public class ForestSteppeHotspotTests : GameTest
         public BoscoHotspotController Hotspot;
         public List<Flames_Controller> Flames = new List<Flames_Controller>();
         public GameObject Post;
+        public BoscoPostHotspot Rainbow;
+        public BoscoPostFunctionStop RainbowClip;
         public CardScript Card;
     }
 
+    static Animator Child(string name, GameObject parent)
+    {
+        var go = Inactive(name, parent);
+        go.SetActive(true);
+        return go.AddComponent<Animator>();
+    }
+
     /// <summary>The forest on fire: seven flames lit by the hotspot, three more that flames 02, 03 and 06 light.</summary>
-    static Forest BuildForest()
+    Forest BuildForest()
     {
         var forest = new Forest();
         var go = Inactive("HotspotBosco");
@@ -68,6 +98,17 @@ public class ForestSteppeHotspotTests : GameTest
         }
         forest.Post = Inactive("PostHotspotBosco");
         forest.Hotspot.postHotspot = forest.Post;
+        var post = SpotObject("Arcobaleno", new Vector3(16f, 3f, 2f), forest.Post);
+        forest.Rainbow = post.AddComponent<BoscoPostHotspot>();
+        forest.Rainbow.animator = post.AddComponent<Animator>();
+        forest.Rainbow.controllerRainbow = Child("Rainbow", forest.Post);
+        forest.Rainbow.controllerPioggia = Child("PioggiaPH", forest.Post);
+        forest.Rainbow.controllerNuvole = Child("Nuvole", forest.Post);
+        forest.Rainbow.controllerRaggi = Child("Raggi", forest.Post);
+        forest.RainbowClip = forest.Rainbow.controllerRainbow.gameObject.AddComponent<BoscoPostFunctionStop>();
+        forest.RainbowClip.controller = forest.Rainbow;
+        forest.Rainbow.card = Card("PHNuvola", new Vector3(32f, 0f, 2f));
+        post.SetActive(true);
         forest.Card = Card("Pioggia", new Vector3(26f, 0f, 2f));
         forest.Hotspot.card = forest.Card;
         go.SetActive(true);
@@ -85,7 +126,7 @@ public class ForestSteppeHotspotTests : GameTest
     }
 
     /// <summary>The steppe: five brambles, and behind them the two thermal currents, hidden (untagged) until they burn.</summary>
-    static Steppe BuildSteppe()
+    Steppe BuildSteppe()
     {
         var steppe = new Steppe();
         var go = Inactive("HotspotSteppa");
@@ -159,7 +200,7 @@ public class ForestSteppeHotspotTests : GameTest
     [Fact]
     public void PioggiaPutsOutTheForestFireAndTheCardAppears()
     {
-        var level = Level.Build("Pioggia", WorldPlace.bosco, -6f);
+        Build("Pioggia", WorldPlace.bosco, -6f);
         var forest = BuildForest();
         Host.Frame();
         Walk(level, 10f);
@@ -207,7 +248,7 @@ public class ForestSteppeHotspotTests : GameTest
     [Fact]
     public void FulmineBurnsTheBramblesTheHiddenSpotsOpenAndTheCardAppears()
     {
-        var level = Level.Build("Fulmine", WorldPlace.steppa, -6f);
+        Build("Fulmine", WorldPlace.steppa, -6f);
         var steppe = BuildSteppe();
         Host.Frame();
         Walk(level, 8f);
@@ -255,7 +296,7 @@ public class ForestSteppeHotspotTests : GameTest
     public void AWrongHeroGetsHisOutcomeAndAHintAndTheHotspotStaysUnsolved(string world, string hero, string outcome, string hint)
     {
         bool bosco = world == "bosco";
-        var level = Level.Build(hero, bosco ? WorldPlace.bosco : WorldPlace.steppa, -6f);
+        Build(hero, bosco ? WorldPlace.bosco : WorldPlace.steppa, -6f);
         var forest = bosco ? BuildForest() : null;
         var steppe = bosco ? null : BuildSteppe();
         Host.Frame();
@@ -280,7 +321,7 @@ public class ForestSteppeHotspotTests : GameTest
     {
         Host.AddAsset("Sounds/Mondo", new AudioClip { name = "mondo", length = 60f });
         Host.AddAsset("Sounds/Hotspot", new AudioClip { name = "hotspot", length = 60f });
-        var level = Level.Build("Pioggia", WorldPlace.bosco, -6f);
+        Build("Pioggia", WorldPlace.bosco, -6f);
         var forest = BuildForest();
         Host.Frame();
         Assert.True(Plays(level, "mondo"));
@@ -314,7 +355,7 @@ public class ForestSteppeHotspotTests : GameTest
     public void ASolvedHotspotLoadsSolved(bool bosco)
     {
         PlayerPrefs.SetInt(bosco ? "hotspotBosco" : "hotspotRovi", 1);
-        var level = Level.Build(bosco ? "Nuvola" : "Termo", bosco ? WorldPlace.bosco : WorldPlace.steppa, 6f);
+        Build(bosco ? "Nuvola" : "Termo", bosco ? WorldPlace.bosco : WorldPlace.steppa, 6f);
         var forest = bosco ? BuildForest() : null;
         var steppe = bosco ? null : BuildSteppe();
         Host.Run(1f);
@@ -334,5 +375,76 @@ public class ForestSteppeHotspotTests : GameTest
             Assert.Equal("Spot", steppe.Current.tag);
             Assert.Equal("Spot", steppe.Current2.tag);
         }
+    }
+
+    [Fact]
+    public void AfterTheFireNuvolaMakesTheRainbowAndHerCardAppears()
+    {
+        PlayerPrefs.SetInt("hotspotBosco", 1);
+        Build("Nuvola", WorldPlace.bosco, 6f);
+        var forest = BuildForest();
+        Host.Frame();
+        var rainbow = forest.Rainbow.transform.position;
+        Tap(rainbow);
+        Host.Run(0.5f);
+        Assert.True(forest.Rainbow.controllerRainbow.GetBool("rainbow"));
+        Assert.True(forest.Rainbow.controllerPioggia.GetBool("pioggia_stop"));
+        Assert.True(forest.Rainbow.controllerNuvole.GetBool("Nuvola"));
+        Assert.True(forest.Rainbow.controllerRaggi.GetBool("raggi"));
+        Assert.Contains("Nuvola_Yeah", Host.Triggers(level.HeroAnimator));
+        Assert.True(forest.Rainbow.card.animator.GetBool("tap"));
+
+        Tap(rainbow);                                  // the rainbow is still showing: nothing new
+        Assert.Single(Host.Triggers(forest.Rainbow.controllerRainbow));
+        forest.RainbowClip.SendMessage("callback");   // the end of the rainbow clip
+        level.Hero.SendMessage("UnlockTapAction");    // the end of Nuvola_Yeah
+        Tap(rainbow);
+        Assert.Equal(2, Host.Triggers(forest.Rainbow.controllerRainbow).Count);
+    }
+
+    [Theory]
+    [InlineData("Termo")]
+    [InlineData("Fulmine")]
+    public void AfterTheBramblesTermoMakesTheCrowRiseOnTheThermalCurrents(string hero)
+    {
+        PlayerPrefs.SetInt("hotspotRovi", 1);
+        Build(hero, WorldPlace.steppa, 10f);
+        var steppe = BuildSteppe();
+        Host.Frame();
+        Tap(steppe.Current.transform.position);
+        Host.Run(4.5f);
+
+        bool termo = hero == "Termo";
+        Assert.Equal(termo, steppe.Crow.GetBool("vola"));
+        Assert.Equal(termo, steppe.Crow.GetBool("action1"));
+        Assert.Equal(termo, steppe.Current.animator.GetBool("termo"));
+        Assert.Contains(termo ? "Termo_Yeah" : "Fulmina_Deluso", Host.Triggers(level.HeroAnimator));
+        Assert.Equal(termo, steppe.TermoCard.animator.GetBool("tap"));
+        if (!termo)
+            return;
+
+        steppe.Current.SendMessage("UnlockTapAction");   // the end of the current's clip
+        level.Hero.SendMessage("UnlockTapAction");       // the end of Termo_Yeah
+        Tap(steppe.Current2.transform.position);
+        Host.Run(4.5f);
+        Assert.True(steppe.Current2.animator.GetBool("termo"));
+        Assert.False(steppe.Crow.GetBool("action2"));    // the crow is already up
+    }
+
+    [Fact]
+    public void TheThermalCurrentDoesNothingBeforeTheBramblesAreGone()
+    {
+        Build("Termo", WorldPlace.steppa, -6f);
+        var steppe = BuildSteppe();
+        Host.Frame();
+        Hold(steppe.Current.transform.position, 1f);
+        Release();
+        Host.Run(4f);
+
+        Assert.False(steppe.Hotspot.ObjectIsActive);
+        Assert.Contains("Termo_Hot", Host.Triggers(level.HeroAnimator));   // his power fell on the ground
+        Assert.False(steppe.Crow.GetBool("vola"));
+        Assert.Empty(Host.Triggers(steppe.Current.animator));
+        Assert.Empty(Host.Triggers(steppe.TermoCard.animator));
     }
 }
