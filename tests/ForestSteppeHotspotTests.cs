@@ -81,7 +81,8 @@ public class ForestSteppeHotspotTests : GameTest
         return go.AddComponent<Animator>();
     }
 
-    /// <summary>The forest on fire: seven flames lit by the hotspot, three more that flames 02, 03 and 06 light.</summary>
+    /// <summary>The forest on fire: seven flames lit by the hotspot, three more that flames 02, 03 and 06 light.
+    /// They burn on the rear ground (z 4), where Pioggia's rain lands for a touch on the ground.</summary>
     Forest BuildForest()
     {
         var forest = new Forest();
@@ -171,6 +172,7 @@ public class ForestSteppeHotspotTests : GameTest
         Host.TouchMove(Host.ScreenPoint(new Vector3(x, hero.position.y, 2f)));
         for (int i = 1; i <= 300 && !level.Hero.isBlockedByHotspot && Mathf.Abs(hero.position.x - x) > 0.5f; i++)
             Host.Frame();
+        Assert.True(level.Hero.isBlockedByHotspot);   // the hotspot stops him
         Release();
         Host.Run(0.5f);
         level.Hero.SendMessage("UnlockTapAction");   // the end of his Arretra (or Frenata) clip
@@ -197,9 +199,13 @@ public class ForestSteppeHotspotTests : GameTest
         return null;
     }
 
-    [Fact]
-    public void PioggiaPutsOutTheForestFireAndTheCardAppears()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void PioggiaPutsOutTheForestFireAndTheCardAppears(bool cardCollected)
     {
+        if (cardCollected)
+            PlayerPrefs.SetInt("Pioggia", 1);
         Build("Pioggia", WorldPlace.bosco, -6f);
         var forest = BuildForest();
         Host.Frame();
@@ -240,9 +246,9 @@ public class ForestSteppeHotspotTests : GameTest
         Assert.False(level.Bars[1].animator.GetBool("isOpen"));
         Assert.False(level.CameraController.isZoomed);
         Assert.True(forest.Post.activeSelf);
-        Assert.True(forest.Card.animator.GetBool("tap"));
+        Assert.Equal(!cardCollected, forest.Card.animator.GetBool("tap"));
         Host.Run(3f);
-        Assert.Equal(Phrase(level, "primacard"), level.Tempus.testo.text);
+        Assert.Equal(Phrase(level, cardCollected ? "HS_1_Pluvia_1" : "primacard"), level.Tempus.testo.text);
     }
 
     [Fact]
@@ -263,6 +269,7 @@ public class ForestSteppeHotspotTests : GameTest
                 Tap(bramble.transform.position);
                 Host.Run(1.1f);
                 Assert.True(bramble.animator.GetBool("BruciaRovo"));
+                Assert.True(level.Weather.fulmini[0].isPlaying || level.Weather.fulmini[1].isPlaying);
                 bramble.animator.ResetTrigger("BruciaRovo");
                 if (tap < 5)
                     bramble.SendMessage("UnlockTapAction");   // the end of the BruciaRovo clip
