@@ -7,7 +7,6 @@ using Xunit;
 public class ForestSteppeHotspotTests : GameTest
 {
     Level level;
-    readonly List<GameObject> scene = new List<GameObject>();
 
     Level Build(string hero, WorldPlace place, float heroX)
     {
@@ -15,23 +14,11 @@ public class ForestSteppeHotspotTests : GameTest
         return level;
     }
 
-    // The scene goes away as Unity unloads it: its objects leave the static events (PlayerHandler's, onChangeCharacter).
-    public override void Dispose()
-    {
-        if (level != null)
-            scene.AddRange(new[] { level.Hero.gameObject, level.Weather.gameObject, level.Manager.gameObject });
-        foreach (var go in scene)
-            if (go)
-                go.SetActive(false);
-        base.Dispose();
-    }
-
     // ---------- the objects the scenes hold ----------
 
     GameObject SpotObject(string name, Vector3 position, GameObject parent = null)
     {
         var go = Inactive(name, parent);
-        scene.Add(go);
         go.tag = "Spot";
         go.transform.position = position;
         go.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 2f);
