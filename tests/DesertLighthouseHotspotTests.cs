@@ -1,0 +1,248 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The desert's hotspot (the sun's rays, shaded by Nuvola's clouds), the lighthouse's fog (blown by Vento)
+/// and the sea's spots after it (the storm, the fulgurite).</summary>
+public class DesertLighthouseHotspotTests : GameTest
+{
+    // ---- the desert: six rays (x 10..17.5, in the sky), each with its cloud target (y 0, in front of them) ----
+
+    class Desert
+    {
+        public Deserto_Hotspot Hotspot;
+        public DesertoTapDetect[] Rays = new DesertoTapDetect[6];
+        public DesertoController[] Targets = new DesertoController[6];
+        public GameObject[] Shades = new GameObject[6];
+        public CardScript Card;
+    }
+
+    static Desert BuildDesert(Level level)
+    {
+        level.Manager.isDeserto = true;
+        var desert = new Desert();
+        desert.Card = Card("CartaNuvola", GameCommonVariables.CardNuvola, new Vector3(-40f, 0f, 4f));
+        var hotspot = Inactive("Deserto_Hotspot");
+        desert.Hotspot = hotspot.AddComponent<Deserto_Hotspot>();
+        desert.Hotspot.raggi = new List<GameObject>();
+        desert.Hotspot.card = desert.Card;
+        for (int i = 0; i < 6; i++)
+        {
+            var ray = Spot("Raggio" + i, new Vector3(10f + 1.5f * i, 5f, 4f), new Vector2(1f, 6f));
+            var otherCollider = ray.AddComponent<BoxCollider>();
+            otherCollider.size = new Vector3(1f, 6f, 1f);
+            desert.Rays[i] = ray.AddComponent<DesertoTapDetect>();
+            desert.Rays[i].animator = ray.AddComponent<Animator>();
+            desert.Rays[i].deserto = desert.Hotspot;
+            desert.Hotspot.raggi.Add(ray);
+
+            desert.Shades[i] = Inactive("NuvolaFissa" + i);
+            var target = Inactive("BersaglioNuvola" + i);
+            target.transform.position = new Vector3(-8f + 4f * i, 0f, 0f);
+            var controller = target.AddComponent<DesertoController>();
+            controller.myCollider = target.AddComponent<BoxCollider>();
+            controller.myCollider.size = new Vector3(2f, 2f, 1f);
+            controller.otherCollider = otherCollider;
+            controller.deserto = desert.Hotspot;
+            controller.nuvola = desert.Shades[i];
+            controller.raysAnimator = desert.Rays[i];
+            controller.triggerText = "ombra" + i;
+            desert.Targets[i] = controller;
+        }
+        foreach (var ray in desert.Rays)
+            ray.gameObject.SetActive(true);
+        foreach (var target in desert.Targets)
+            target.gameObject.SetActive(true);
+        hotspot.SetActive(true);
+        return desert;
+    }
+
+    // ---- the lighthouse: two fog panels, each with its fog picture; the post-hotspot (the storm) and the fulgurite ----
+
+    class Lighthouse
+    {
+        public Nebbia_Hotspot Hotspot;
+        public NebbiaPic[] Fog = new NebbiaPic[2];
+        public NebbiaPanelloPic[] Panels = new NebbiaPanelloPic[2];
+        public TriggerPostHotspotMare Storm;
+        public FolgoriteController Fulgurite;
+        public CardScript VentoCard, StormCard, FulguriteCard;
+    }
+
+    static Lighthouse BuildLighthouse(Level level)
+    {
+        var house = new Lighthouse();
+        house.VentoCard = Card("CartaVento", GameCommonVariables.CardVento, new Vector3(-40f, 0f, 4f));
+        house.StormCard = Card("CartaPHPioggia", GameCommonVariables.CardPHpioggia, new Vector3(-44f, 0f, 4f));
+        house.FulguriteCard = Card("CartaPHFulmine", GameCommonVariables.CardPHfulmine, new Vector3(-48f, 0f, 4f));
+
+        var storm = Spot("Tempesta", new Vector3(6f, 1f, 4f), new Vector2(4f, 4f));
+        house.Storm = storm.AddComponent<TriggerPostHotspotMare>();
+        house.Storm.animator = storm.AddComponent<Animator>();
+        house.Storm.card = house.StormCard;
+        house.Storm.card2 = house.VentoCard;
+        var fulgurite = Spot("Folgorite", new Vector3(-6f, -1f, 4f), new Vector2(3f, 3f));
+        fulgurite.transform.parent = storm.transform;
+        fulgurite.SetActive(true);
+        house.Fulgurite = fulgurite.AddComponent<FolgoriteController>();
+        house.Fulgurite.animator = fulgurite.AddComponent<Animator>();
+        house.Fulgurite.card = house.FulguriteCard;
+
+        var hotspot = Inactive("Nebbia_Hotspot");
+        hotspot.transform.position = new Vector3(16f, 0f, 4f);
+        house.Hotspot = hotspot.AddComponent<Nebbia_Hotspot>();
+        house.Hotspot.animator = hotspot.AddComponent<Animator>();
+        house.Hotspot.card = house.VentoCard;
+        house.Hotspot.postHotspot = storm;
+        for (int i = 0; i < 2; i++)
+        {
+            var panel = Inactive("PannelloNebbia" + i);
+            panel.transform.position = new Vector3(8f + 4f * i, 2f, 4f);
+            house.Panels[i] = panel.AddComponent<NebbiaPanelloPic>();
+            house.Panels[i].Pannello = panel.AddComponent<Animator>();
+            house.Panels[i].nebbia = house.Hotspot;
+            var fog = Spot("Nebbia" + i, panel.transform.position, new Vector2(3f, 4f));
+            fog.transform.parent = panel.transform;
+            fog.SetActive(true);
+            house.Fog[i] = fog.AddComponent<NebbiaPic>();
+            house.Fog[i].animator = fog.AddComponent<Animator>();
+            house.Fog[i].PannelloNebbia = house.Panels[i].Pannello;
+            house.Fog[i].nebbia = house.Hotspot;
+        }
+        house.Hotspot.nebbia = house.Panels;
+        foreach (var panel in house.Panels)
+            panel.gameObject.SetActive(true);
+        hotspot.SetActive(true);
+        return house;
+    }
+
+    /// <summary>A tappable object as the scenes hold them: inactive until set up, tag "Spot", a 2D box.</summary>
+    static GameObject Spot(string name, Vector3 position, Vector2 size)
+    {
+        var go = Inactive(name);
+        go.tag = "Spot";
+        go.transform.position = position;
+        go.AddComponent<BoxCollider2D>().size = size;
+        return go;
+    }
+
+    /// <summary>A MeteoCard lying in the world, with the game UI's card view it opens.</summary>
+    static CardScript Card(string name, string power, Vector3 position)
+    {
+        if (GameObject.Find("CanvasGameUI") == null)
+        {
+            var canvas = new GameObject("CanvasGameUI");
+            var view = Inactive("CardsView", canvas);
+            view.AddComponent<Animator>();
+            Inactive("C_Card", view).AddComponent<Animator>();
+        }
+        var go = Spot(name, position, new Vector2(2f, 3f));
+        var card = go.AddComponent<CardScript>();
+        card.animator = go.AddComponent<Animator>();
+        card.TriggerPotere = power;
+        go.SetActive(true);
+        return card;
+    }
+
+    static Level World(string hero)
+    {
+        var level = Level.Build(hero, WorldPlace.mare, -2f);
+        level.CameraController.target = level.Hero.transform;
+        return level;
+    }
+
+    /// <summary>The player drags the hero to the right until the hotspot stops him. The engine ends his "Arretra"
+    /// clip (UnlockTapAction); the hotspot steps him back out of its reach, and the step back ends (StopStepBack).</summary>
+    static void Approach(Level level)
+    {
+        var hero = level.Hero;
+        Host.TouchDown(Host.ScreenPoint(hero.transform.position));
+        Host.Frame();
+        for (int i = 0; i < 300 && !hero.isBlockedByHotspot; i++)
+        {
+            Host.TouchMove(Host.ScreenPoint(hero.transform.position + new Vector3(2f, 0f, 0f)));
+            Host.Frame();
+        }
+        Assert.True(hero.isBlockedByHotspot);
+        Release();
+        hero.SendMessage("UnlockTapAction");
+        Host.Run(1f);
+        hero.SendMessage("StopStepBack");
+        Host.Run(2f);
+    }
+
+    static bool Said(Level level, string key)
+    {
+        string shown = level.Tempus.testo.text;
+        level.Tempus.callByDictionary(PlayerPrefs.GetString("Lingua"), key, false, 0f);
+        return level.Tempus.balloon.activeSelf && shown == level.Tempus.testo.text;
+    }
+
+    static bool Triggered(Animator animator, string trigger)
+    {
+        return Host.Triggers(animator).Contains(trigger);
+    }
+
+    /// <summary>Nuvola taps a ray: after her action clip a cloud is in the sky; the clip's end unlocks her.</summary>
+    static GameObject MakeCloud(Level level, DesertoTapDetect ray)
+    {
+        int clouds = level.Weather.nuvolaPower.Count;
+        Tap(ray.transform.position);
+        Host.Run(1.5f);
+        Assert.Equal(clouds + 1, level.Weather.nuvolaPower.Count);
+        level.Hero.SendMessage("UnlockTapAction");
+        return level.Weather.nuvolaPower.Last();
+    }
+
+    /// <summary>A finger on the cloud drags it high over the world point "to", then down onto it, and lifts.</summary>
+    static void DragCloud(GameObject cloud, Vector3 to)
+    {
+        Vector2 start = Host.ScreenPoint(cloud.transform.position);
+        Vector3 offset = UsefulFunction.GetWorldPositionOnPlane(start, 2f) - cloud.transform.position;
+        Host.TouchDown(start);
+        Host.Frame();
+        foreach (var point in new[] { new Vector3(to.x, 6f, to.z), to })
+        {
+            Host.TouchMove(Host.ScreenPoint(point + offset));
+            for (int i = 0; i < 120 && cloud && (cloud.transform.position - point).magnitude > 0.2f; i++)
+                Host.Frame();
+        }
+        Host.Frame();
+        Release();
+    }
+
+    [Fact]
+    public void NuvolasSixCloudsShadeTheDesertsRaysAndTheNuvolaCardAppears()
+    {
+        var level = World("Nuvola");
+        var desert = BuildDesert(level);
+        Approach(level);
+        Assert.True(desert.Hotspot.ObjectIsActive);
+        Assert.True(level.CameraController.isZoomed);
+        Assert.True(level.Bars.All(b => b.animator.GetBool("isOpen")));
+        Assert.True(Said(level, "HS_3"));
+
+        for (int i = 0; i < 6; i++)
+        {
+            var cloud = MakeCloud(level, desert.Rays[i]);
+            DragCloud(cloud, desert.Targets[i].transform.position);
+            Host.Run(0.5f);
+            Assert.False(cloud);
+            Assert.True(desert.Rays[i].isFixed);
+            Assert.True(desert.Shades[i].activeSelf);
+            Assert.True(Triggered(desert.Rays[i].animator, "ombra" + i));
+            Assert.Equal("ombra" + i, PlayerPrefs.GetString("Raggio" + i));
+            Assert.Equal(i + 1, desert.Hotspot.NuvoleFixed);
+            Host.Run(1f);
+        }
+
+        Assert.Equal(1, PlayerPrefs.GetInt("hotspotDeserto"));
+        Assert.Equal(1, PlayerPrefs.GetInt("hotspotDesertoMappa"));
+        Assert.True(Triggered(level.HeroAnimator, GameCommonVariables.Nuvola_yeah));
+        Assert.True(Triggered(desert.Card.animator, "tap"));
+        Assert.False(desert.Hotspot.ObjectIsActive);
+        Assert.False(level.CameraController.isZoomed);
+        Assert.True(Said(level, "HS_3_Nubes_1"));
+    }
+}
