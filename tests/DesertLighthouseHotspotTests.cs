@@ -245,4 +245,109 @@ public class DesertLighthouseHotspotTests : GameTest
         Assert.False(level.CameraController.isZoomed);
         Assert.True(Said(level, "HS_3_Nubes_1"));
     }
+
+    /// <summary>Vento holds his finger on a fog: he blows until the panel's count passes 30. The engine ends each
+    /// "vento" clip of the fog (UnlockTapAction) and the panel's "conteggia" clip (UnlockTapAction). He lifts the
+    /// finger, his clip back to the base pose ends, and the panel's "distruggi" clip ends (DistruggiNebbia).</summary>
+    static void BlowAway(Level level, NebbiaPic fog, NebbiaPanelloPic panel)
+    {
+        Hold(fog.transform.position, 0f);
+        for (int blow = 0; blow < 31; blow++)
+        {
+            Assert.False(panel.Pannello.GetBool("distruggi"));
+            for (int i = 0; i < 60 && !fog.IsAnimating; i++)
+                Host.Frame();
+            Assert.True(fog.IsAnimating);
+            fog.UnlockTapAction();
+            panel.UnlockTapAction();
+        }
+        Assert.True(panel.Pannello.GetBool("distruggi"));
+        Assert.Equal(31, Host.Triggers(fog.animator).Count(t => t == "vento"));
+        Assert.Equal(31, Host.Triggers(panel.Pannello).Count(t => t == "conteggia"));
+        Release();
+        Host.Run(1f);
+        level.Hero.SendMessage("UnlockTapAction");
+        panel.DistruggiNebbia();
+        Host.Frame();
+    }
+
+    [Fact]
+    public void VentoBlowsTheFogAwayFromTheLighthouseAndTheVentoCardAppears()
+    {
+        var level = World("Vento");
+        var house = BuildLighthouse(level);
+        Assert.False(house.Storm.gameObject.activeSelf);
+        Approach(level);
+        Assert.True(house.Hotspot.ObjectIsActive);
+        Assert.True(level.CameraController.isZoomed);
+        Assert.True(Said(level, "HS_4"));
+
+        BlowAway(level, house.Fog[0], house.Panels[0]);
+        Assert.False(house.Panels[0]);
+        Assert.True(house.Hotspot.ObjectIsActive);
+        Assert.False(PlayerPrefs.HasKey("hotspotFaro"));
+
+        BlowAway(level, house.Fog[1], house.Panels[1]);
+        Host.Run(0.5f);
+        Assert.True(Triggered(level.HeroAnimator, GameCommonVariables.Vento_yeah));
+        Assert.Equal(1, PlayerPrefs.GetInt("hotspotFaro"));
+        Assert.Equal(1, PlayerPrefs.GetInt("hotspotFaroMappa"));
+        Assert.True(house.Storm.gameObject.activeSelf);
+        Assert.False(house.Hotspot.gameObject.activeSelf);
+        Assert.True(Triggered(house.VentoCard.animator, "tap"));
+        Assert.False(level.CameraController.isZoomed);
+        Assert.Null(level.Weather.ventoPower);
+        Assert.True(Said(level, "HS_4_Ventum_1"));
+    }
+
+    [Fact]
+    public void ACloudDroppedAwayFromTheTargetsFixesNothingAndFadesAway()
+    {
+        var level = World("Nuvola");
+        var desert = BuildDesert(level);
+        Approach(level);
+        var cloud = MakeCloud(level, desert.Rays[0]);
+        DragCloud(cloud, new Vector3(-6f, 4f, 0f));
+        Host.Run(2f);
+        Assert.True(cloud);
+        Assert.Equal(0, desert.Hotspot.NuvoleFixed);
+        Assert.DoesNotContain(desert.Rays, r => r.isFixed);
+        Assert.DoesNotContain(desert.Shades, s => s.activeSelf);
+        Assert.False(PlayerPrefs.HasKey("Raggio0"));
+        Assert.False(level.Hero.draggingCloud);
+
+        Host.Run(8f);
+        Assert.False(cloud);
+        Assert.Empty(level.Weather.nuvolaPower);
+        Assert.True(desert.Hotspot.ObjectIsActive);
+        Assert.False(PlayerPrefs.HasKey("hotspotDeserto"));
+    }
+
+    [Fact]
+    public void ASolvedDesertLoadsSolvedWithEachRayInItsSavedState()
+    {
+        PlayerPrefs.SetInt("hotspotDeserto", 1);
+        for (int i = 0; i < 5; i++)
+            PlayerPrefs.SetString("Raggio" + i, "ombra" + i);
+        var level = World("Nuvola");
+        var desert = BuildDesert(level);
+        Host.Frame();
+
+        for (int i = 0; i < 6; i++)
+        {
+            Assert.True(desert.Rays[i].isFixed);
+            Assert.False(desert.Rays[i].GetComponent<BoxCollider2D>().enabled);
+            Assert.Equal(new[] { i < 5 ? "ombra" + i : "step1" }, Host.Triggers(desert.Rays[i].animator));
+            Assert.True(desert.Shades[i].activeSelf);
+        }
+
+        Hold(level.Hero.transform.position, 0f);
+        Host.TouchMove(Host.ScreenPoint(level.Hero.transform.position + new Vector3(12f, 0f, 0f)));
+        Host.Run(4f);
+        Release();
+        Assert.False(desert.Hotspot.ObjectIsActive);
+        Assert.False(level.Hero.isBlockedByHotspot);
+        Assert.True(level.Hero.transform.position.x > 4f);
+        Assert.False(level.CameraController.isZoomed);
+    }
 }
