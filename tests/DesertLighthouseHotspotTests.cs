@@ -350,4 +350,87 @@ public class DesertLighthouseHotspotTests : GameTest
         Assert.True(level.Hero.transform.position.x > 4f);
         Assert.False(level.CameraController.isZoomed);
     }
+
+    /// <summary>After the fog: the lighthouse scene loads solved, and the hero holds a finger on a sea spot.</summary>
+    static Lighthouse SolvedLighthouse(string hero, out Level level)
+    {
+        PlayerPrefs.SetInt("hotspotFaro", 1);
+        level = World(hero);
+        var house = BuildLighthouse(level);
+        Host.Frame();
+        Assert.True(house.Storm.gameObject.activeSelf);
+        Assert.False(house.Hotspot.gameObject.activeSelf);
+        return house;
+    }
+
+    [Fact]
+    public void PioggiaRaisesTheStormAndThePHPioggiaCardAppearsTwentySecondsLater()
+    {
+        Level level;
+        var house = SolvedLighthouse("Pioggia", out level);
+        Hold(house.Storm.transform.position, 3f);
+        Release();
+        Assert.True(Triggered(house.Storm.animator, "active"));
+        Assert.True(Triggered(level.HeroAnimator, GameCommonVariables.Pioggia_yeah));
+        Assert.False(Triggered(house.StormCard.animator, "tap"));
+
+        Host.Run(19f);
+        Assert.False(Triggered(house.StormCard.animator, "tap"));
+        Host.Run(1f);
+        Assert.True(Triggered(house.StormCard.animator, "tap"));
+        Assert.False(Triggered(house.VentoCard.animator, "tap"));
+    }
+
+    [Fact]
+    public void FulmineMakesTheFulguriteAndThePHFulmineCardAppears()
+    {
+        Level level;
+        var house = SolvedLighthouse("Fulmine", out level);
+        Hold(house.Fulgurite.transform.position, 1f);
+        Release();
+        Assert.True(Triggered(house.Fulgurite.animator, "fulmine"));
+        Assert.True(Triggered(level.HeroAnimator, GameCommonVariables.Fulmine_yeah));
+        Assert.True(Triggered(house.FulguriteCard.animator, "tap"));
+        Assert.False(Triggered(house.Storm.animator, "active"));
+    }
+
+    [Theory]
+    [InlineData("desert", "Fulmine", "HS_3_Fulmen_2", "Fulmina_Deluso")]
+    [InlineData("desert", "Pioggia", "HS_3_Pluvia_1", "Pioggia_Deluso")]
+    [InlineData("desert", "Vento", "HS_3_Ventum_2", "Vento_Deluso")]
+    [InlineData("desert", "Termo", "HS_3_Thermo_1", "Termo_Deluso")]
+    [InlineData("desert", "Neve", "HS_3_Nix_1", "Neve_Deluso")]
+    [InlineData("lighthouse", "Fulmine", "HS_4_Fulmen_2", "Fulmina_Deluso")]
+    [InlineData("lighthouse", "Pioggia", "HS_4_Pluvia_1", "Pioggia_Deluso")]
+    [InlineData("lighthouse", "Nuvola", "HS_4_Nubes_1", "Nuvola_Deluso")]
+    [InlineData("lighthouse", "Termo", "HS_4_Thermo_2", "Termo_Deluso")]
+    [InlineData("lighthouse", "Neve", "HS_4_Nix_1", "Neve_Deluso")]
+    public void AnotherHeroFailsWithHisOwnOutcomeAndTempusGivesTheHint(string place, string hero, string hint, string outcome)
+    {
+        var level = World(hero);
+        Desert desert = null;
+        Lighthouse house = null;
+        if (place == "desert")
+            desert = BuildDesert(level);
+        else
+            house = BuildLighthouse(level);
+        Approach(level);
+        Tap(desert != null ? desert.Rays[0].transform.position : house.Fog[0].transform.position);
+        Host.Run(5f);
+
+        Assert.True(Triggered(level.HeroAnimator, outcome));
+        Assert.True(Said(level, hint));
+        Assert.False(PlayerPrefs.HasKey(desert != null ? "hotspotDeserto" : "hotspotFaro"));
+        if (desert != null)
+        {
+            Assert.False(desert.Rays[0].isFixed);
+            Assert.True(desert.Hotspot.ObjectIsActive);
+        }
+        else
+        {
+            Assert.Equal(hero == "Fulmine", Triggered(house.Hotspot.animator, "fulmine"));
+            Assert.Empty(Host.Triggers(house.Fog[0].PannelloNebbia));
+            Assert.True(house.Hotspot.ObjectIsActive);
+        }
+    }
 }
