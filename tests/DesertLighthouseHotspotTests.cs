@@ -145,8 +145,13 @@ public class DesertLighthouseHotspotTests : GameTest
         return card;
     }
 
+    static readonly AudioClip WorldMusic = new AudioClip { name = "mondo", length = 600f };
+    static readonly AudioClip HotspotMusic = new AudioClip { name = "hotspot", length = 600f };
+
     static Level World(string hero)
     {
+        Host.AddAsset("Sounds/Mondo", WorldMusic);
+        Host.AddAsset("Sounds/Hotspot", HotspotMusic);
         var level = Level.Build(hero, WorldPlace.mare, -2f);
         level.CameraController.target = level.Hero.transform;
         return level;
@@ -170,6 +175,12 @@ public class DesertLighthouseHotspotTests : GameTest
         Host.Run(1f);
         hero.SendMessage("StopStepBack");
         Host.Run(2f);
+    }
+
+    static AudioClip Music(Level level)
+    {
+        var playing = level.Camera.GetComponents<AudioSource>().Where(a => a.isPlaying && (a.clip == WorldMusic || a.clip == HotspotMusic));
+        return playing.Single().clip;
     }
 
     static bool Said(Level level, string key)
@@ -217,9 +228,12 @@ public class DesertLighthouseHotspotTests : GameTest
     {
         var level = World("Nuvola");
         var desert = BuildDesert(level);
+        Host.Frame();
+        Assert.Same(WorldMusic, Music(level));
         Approach(level);
         Assert.True(desert.Hotspot.ObjectIsActive);
         Assert.True(level.CameraController.isZoomed);
+        Assert.Same(HotspotMusic, Music(level));
         Assert.True(level.Bars.All(b => b.animator.GetBool("isOpen")));
         Assert.True(Said(level, "HS_3"));
 
@@ -243,6 +257,7 @@ public class DesertLighthouseHotspotTests : GameTest
         Assert.True(Triggered(desert.Card.animator, "tap"));
         Assert.False(desert.Hotspot.ObjectIsActive);
         Assert.False(level.CameraController.isZoomed);
+        Assert.Same(WorldMusic, Music(level));
         Assert.True(Said(level, "HS_3_Nubes_1"));
     }
 
@@ -280,6 +295,7 @@ public class DesertLighthouseHotspotTests : GameTest
         Approach(level);
         Assert.True(house.Hotspot.ObjectIsActive);
         Assert.True(level.CameraController.isZoomed);
+        Assert.Same(HotspotMusic, Music(level));
         Assert.True(Said(level, "HS_4"));
 
         BlowAway(level, house.Fog[0], house.Panels[0]);
@@ -297,6 +313,7 @@ public class DesertLighthouseHotspotTests : GameTest
         Assert.True(Triggered(house.VentoCard.animator, "tap"));
         Assert.False(level.CameraController.isZoomed);
         Assert.Null(level.Weather.ventoPower);
+        Assert.Same(WorldMusic, Music(level));
         Assert.True(Said(level, "HS_4_Ventum_1"));
     }
 
