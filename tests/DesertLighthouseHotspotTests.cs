@@ -22,7 +22,7 @@ public class DesertLighthouseHotspotTests : GameTest
     {
         level.Manager.isDeserto = true;
         var desert = new Desert();
-        desert.Card = Card("CartaNuvola", GameCommonVariables.CardNuvola, new Vector3(-40f, 0f, 4f));
+        desert.Card = Card(GameCommonVariables.CardNuvola, new Vector3(-40f, 0f, 4f));
         var hotspot = Inactive("Deserto_Hotspot");
         desert.Hotspot = hotspot.AddComponent<Deserto_Hotspot>();
         desert.Hotspot.raggi = new List<GameObject>();
@@ -73,9 +73,9 @@ public class DesertLighthouseHotspotTests : GameTest
     static Lighthouse BuildLighthouse(Level level)
     {
         var house = new Lighthouse();
-        house.VentoCard = Card("CartaVento", GameCommonVariables.CardVento, new Vector3(-40f, 0f, 4f));
-        house.StormCard = Card("CartaPHPioggia", GameCommonVariables.CardPHpioggia, new Vector3(-44f, 0f, 4f));
-        house.FulguriteCard = Card("CartaPHFulmine", GameCommonVariables.CardPHfulmine, new Vector3(-48f, 0f, 4f));
+        house.VentoCard = Card(GameCommonVariables.CardVento, new Vector3(-40f, 0f, 4f));
+        house.StormCard = Card(GameCommonVariables.CardPHpioggia, new Vector3(-44f, 0f, 4f));
+        house.FulguriteCard = Card(GameCommonVariables.CardPHfulmine, new Vector3(-48f, 0f, 4f));
 
         var storm = Spot("Tempesta", new Vector3(6f, 1f, 4f), new Vector2(4f, 4f));
         house.Storm = storm.AddComponent<TriggerPostHotspotMare>();
@@ -125,24 +125,6 @@ public class DesertLighthouseHotspotTests : GameTest
         go.transform.position = position;
         go.AddComponent<BoxCollider2D>().size = size;
         return go;
-    }
-
-    /// <summary>A MeteoCard lying in the world, with the game UI's card view it opens.</summary>
-    static CardScript Card(string name, string power, Vector3 position)
-    {
-        if (GameObject.Find("CanvasGameUI") == null)
-        {
-            var canvas = new GameObject("CanvasGameUI");
-            var view = Inactive("CardsView", canvas);
-            view.AddComponent<Animator>();
-            Inactive("C_Card", view).AddComponent<Animator>();
-        }
-        var go = Spot(name, position, new Vector2(2f, 3f));
-        var card = go.AddComponent<CardScript>();
-        card.animator = go.AddComponent<Animator>();
-        card.TriggerPotere = power;
-        go.SetActive(true);
-        return card;
     }
 
     static readonly AudioClip WorldMusic = new AudioClip { name = "mondo", length = 600f };

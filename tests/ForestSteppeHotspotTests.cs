@@ -35,21 +35,6 @@ public class ForestSteppeHotspotTests : GameTest
         return spot;
     }
 
-    /// <summary>A MeteoCard lying in the world, and the game UI its Start looks up.</summary>
-    CardScript Card(string key, Vector3 position)
-    {
-        if (GameObject.Find("CanvasGameUI") == null)
-        {
-            var canvas = new GameObject("CanvasGameUI");
-            var view = Inactive("CardsView", canvas);
-            view.AddComponent<Animator>();
-            new GameObject("C_Card").AddComponent<Animator>().transform.parent = view.transform;
-        }
-        var card = Spot<CardScript>("Card" + key, position, false);
-        card.TriggerPotere = key;
-        card.gameObject.SetActive(true);
-        return card;
-    }
 
     class Forest
     {

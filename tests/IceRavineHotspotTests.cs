@@ -22,24 +22,6 @@ public class IceRavineHotspotTests : GameTest
         return spot;
     }
 
-    /// <summary>A MeteoCard lying in the world, hidden until its animator gets "tap"; the game's UI canvas it opens.</summary>
-    static CardScript Card(string key)
-    {
-        if (GameObject.Find("CanvasGameUI") == null)
-        {
-            var canvas = new GameObject("CanvasGameUI");
-            var view = new GameObject("CardsView");
-            view.transform.parent = canvas.transform;
-            view.AddComponent<Animator>();
-            var card = new GameObject("C_Card");
-            card.transform.parent = view.transform;
-            card.AddComponent<Animator>();
-            view.SetActive(false);
-        }
-        var spot = Spot<CardScript>("Card" + key, new Vector3(-8f, 3f, 4f));
-        spot.TriggerPotere = key;
-        return spot;
-    }
 
     static Level World(string hero, WorldPlace place)
     {
@@ -126,7 +108,7 @@ public class IceRavineHotspotTests : GameTest
         hotspot.massoCaduto2 = ice.Fallen[1];
         hotspot.massoCaduto3 = ice.Fallen[2];
         hotspot.massoCaduto4 = ice.Fallen[3];
-        ice.Card = Card(GameCommonVariables.CardTermo);
+        ice.Card = Card(GameCommonVariables.CardTermo, new Vector3(-8f, 3f, 4f));
         hotspot.card = ice.Card;
         go.SetActive(true);
         return ice;
@@ -264,9 +246,9 @@ public class IceRavineHotspotTests : GameTest
         r.Log = Spot<TroncoHandler>("Tronco", new Vector3(3f, -1f, 4f));
         r.Log.grotta = r.Hotspot;
         r.PostHotspot = Spot<PostHotspotNeve>("PostHotspotNeve", new Vector3(8f, 3f, 4f), false);
-        r.BlizzardCard = Card(GameCommonVariables.CardPHvento);
+        r.BlizzardCard = Card(GameCommonVariables.CardPHvento, new Vector3(-8f, 3f, 4f));
         r.PostHotspot.card = r.BlizzardCard;
-        r.Card = Card(GameCommonVariables.CardNeve);
+        r.Card = Card(GameCommonVariables.CardNeve, new Vector3(-8f, 3f, 4f));
         r.Hotspot.alberoSecco = r.DryTree;
         r.Hotspot.alberoSecco2 = r.Tree;
         r.Hotspot.palladiNeve = r.Ball;
@@ -385,7 +367,7 @@ public class IceRavineHotspotTests : GameTest
     {
         var level = World("Neve", WorldPlace.artico);
         var penitentes = Spot<PenitentesController>("Penitentes", new Vector3(4f, 1f, 4f));
-        penitentes.card = Card(GameCommonVariables.CardPHneve);
+        penitentes.card = Card(GameCommonVariables.CardPHneve, new Vector3(-8f, 3f, 4f));
         Host.Frame();
 
         Tap(penitentes.transform.position);

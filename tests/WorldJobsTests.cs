@@ -14,7 +14,7 @@ public class WorldJobsTests : GameTest
     {
         var level = Level.Build("Fulmine");
         var view = CardsView();
-        var card = Card(new Vector3(6f, 0f, 2f), "PHTermo");
+        var card = Card("PHTermo", new Vector3(6f, 0f, 2f));
         var big = BigCard(view, new Vector3(-6f, 2f, 1f));
         Host.Frame();
 
@@ -50,7 +50,7 @@ public class WorldJobsTests : GameTest
     {
         var level = Level.Build("Fulmine");
         var view = CardsView();
-        Card(new Vector3(6f, 0f, 2f), "Fulmine");
+        Card("Fulmine", new Vector3(6f, 0f, 2f));
         Host.Frame();
 
         Hold(new Vector3(-4f, -4f, 2f), 0.5f);
@@ -60,28 +60,6 @@ public class WorldJobsTests : GameTest
         Assert.False(PlayerPrefs.HasKey("Fulmine"));
         Assert.False(view.activeSelf);
         Release();
-    }
-
-    static GameObject CardsView()
-    {
-        var canvas = new GameObject("CanvasGameUI");
-        var view = Inactive("CardsView", canvas);
-        view.AddComponent<Animator>();
-        Inactive("C_Card", view).AddComponent<Animator>();
-        return view;
-    }
-
-    static CardScript Card(Vector3 position, string key)
-    {
-        var go = Inactive("Carta" + key);
-        go.tag = "Spot";
-        go.transform.position = position;
-        go.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
-        var card = go.AddComponent<CardScript>();
-        card.animator = go.AddComponent<Animator>();
-        card.TriggerPotere = key;
-        go.SetActive(true);
-        return card;
     }
 
     static CardBigScript BigCard(GameObject view, Vector3 position)
