@@ -25,9 +25,6 @@ namespace UnityEngine
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; }
 
         float Elapsed { get { return m_Paused ? m_PausedAt : (float)(World.time - m_StartedAt) * Math.Abs(m_Pitch); } }
 
@@ -65,19 +62,5 @@ namespace UnityEngine
         }
 
         public void Stop() { m_Playing = false; m_Paused = false; }
-
-        public void Pause()
-        {
-            if (!m_Playing || m_Paused) return;
-            m_PausedAt = Elapsed;
-            m_Paused = true;
-        }
-
-        public void UnPause()
-        {
-            if (!m_Paused) return;
-            m_Paused = false;
-            m_StartedAt = World.time - m_PausedAt / (m_Pitch == 0f ? 1f : Math.Abs(m_Pitch));
-        }
     }
 }

@@ -14,18 +14,11 @@ namespace UnityEngine
         [NonSerialized] internal bool m_IsAsset;   // a prefab root (Host.NewPrefab, Resources)
         [NonSerialized] internal string m_GoName;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             m_GoName = name;
             World.objects.Add(this);
             Attach(new Transform());
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
         }
 
         public override string name { get { return m_GoName; } set { m_GoName = value; } }
@@ -206,12 +199,6 @@ namespace UnityEngine
             foreach (var go in World.objects)
                 if (go.m_Tag == tag && go.IsLive && go.activeInHierarchy) list.Add(go);
             return list.ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            var all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
         }
 
         public void SendMessage(string methodName) { World.SendMessage(this, methodName, null, false); }

@@ -74,7 +74,6 @@ namespace UnityEngine
         public static void TouchMove(Vector2 screenPos) { Input.TouchMove(screenPos); }
         public static void TouchUp() { Input.TouchUp(); }
         public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
-        public static void ClearTouches() { Input.SetTouches(null); }
 
         // Where a world point is on the screen, for Camera.main.
         public static Vector2 ScreenPoint(Vector3 worldPoint)
@@ -85,7 +84,6 @@ namespace UnityEngine
         }
 
         public static void SetScreen(int width, int height) { Screen.s_Width = width; Screen.s_Height = height; }
-        public static void SetPointerOverUI(bool over) { EventSystem.s_PointerOverUI = over; }
 
         // Resources.Load(path) finds it. A GameObject asset is a prefab: out of the scene, to be instantiated.
         public static void AddAsset(string path, Object asset)

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 rawPosition { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -24,8 +23,6 @@ namespace UnityEngine
 
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch[] touches { get { return s_Touches.ToArray(); } }
-        public static bool touchSupported { get { return true; } }
-        public static bool multiTouchEnabled { get { return true; } set { } }
 
         public static Touch GetTouch(int index)
         {
@@ -56,22 +53,8 @@ namespace UnityEngine
             return button == 0 && FirstTouch(out t) && t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            Touch t;
-            return button == 0 && FirstTouch(out t) && t.phase == TouchPhase.Began;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            Touch t;
-            return button == 0 && FirstTouch(out t) && (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
-        }
-
         // Only "Fire1" (the left mouse button) is set up, as in the default Input Manager.
         public static bool GetButton(string buttonName) { return Button(buttonName) && GetMouseButton(0); }
-        public static bool GetButtonDown(string buttonName) { return Button(buttonName) && GetMouseButtonDown(0); }
-        public static bool GetButtonUp(string buttonName) { return Button(buttonName) && GetMouseButtonUp(0); }
 
         static bool Button(string name)
         {

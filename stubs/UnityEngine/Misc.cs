@@ -14,9 +14,6 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static void SetInt(string key, int value) { s_Values[key] = value; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v; return s_Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static void SetFloat(string key, float value) { s_Values[key] = value; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return s_Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static void SetString(string key, string value) { s_Values[key] = value ?? ""; }
@@ -30,7 +27,6 @@ namespace UnityEngine
     {
         public static float time { get { return (float)World.time; } }
         public static float deltaTime { get { return World.deltaTime; } }
-        public static int frameCount { get { return World.frameCount; } }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -42,7 +38,6 @@ namespace UnityEngine
 
         // Done from the frame after the one in which it was asked for.
         public bool isDone { get { return m_AlwaysDone || World.frameCount > m_CreatedFrame; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
     public sealed class ResourceRequest : AsyncOperation
@@ -78,8 +73,6 @@ namespace UnityEngine
         }
 
         public static ResourceRequest LoadAsync(string path) { return new ResourceRequest(Load(path)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(Load<T>(path)); }
-        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_AlwaysDone = true }; }
 
@@ -159,12 +152,7 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7,
-        Danish = 8, Dutch = 9, English = 10, Estonian = 11, Faroese = 12, Finnish = 13, French = 14, German = 15,
-        Greek = 16, Hebrew = 17, Hungarian = 18, Icelandic = 19, Indonesian = 20, Italian = 21, Japanese = 22,
-        Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26, Polish = 27, Portuguese = 28, Romanian = 29,
-        Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33, Spanish = 34, Swedish = 35, Thai = 36,
-        Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
+        Chinese = 6, Dutch = 9, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Portuguese = 28, Russian = 30, Spanish = 34, Unknown = 42
     }
 
     public static class Application
@@ -172,7 +160,6 @@ namespace UnityEngine
         static int s_TargetFrameRate = -1;
 
         public static int targetFrameRate { get { return s_TargetFrameRate; } set { s_TargetFrameRate = value; } }
-        public static bool isPlaying { get { return true; } }
 
         // The machine's UI language, read on each access.
         public static SystemLanguage systemLanguage
@@ -206,14 +193,11 @@ namespace UnityEngine
         public static int height { get { return s_Height; } }
     }
 
-    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
+    public enum FullScreenMovieControlMode { CancelOnInput = 2 }
 
     // There is no movie player here: it says what it would play.
     public static class Handheld
     {
-        public static bool PlayFullScreenMovie(string path) { return PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.Full); }
-        public static bool PlayFullScreenMovie(string path, Color bgColor) { return PlayFullScreenMovie(path, bgColor, FullScreenMovieControlMode.Full); }
-
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
         {
             Console.Out.WriteLine("Handheld.PlayFullScreenMovie: " + path);
@@ -226,18 +210,13 @@ namespace UnityEngine
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
         public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine(Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Error.WriteLine(Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
@@ -245,12 +224,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(int buildIndex) { m_BuildIndex = buildIndex; }
 
         public int buildIndex { get { return m_BuildIndex; } }
-        public string name { get { return "Scene" + m_BuildIndex; } }
-        public bool isLoaded { get { return World.activeScene == m_BuildIndex; } }
-        public bool IsValid() { return true; }
 
-        public static bool operator ==(Scene a, Scene b) { return a.m_BuildIndex == b.m_BuildIndex; }
-        public static bool operator !=(Scene a, Scene b) { return a.m_BuildIndex != b.m_BuildIndex; }
         public override bool Equals(object other) { return other is Scene && ((Scene)other).m_BuildIndex == m_BuildIndex; }
         public override int GetHashCode() { return m_BuildIndex; }
     }
@@ -278,17 +252,8 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Assertions
 {
-    public class AssertionException : Exception
-    {
-        public AssertionException(string message, string userMessage) : base(message + (userMessage != null ? " " + userMessage : "")) { }
-    }
-
+    // The game only names this namespace in a `using` (Assert is never called); a type makes the namespace exist.
     public static class Assert
     {
-        public static void IsTrue(bool condition) { IsTrue(condition, null); }
-        public static void IsTrue(bool condition, string message)
-        {
-            if (!condition) throw new AssertionException("Assertion failed. Value was False", message);
-        }
     }
 }

@@ -19,15 +19,7 @@ namespace UnityEngine
             if (routine != null && ReferenceEquals(routine.m_Owner, this)) World.Stop(routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in World.coroutines.ToArray())
-                if (!c.m_Done && ReferenceEquals(c.m_Owner, this) && ReferenceEquals(c.m_Routine, routine)) World.Stop(c);
-        }
-
         public void StopAllCoroutines() { World.StopCoroutines(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }

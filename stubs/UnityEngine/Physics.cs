@@ -7,10 +7,8 @@ namespace UnityEngine
     public class Collider : Component
     {
         bool m_Enabled = true;
-        bool m_IsTrigger;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
@@ -38,10 +36,8 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        bool m_IsTrigger;
         Vector2 m_Offset = Vector2.zero;
 
-        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
         public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.TransformPoint(m_Offset), Vector3.zero); } }
 
@@ -86,17 +82,12 @@ namespace UnityEngine
 
         public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-        public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-        public float distance { get { return m_Distance; } set { m_Distance = value; } }
     }
 
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(ray, 0f, out hitInfo, Mathf.Infinity); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Cast(ray, 0f, out hitInfo, maxDistance); }
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo) { return Cast(ray, radius, out hitInfo, Mathf.Infinity); }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance) { return Cast(ray, radius, out hitInfo, maxDistance); }
 
         // Nearest enabled collider on an active object whose box (grown by the radius) the ray meets.
         // As in Unity, a collider that already contains the ray's start is not reported.

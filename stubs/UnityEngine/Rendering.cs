@@ -13,18 +13,16 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         Sprite m_Sprite;
-        bool m_FlipX, m_FlipY;
+        bool m_FlipX;
         Color m_Color = Color.white;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
-        public bool flipY { get { return m_FlipY; } set { m_FlipY = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
@@ -58,31 +56,14 @@ namespace UnityEngine
 
     public sealed class Mesh : Object
     {
-        public Mesh() { }
-    }
-
-    public class Material : Object
-    {
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-        public Shader shader { get; set; }
-        public Color color { get; set; }
     }
 
     public sealed class Camera : Behaviour
     {
         float m_FieldOfView = 60f;
-        bool m_Orthographic;
-        float m_OrthographicSize = 5f;
-        float m_Near = 0.3f, m_Far = 1000f;
 
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public float nearClipPlane { get { return m_Near; } set { m_Near = value; } }
-        public float farClipPlane { get { return m_Far; } set { m_Far = value; } }
         public float aspect { get { return Screen.width / (float)Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         // The first enabled camera of an active object tagged "MainCamera".
         public static Camera main
@@ -99,22 +80,20 @@ namespace UnityEngine
             }
         }
 
-        // Half sizes of the view at distance 1 (perspective) or of the view itself (orthographic).
+        // Half sizes of the view at distance 1.
         void HalfExtents(out float hw, out float hh)
         {
-            hh = m_Orthographic ? m_OrthographicSize : (float)Math.Tan(m_FieldOfView * Mathf.Deg2Rad / 2f);
+            hh = (float)Math.Tan(m_FieldOfView * Mathf.Deg2Rad / 2f);
             hw = hh * aspect;
         }
 
-        // Perspective: from the camera through the pixel. Orthographic: from the pixel on the camera plane, forward.
+        // From the camera through the pixel.
         public Ray ScreenPointToRay(Vector3 position)
         {
             float hw, hh;
             HalfExtents(out hw, out hh);
             float nx = position.x / Screen.width * 2f - 1f, ny = position.y / Screen.height * 2f - 1f;
             Transform t = transform;
-            if (m_Orthographic)
-                return new Ray(t.position + t.rotation * new Vector3(nx * hw, ny * hh, 0f), t.rotation * Vector3.forward);
             return new Ray(t.position, t.rotation * new Vector3(nx * hw, ny * hh, 1f));
         }
 
@@ -124,26 +103,9 @@ namespace UnityEngine
             float hw, hh;
             HalfExtents(out hw, out hh);
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float sx, sy;
-            if (m_Orthographic) { sx = local.x / hw; sy = local.y / hh; }
-            else
-            {
-                float z = local.z == 0f ? 1e-6f : local.z;
-                sx = local.x / (z * hw); sy = local.y / (z * hh);
-            }
+            float z = local.z == 0f ? 1e-6f : local.z;
+            float sx = local.x / (z * hw), sy = local.y / (z * hh);
             return new Vector3((sx + 1f) / 2f * Screen.width, (sy + 1f) / 2f * Screen.height, local.z);
-        }
-
-        // position.z is the distance in front of the camera.
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float hw, hh;
-            HalfExtents(out hw, out hh);
-            float nx = position.x / Screen.width * 2f - 1f, ny = position.y / Screen.height * 2f - 1f;
-            Vector3 local = m_Orthographic
-                ? new Vector3(nx * hw, ny * hh, position.z)
-                : new Vector3(nx * hw * position.z, ny * hh * position.z, position.z);
-            return transform.position + transform.rotation * local;
         }
     }
 
@@ -156,21 +118,14 @@ namespace UnityEngine
         {
             return m_Name != null && m_Name.Length > 0 && (name == m_Name || name == "Base Layer." + m_Name);
         }
-
-        public float normalizedTime { get { return 0f; } }
     }
 
     // The parameter store of an Animator; there are no clips here. The current state is what Play() was last given.
     public sealed class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-        [NonSerialized] readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
-        [NonSerialized] readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         [NonSerialized] internal readonly List<string> m_TriggerHistory = new List<string>();
         [NonSerialized] string m_State = "";
-        float m_Speed = 1f;
-
-        public float speed { get { return m_Speed; } set { m_Speed = value; } }
 
         public void SetBool(string name, bool value) { m_Bools[name] = value; }
 
@@ -178,14 +133,8 @@ namespace UnityEngine
         public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
         public void SetTrigger(string name) { m_Bools[name] = true; m_TriggerHistory.Add(name); }
         public void ResetTrigger(string name) { m_Bools[name] = false; }
-        public void SetInteger(string name, int value) { m_Ints[name] = value; }
-        public int GetInteger(string name) { int v; return m_Ints.TryGetValue(name, out v) ? v : 0; }
-        public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
 
         public void Play(string stateName) { m_State = stateName ?? ""; }
-        public void Play(string stateName, int layer) { Play(stateName); }
-        public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -199,10 +148,8 @@ namespace UnityEngine
         float m_StartSize = 1f;
 
         public bool isPlaying { get { return m_Playing; } }
-        public bool isStopped { get { return !m_Playing; } }
         public void Play() { m_Playing = true; }
         public void Stop() { m_Playing = false; }
-        public void Clear() { }
 
         [Obsolete("startSize property is deprecated. Use main.startSize or main.startSizeMultiplier instead.", false)]
         public float startSize { get { return m_StartSize; } set { m_StartSize = value; } }

@@ -6,10 +6,8 @@ namespace UnityEngine.UI
     public class Text : MonoBehaviour
     {
         string m_Text = "";
-        Color m_Color = new Color(50f / 255f, 50f / 255f, 50f / 255f, 1f);
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     public class Scrollbar : MonoBehaviour
@@ -17,7 +15,6 @@ namespace UnityEngine.UI
         float m_Value;
 
         public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
-        public float size { get; set; }
     }
 }
 
@@ -25,27 +22,11 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        internal static bool s_PointerOverUI;   // set by Host.SetPointerOverUI
-        static EventSystem s_Current;
+        internal static bool s_PointerOverUI;
 
-        // The last EventSystem enabled.
-        public static EventSystem current
-        {
-            get { return s_Current != null ? s_Current : null; }
-            set { s_Current = value; }
-        }
-
-        // Whether the pointer (the first touch) is over a UI element: the host says so.
+        // Whether the pointer (the first touch) is over a UI element: there is no UI layout here, so never.
         public bool IsPointerOverGameObject() { return s_PointerOverUI; }
-        public bool IsPointerOverGameObject(int pointerId) { return s_PointerOverUI; }
 
-        protected virtual void OnEnable() { s_Current = this; }
-
-        protected virtual void OnDisable()
-        {
-            if (ReferenceEquals(s_Current, this)) s_Current = null;
-        }
-
-        internal static void Reset() { s_PointerOverUI = false; s_Current = null; }
+        internal static void Reset() { s_PointerOverUI = false; }
     }
 }
