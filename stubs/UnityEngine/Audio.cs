@@ -17,23 +17,22 @@ namespace UnityEngine
     {
         AudioClip m_Clip;
         bool m_Loop;
-        float m_Volume = 1f, m_Pitch = 1f;
-        [NonSerialized] bool m_Playing, m_Paused;
+        float m_Volume = 1f;
+        [NonSerialized] bool m_Playing;
         [NonSerialized] double m_StartedAt;   // game time at which position 0 would have played
-        [NonSerialized] float m_PausedAt;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 
-        float Elapsed { get { return m_Paused ? m_PausedAt : (float)(World.time - m_StartedAt) * Math.Abs(m_Pitch); } }
+        float Elapsed { get { return (float)(World.time - m_StartedAt); } }
 
         // True after Play() until the clip's length has passed in game time (forever when looping).
         public bool isPlaying
         {
             get
             {
-                if (!m_Playing || m_Paused || m_Clip == null) return false;
+                if (!m_Playing || m_Clip == null) return false;
                 return m_Loop || Elapsed < m_Clip.length;
             }
         }
@@ -47,20 +46,15 @@ namespace UnityEngine
                 if (m_Loop && m_Clip.length > 0f) return e % m_Clip.length;
                 return Math.Min(e, m_Clip.length);
             }
-            set
-            {
-                if (m_Paused) m_PausedAt = value;
-                else m_StartedAt = World.time - value / (m_Pitch == 0f ? 1f : Math.Abs(m_Pitch));
-            }
+            set { m_StartedAt = World.time - value; }
         }
 
         public void Play()
         {
             m_Playing = true;
-            m_Paused = false;
             m_StartedAt = World.time;
         }
 
-        public void Stop() { m_Playing = false; m_Paused = false; }
+        public void Stop() { m_Playing = false; }
     }
 }

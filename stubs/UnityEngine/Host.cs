@@ -128,7 +128,6 @@ namespace UnityEngine
             Input.Reset();
             Application.Reset();
             SetScreen(1280, 720);
-            EventSystem.Reset();
             SceneManager.ClearHandlers();
             Random.InitState(0);
             Exceptions.Clear();

@@ -10,9 +10,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -67,7 +65,7 @@ namespace UnityEngine
         internal static void TouchDown(Vector2 p)
         {
             RemoveFinger(0);
-            s_Touches.Insert(0, new Touch { fingerId = 0, position = p, rawPosition = p, phase = TouchPhase.Began, tapCount = 1 });
+            s_Touches.Insert(0, new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
             s_LastMouse = p;
         }
 

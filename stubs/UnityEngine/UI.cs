@@ -22,11 +22,7 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        internal static bool s_PointerOverUI;
-
         // Whether the pointer (the first touch) is over a UI element: there is no UI layout here, so never.
-        public bool IsPointerOverGameObject() { return s_PointerOverUI; }
-
-        internal static void Reset() { s_PointerOverUI = false; }
+        public bool IsPointerOverGameObject() { return false; }
     }
 }
