@@ -341,7 +341,7 @@ public class ForestSteppeHotspotTests : GameTest
 
         Assert.False(level.Hero.isBlockedByHotspot);
         Assert.False(level.CameraController.isZoomed);
-        Assert.False(level.Tempus.isInTheScene);
+        Assert.StartsWith("Forza con l’allenamento!", level.Tempus.testo.text); // the missing cards, no hotspot
         if (bosco)
         {
             Assert.False(forest.Hotspot.gameObject.activeSelf);

@@ -38,7 +38,9 @@ public class HeroTests : GameTest
     public void TheHeroStartsAtTheSpawnPointWhichIsConsumed()
     {
         PlayerPrefs.SetInt("spawnPoint", 40);
+        PlayerPrefs.SetString("Lingua", "EN");
         Build("Termo");
+        Assert.Equal("Keep up with the training! There are still 12 MeteoCards to find.", level.Tempus.testo.text);
 
         Assert.Equal(40f, level.Hero.transform.position.x);
         Assert.False(PlayerPrefs.HasKey("spawnPoint"));

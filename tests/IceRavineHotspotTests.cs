@@ -401,6 +401,6 @@ public class IceRavineHotspotTests : GameTest
         Assert.True(r.Bridge.activeSelf && r.Exit.activeSelf);
         Assert.False(level.Hero.isBlockedByHotspot);
         Assert.False(Bars(level));
-        Assert.False(level.Tempus.isInTheScene);
+        Assert.StartsWith("Keep up with the training!", level.Tempus.testo.text); // the missing cards, no hotspot
     }
 }

@@ -236,7 +236,7 @@ public class SpotTests : GameTest
         { typeof(CoccoController), "fulmine tap vento tap tap tap" },
         { typeof(PipistrelloController), "tap tap tap tap tap tap" },
         { typeof(AperturaIngresso), "- - - - termo -" },
-        { typeof(MassiTermo), "- - - - termo -" },
+        { typeof(MassiTermo), "- - - - termo neve" },
         { typeof(Bloccoghiaccio1Controller), "tap tap tap tap termo tap" },
         { typeof(Bloccoghiaccio2Controller), "tap tap tap tap termo tap" },
         { typeof(DinoController), "tap tap tap tap termo tap" },

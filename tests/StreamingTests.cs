@@ -182,7 +182,7 @@ public class StreamingTests : GameTest
     [Fact]
     public void TheSpecialPenguinFoundInAWorldShowsOnTheMap()
     {
-        Level.Build("Vento");
+        var hero = Level.Build("Vento").Hero;
         var penguin = SpecialPenguin();
         var gui = new GameObject("GUI").AddComponent<TWGUIHandler>();
         Host.Frame();
@@ -192,6 +192,8 @@ public class StreamingTests : GameTest
         penguin.SendMessage("UnlockTapAction"); // the end of his clip: he leaves
         Host.Frame();
         Assert.True(penguin == null);
+        WalkTo(hero, -6f); // and the hero walks again
+        Assert.True(hero.transform.position.x <= -6f);
 
         Pinguino onMap = null;
         GameObject again = null;

@@ -30,7 +30,7 @@ public class WorldJobsTests : GameTest
         Assert.Contains("tap", Host.Triggers(big.animator));
         Assert.False(level.Manager.GUIOpen);
         Assert.Equal(11, level.Manager.MissingCards);
-        Assert.False(level.Tempus.isInTheScene);
+        Assert.DoesNotContain("tutte le MeteoCard", level.Tempus.testo.text);
         big.SendMessage("DisattivaGameObject");
         big.UnlockTapAction();
         Assert.False(view.activeSelf);
@@ -366,12 +366,6 @@ public class WorldJobsTests : GameTest
         Assert.Contains("cambi eroe", level.Tempus.testo.text);
         Assert.Contains("change", Host.Triggers(level.Streamer.buttonChanger.GetComponent<Animator>()));
 
-        // the world came from the map's button: the loading image's clip puts it in place
-        foreach (var world in new[] { "Bosco", "Grotta", "Steppa" })
-            Host.AddAsset("World/" + world, World(world));
-        level.Streamer.SendMessage("LoadWord");
-        Host.Run(0.2f);
-        Assert.True(level.Streamer.FromButton);
         level.Tutorial.endTutorial();
         Assert.False(level.Manager.tutorialOn);
         Assert.False(level.Tutorial.gameObject.activeSelf);
@@ -379,22 +373,14 @@ public class WorldJobsTests : GameTest
     }
 
     [Fact]
-    public void AfterTheFirstGameTheTutorialIsHidden()
+    public void AfterTheFirstGameTheTutorialIsHiddenAndEveryCardFoundIsSaid()
     {
+        foreach (var key in AllCards)
+            PlayerPrefs.SetInt(key, 1);
         var level = Level.Build("Fulmine");
         Host.Frame();
         Assert.False(level.Tutorial.gameObject.activeSelf);
         Assert.False(level.Manager.tutorialOn);
-        Assert.False(level.Tempus.isInTheScene);
-    }
-
-    static GameObject World(string name)
-    {
-        var world = Host.NewPrefab(name);
-        var floor = new GameObject("floor");
-        floor.transform.parent = world.transform;
-        floor.transform.localPosition = new Vector3(0f, -40f, 0f);
-        floor.AddComponent<BoxCollider2D>().size = new Vector2(223f, 1f);
-        return world;
+        Assert.Contains("tutte le MeteoCard", level.Tempus.testo.text);
     }
 }

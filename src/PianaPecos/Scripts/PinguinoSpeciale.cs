@@ -59,6 +59,7 @@ public class PinguinoSpeciale : ActivableSpot
 	public void UnlockTapAction(){
 
 
+		activePlayer.IsTappingSpot = false;
 		Destroy (gameObject);		
 
 	}

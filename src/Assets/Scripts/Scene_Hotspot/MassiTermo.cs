@@ -97,10 +97,10 @@ public class MassiTermo : ActivableSpot
 			yield return new WaitForSeconds(2.5f);
 		}
 		
-		if ((WeatherSystem.Weather.CurrentRain.transform.position.x < transform.position.x+2)&&(WeatherSystem.Weather.CurrentRain.transform.position.x > transform.position.x - 2))
+		if ((WeatherSystem.Weather.CurrentSnow.transform.position.x < transform.position.x+2)&&(WeatherSystem.Weather.CurrentSnow.transform.position.x > transform.position.x - 2))
 		{
 
-			if (WeatherSystem.Weather.Rain.isPlaying)
+			if (WeatherSystem.Weather.Snow.isPlaying)
 			{
 				MassoIncandescente.SetBool("termo", false);
 				MassoNevicato.SetBool("neve", true);

@@ -370,6 +370,16 @@ public class WeatherSystem : MonoBehaviour {
         snowPlane = currentSnow.transform.FindChild("Collider_PlaneTransform").GetComponent<Transform>();
         snow = currentSnow.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
     }
+
+    public GameObject CurrentSnow
+    {
+        get { return currentSnow; }
+    }
+
+    public ParticleSystem Snow
+    {
+        get { return snow; }
+    }
     #endregion
 
     #region ChangeCharacter

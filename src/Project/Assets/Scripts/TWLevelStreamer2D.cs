@@ -51,6 +51,7 @@ public class TWLevelStreamer2D : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
+        fromButton = !PlayerPrefs.HasKey(GameCommonVariables.MainScene) && !PlayerPrefs.HasKey(GameCommonVariables.LeftScene) && !PlayerPrefs.HasKey(GameCommonVariables.RightScene);
         if (PlayerPrefs.HasKey("Tutorial"))
         {
             int value = PlayerPrefs.GetInt("Tutorial");
