@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -156,13 +157,15 @@ public class MapTests : GameTest
         Host.Run(3f);
         Assert.Equal(map.Target.transform.position.x, map.Camera.transform.position.x, 1);
 
-        map.Mover.MoveToRightLevel(0);   // pieces at 0, 20, 40 (20 wide): the far end is 50
-        Assert.Equal(60f, map.Mover.currentLevels[0].transform.position.x);
+        // pieces at 0, 20, 40 (20 wide): on into the last one, the first comes round past the far end
+        map.Drag(-300f, 30);
+        Assert.InRange(map.Target.transform.position.x, 30f, 50f);
+        Assert.Equal(new[] { 60f, 20f, 40f }, map.Mover.currentLevels.Select(l => l.transform.position.x));
 
-        map.Drag(100f);
+        map.Drag(450f, 45);   // back past two ends: the last ones come round before the near end
         Assert.True(map.Mover.moveToLeft);
-        map.Mover.MoveToLeftLevel(2);    // the near end is now 10
-        Assert.Equal(0f, map.Mover.currentLevels[2].transform.position.x);
+        Assert.InRange(map.Target.transform.position.x, -10f, 10f);
+        Assert.Equal(new[] { 0f, 20f, -20f }, map.Mover.currentLevels.Select(l => l.transform.position.x));
     }
 
     [Fact]

@@ -66,6 +66,8 @@ public class TargetScript : MonoBehaviour
                                 TWLevelMover2D.Instance.moveToLeft = false;
 
                             }
+
+                            this.MovePanorama();
                         }
                         break;
 
@@ -86,6 +88,35 @@ public class TargetScript : MonoBehaviour
                 }
             }
 
+        }
+    }
+
+    // il panorama gira: quando il Target entra nel pezzo a un capo, il pezzo all'altro capo passa oltre
+    private void MovePanorama()
+    {
+        TWLevelMover2D mover = TWLevelMover2D.Instance;
+        mover.UpdateWorldStartX();
+
+        int otherEnd = 0;
+        for (int i = 1; i < mover.currentLevels.Count; i++)
+        {
+            float x = mover.currentLevels[i].transform.position.x;
+            if (mover.moveToLeft ? x > mover.currentLevels[otherEnd].transform.position.x : x < mover.currentLevels[otherEnd].transform.position.x)
+            {
+                otherEnd = i;
+            }
+        }
+
+        Transform floor = mover.currentLevels[otherEnd].transform.FindChild("floor");
+        float levelWidth = floor.GetComponent<BoxCollider2D>().size.x * floor.localScale.x;
+
+        if (mover.moveToLeft && this.transform.position.x < mover.GetWorldStartX() + levelWidth)
+        {
+            mover.MoveToLeftLevel(otherEnd);
+        }
+        else if (!mover.moveToLeft && this.transform.position.x > mover.GetWorldFarXPoint() - levelWidth)
+        {
+            mover.MoveToRightLevel(otherEnd);
         }
     }
 }
