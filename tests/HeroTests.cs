@@ -99,6 +99,26 @@ public class HeroTests : GameTest
     }
 
     [Fact]
+    public void ADragWhileNuvolasShotPlaysLeavesHerWhereSheIsAndTheNextDragMovesHer()
+    {
+        Build("Nuvola");
+        level.HeroAnimator.Play("Nuvola_Spara_B");   // her shot's clip
+        Host.TouchDown(Host.ScreenPoint(new Vector3(0f, -4f, 2f)));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(new Vector3(-8f, -4f, 2f)));
+        Host.Frame();
+        Release();
+        Assert.Equal(0f, level.Hero.transform.position.x);
+
+        level.HeroAnimator.Play("Nuvola_Base");   // the clip is over
+        Host.TouchDown(Host.ScreenPoint(new Vector3(0f, -4f, 2f)));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(new Vector3(-8f, -4f, 2f)));
+        Host.Run(1f);
+        Assert.InRange(level.Hero.transform.position.x, -8f, -1f);
+    }
+
+    [Fact]
     public void AHotspotInTheWayMakesTheRunningHeroStepBack()
     {
         Build("Neve");

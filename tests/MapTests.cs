@@ -169,6 +169,17 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void APanoramaSetToMoveLeftFromTheStartComesRoundOnTheLeft()
+    {
+        var map = Map.Build();
+        map.Mover.moveToLeft = true;   // as the scene holds it
+        Host.Frame();
+
+        map.Drag(100f);   // finger to the right: the Target goes left, into the first piece
+        Assert.Equal(new[] { 0f, 20f, -20f }, map.Mover.currentLevels.Select(l => l.transform.position.x));
+    }
+
+    [Fact]
     public void TheEcoIconLoadsTheForestOfTheSelectedHeroAtItsSpawnPoint()
     {
         PlayerPrefs.SetInt(GameCommonVariables.SelectedHero, 1);
@@ -204,6 +215,23 @@ public class MapTests : GameTest
         Assert.Equal(2, PlayerPrefs.GetInt(GameCommonVariables.SelectedHero));
         Assert.Equal(-30, PlayerPrefs.GetInt("spawnPoint"));
         Assert.Equal(1, PlayerPrefs.GetInt(GameCommonVariables.HotspotDeserto));
+    }
+
+    [Theory]
+    [InlineData(typeof(BoscoMappa), "hotspotBoscoMappa", -80, (int)SceneNumber.boscoPioggia)]
+    [InlineData(typeof(RoviHotspot), "hotspotRoviMappa", -110, (int)SceneNumber.steppaFulmine)]
+    [InlineData(typeof(GrottaHotspot), "hotspotBurroneMappa", -111, (int)SceneNumber.grottaFulmine)]
+    public void AnIconOpensWithItsWorldsKeyAndLeavesItsOwnSpawnPoint(System.Type icon, string key, int spawnPoint, int scene)
+    {
+        PlayerPrefs.SetInt(key, 1);
+        PlayerPrefs.SetInt("spawnPoint", 36);   // left by another area
+        Map.Build();
+        var spot = (ActivableSpot)typeof(Map).GetMethod("Icon").MakeGenericMethod(icon).Invoke(null, new object[] { 4f });
+        Host.Frame();
+
+        Tap(At(spot));
+        Assert.Equal(scene, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(spawnPoint, PlayerPrefs.GetInt("spawnPoint"));
     }
 
     [Fact]

@@ -97,6 +97,26 @@ public class StreamingTests : GameTest
     }
 
     [Fact]
+    public void TwoWorldsLeftBehindAtOnceAreBothTakenAway()
+    {
+        AllWorlds();
+        var steppa = (GameObject)Resources.Load("World/Steppa");
+        Remover(steppa, "Bosco", -100f);
+        Remover(steppa, "Grotta", -100f);   // crossed with Bosco's, while the worlds beside Bosco load
+        var level = Level.Build("Fulmine");
+        Host.Frame();
+        level.Streamer.SendMessage("LoadWord");
+        Host.Run(0.5f);
+        level.Streamer.AddRightLevel("Steppa");
+        Host.Run(0.5f);
+
+        WalkTo(level.Hero, Width - 90f);
+        Assert.Equal(new List<string> { "Steppa" }, level.Streamer.currentLevels);
+        Assert.Null(GameObject.Find("Bosco"));
+        Assert.Null(GameObject.Find("Grotta"));
+    }
+
+    [Fact]
     public void TheSceneKeysPlaceTheWorldsOnceAndAreConsumed()
     {
         AllWorlds();
@@ -122,11 +142,17 @@ public class StreamingTests : GameTest
         Assert.Equal(2, level.Streamer.currentLevels.Count);
         Assert.Equal(0.5f * Width, level.Streamer.GetWorldFarXPoint());
 
-        // a world that is not the one preloaded is fetched by its name
+        // a world that is not the one preloaded is fetched by its name, once even if asked again while it loads
+        level.Streamer.AddLeftLevel("Grotta");
         level.Streamer.AddLeftLevel("Grotta");
         Host.Run(0.5f);
         Assert.Equal(-2 * Width, X("Grotta"));
         Assert.Equal(-2.5f * Width, level.Streamer.GetWorldStartX());
+        level.Streamer.AddRightLevel("Artico");
+        level.Streamer.AddRightLevel("Artico");
+        Host.Run(0.5f);
+        Assert.Equal(new List<string> { "Steppa", "Bosco", "Grotta", "Artico" }, level.Streamer.currentLevels);
+        Assert.Equal(1.5f * Width, level.Streamer.GetWorldFarXPoint());
     }
 
     /// <summary>A trigger across the hero's path at x, with the cave's light controller T.</summary>

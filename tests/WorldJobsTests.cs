@@ -357,8 +357,9 @@ public class WorldJobsTests : GameTest
         Assert.Contains("enabled", Host.Triggers(level.Tutorial.animator));
         Assert.Contains("Iniziamo l'allenamento", level.Tempus.testo.text);
 
-        Tap(arrow.transform.position);
-        Assert.Contains("tap", Host.Triggers(level.Tutorial.animator));
+        Hold(arrow.transform.position);   // a finger held on the arrow turns one page
+        Release();
+        Assert.Single(Host.Triggers(level.Tutorial.animator), "tap");
         level.Tutorial.fraseTutorial2();
         Assert.Contains("tieni il dito fermo", level.Tempus.testo.text);
         level.Tutorial.fraseTutorial3();

@@ -511,8 +511,13 @@ public class CardHandler : ActivableSpot {
                 RaritaVal.text = dictionary[PlayerPrefs.GetString("Lingua")]["bufera_rarita"];
                 BellezzaVal.text = dictionary[PlayerPrefs.GetString("Lingua")]["bufera_bellezza"];
                 VelocitaVal.text = dictionary[PlayerPrefs.GetString("Lingua")]["bufera_velocita"];
-                titolo3.gameObject.SetActive(false);
-                testo3.gameObject.SetActive(false);
+                if (dictionary[PlayerPrefs.GetString("Lingua")].ContainsKey("bufera_titolo3")) {
+                    titolo3.text = dictionary[PlayerPrefs.GetString("Lingua")]["bufera_titolo3"];
+                    testo3.text = dictionary[PlayerPrefs.GetString("Lingua")]["bufera_testo3"];
+                } else {
+                    titolo3.gameObject.SetActive(false);
+                    testo3.gameObject.SetActive(false);
+                }
 
                 panel.SetActive(true);
                 animator.SetBool("active", true);
@@ -561,8 +566,13 @@ public class CardHandler : ActivableSpot {
                 RaritaVal.text = dictionary[PlayerPrefs.GetString("Lingua")]["folgorite_rarita"];
                 BellezzaVal.text = dictionary[PlayerPrefs.GetString("Lingua")]["folgorite_bellezza"];
                 VelocitaVal.text = dictionary[PlayerPrefs.GetString("Lingua")]["folgorite_velocita"];
-                titolo3.gameObject.SetActive(false);
-                testo3.gameObject.SetActive(false);
+                if (dictionary[PlayerPrefs.GetString("Lingua")].ContainsKey("folgorite_titolo3")) {
+                    titolo3.text = dictionary[PlayerPrefs.GetString("Lingua")]["folgorite_titolo3"];
+                    testo3.text = dictionary[PlayerPrefs.GetString("Lingua")]["folgorite_testo3"];
+                } else {
+                    titolo3.gameObject.SetActive(false);
+                    testo3.gameObject.SetActive(false);
+                }
 
                 panel.SetActive(true);
                 animator.SetBool("active", true);

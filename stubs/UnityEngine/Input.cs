@@ -54,6 +54,9 @@ namespace UnityEngine
         // Only "Fire1" (the left mouse button) is set up, as in the default Input Manager.
         public static bool GetButton(string buttonName) { return Button(buttonName) && GetMouseButton(0); }
 
+        // Only in the frame the first touch went down.
+        public static bool GetButtonDown(string buttonName) { Touch t; return Button(buttonName) && FirstTouch(out t) && t.phase == TouchPhase.Began; }
+
         static bool Button(string name)
         {
             if (name == "Fire1") return true;

@@ -22,7 +22,8 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        // Whether the pointer (the first touch) is over a UI element: there is no UI layout here, so never.
+        // Whether the pointer (the first touch, or the finger pointerId) is over a UI element: there is no UI layout here, so never.
         public bool IsPointerOverGameObject() { return false; }
+        public bool IsPointerOverGameObject(int pointerId) { return false; }
     }
 }

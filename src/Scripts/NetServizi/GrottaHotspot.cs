@@ -20,8 +20,8 @@ public class GrottaHotspot : ActivableSpot
 	{
 		target = GameObject.Find ("Target").GetComponent<TargetScript> ();
 		//check if this spot is active or not
-		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArticoMappa)) {
-			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotArticoMappa);
+		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurroneMappa)) {
+			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotBurroneMappa);
 			if (value == 1) {
 				SetAnimatorBool ("active", true);
 				isActive = true;

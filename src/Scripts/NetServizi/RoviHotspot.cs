@@ -42,6 +42,7 @@ public class RoviHotspot : ActivableSpot
 						ResetKeys ();
 						PlayerPrefs.SetInt (GameCommonVariables.SelectedHero, 0);
 						int sceneNumber = returnSceneFromHero (PlayerPrefs.GetInt (GameCommonVariables.SelectedHero));
+						PlayerPrefs.SetInt (GameCommonVariables.SpawnPoint, spawnPoint);
 						SceneLoader.LoadScene (sceneNumber);
 					}
 				}

@@ -402,6 +402,7 @@ public class PlayerHandler : MonoBehaviour
         {
             this.draggingMode = false;
             this.isMoving = false;
+            this.CR_Move = false;
             yield break;
         }
 
@@ -409,6 +410,7 @@ public class PlayerHandler : MonoBehaviour
         {
             this.draggingMode = false;
             this.isMoving = false;
+            this.CR_Move = false;
             yield break;
         }
 
@@ -566,9 +568,9 @@ public class PlayerHandler : MonoBehaviour
         if (directionToJump == GameCommonVariables.JumpToRight)
         {
             var distance = 130f;
-            var startPosition = Math.Abs(transform.position.x);
+            var startPosition = transform.position.x;
 
-            while (Math.Abs(Math.Abs(transform.position.x) - startPosition) < 25f)
+            while (Math.Abs(transform.position.x - startPosition) < 25f)
             {
                 this.isTappingSpot = false;
                 this.transform.Translate(Vector3.right * Time.deltaTime * speed);
@@ -583,8 +585,8 @@ public class PlayerHandler : MonoBehaviour
         else if (directionToJump == GameCommonVariables.JumpToLeft)
         {
             var distance = 130f;
-            var startPosition = Math.Abs(transform.position.x);
-            while (Math.Abs(startPosition - Math.Abs(transform.position.x)) < 25f)
+            var startPosition = transform.position.x;
+            while (Math.Abs(startPosition - transform.position.x) < 25f)
             {
                 this.isTappingSpot = false;
                 this.transform.Translate(Vector3.left * Time.deltaTime * speed);

@@ -33,7 +33,7 @@ public class TargetScript : MonoBehaviour
 
             if (Input.touches.Length > 0)
             {
-                if (eventSystem.IsPointerOverGameObject())
+                if (eventSystem.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
                 {
                     return;
                 }
@@ -78,7 +78,7 @@ public class TargetScript : MonoBehaviour
                         // Recupera le coordinate dell'oggetto sensibile toccato?
                         this.touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, 2f);
 
-                        Collider2D spotPoint = Physics2D.OverlapPoint(new Vector2(targetLocation.x, targetLocation.y));
+                        Collider2D spotPoint = Physics2D.OverlapPoint(new Vector2(touchPosition.x, touchPosition.y));
                         if (spotPoint && spotPoint.tag == "ActiveObject" && !cameraCentrale.CameraMoving)
                         {
                             this.touchedActiveObj = true;

@@ -38,6 +38,11 @@ public class LoadingScreenMessageRandom : MonoBehaviour
 
 
 
+	void OnDestroy ()
+	{
+		SceneLoader.onFinishingLoading -= LoadingScreenMessageRandom_Reset;
+	}
+
 	void LoadingScreenMessageRandom_Reset()
 	{
 		lockText = 0;

@@ -50,6 +50,7 @@ public class BoscoMappa : ActivableSpot {
                         ResetKeys();
                         PlayerPrefs.SetInt(GameCommonVariables.SelectedHero, 1);
                         int targetScene = returnSceneFromHero(PlayerPrefs.GetInt(GameCommonVariables.SelectedHero));
+                        PlayerPrefs.SetInt(GameCommonVariables.SpawnPoint, spawnPoint);
                         SceneLoader.LoadScene(targetScene);
                     }
                 }

@@ -89,10 +89,11 @@ public class TWLevelMover2D : MonoBehaviour
     // Update worldStartX and worldEndX
     public void UpdateWorldStartX()
     {
-        //Reset farPointX for MoveLeft
+        //Reset farPointX and worldStartX for MoveLeft
         if (moveToLeft)
         {
             farPointX = float.MinValue;
+            worldStartX = float.MaxValue;
         }
 
         foreach (GameObject level in currentLevels)

@@ -279,6 +279,7 @@ public class TWLevelStreamer2D : MonoBehaviour
             }
         }
 
+        currentLevels.Add(levelName);
         StartCoroutine(AddRightLevel_CR(levelName));
     }
 
@@ -318,7 +319,6 @@ public class TWLevelStreamer2D : MonoBehaviour
 
         //Move into the new position
         level.transform.position = new Vector3(levelCenter, 11.73539f, 0);
-        currentLevels.Add(level.name);
 
         //Update the start of the world
         UpdateWorldStartX();
@@ -335,6 +335,7 @@ public class TWLevelStreamer2D : MonoBehaviour
             }
         }
 
+        currentLevels.Add(levelName);
         StartCoroutine(AddLeftLevel_CR(levelName));
     }
 
@@ -374,7 +375,6 @@ public class TWLevelStreamer2D : MonoBehaviour
 
         //Move into the new position
         level.transform.position = new Vector3(levelCenter, 11.73539f, 0);
-        currentLevels.Add(level.name);
 
         //Update the end of the world
         UpdateWorldStartX();
@@ -392,7 +392,7 @@ public class TWLevelStreamer2D : MonoBehaviour
                 currentLevels.RemoveAt(index);
 
                 //Setta il profilo indietro
-                if (LeftScene.name != levelToRemove && RightScene.name != levelToRemove)
+                if (LeftScene != null && RightScene != null && LeftScene.name != levelToRemove && RightScene.name != levelToRemove)
                 {
                     if (isMovingLeft) //Left
                     {

@@ -7,9 +7,9 @@ public static class UsefulFunction
 
     public static bool isInNeighbourhood(Vector3 a, Vector3 b, float neighbourhood)
     {
-        if (Mathf.Abs(a.x) > Mathf.Abs(b.x) - neighbourhood && Mathf.Abs(a.x) < Mathf.Abs(b.x) + neighbourhood)
+        if (a.x > b.x - neighbourhood && a.x < b.x + neighbourhood)
         {
-            if (Mathf.Abs(a.y) > Mathf.Abs(b.y) - neighbourhood && Mathf.Abs(a.y) < Mathf.Abs(b.y) + neighbourhood)
+            if (a.y > b.y - neighbourhood && a.y < b.y + neighbourhood)
                 return true;
             else
                 return false;

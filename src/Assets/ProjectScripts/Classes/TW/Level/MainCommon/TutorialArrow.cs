@@ -14,7 +14,7 @@ public class TutorialArrow : ActivableSpot {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetButton("Fire1")) {
+		if (Input.GetButtonDown("Fire1")) {
 			touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, gameObject.transform.position.z);
 			Collider2D hit = Physics2D.OverlapPoint(new Vector2(touchPosition.x, touchPosition.y));
 
