@@ -154,6 +154,19 @@ public class SpotTests : GameTest
     }
 
     [Fact]
+    public void TermosPowerHeldOnTheStonesHeatsThemOnceForEightSeconds()
+    {
+        Build("Termo");
+        var massi = Spot<MassiTermo>("MassiTermo");
+
+        PowerOnto(On(massi), 1.5f, 2f);
+        Assert.True(massi.MassoIncandescente.GetBool("termo"));
+        Host.Run(8f);
+        Assert.False(massi.MassoIncandescente.GetBool("termo"));
+        Release();
+    }
+
+    [Fact]
     public void NoReactionWithoutThePowerOrDuringTheTutorial()
     {
         var level = Build("Fulmine", tutorialDone: false);

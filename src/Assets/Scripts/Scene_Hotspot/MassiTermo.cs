@@ -83,10 +83,12 @@ public class MassiTermo : ActivableSpot
 				}
 				break;
 
+			default:
+				isAnimating = false;
+				CR_Running = false;
+				activePlayer.IsTappingSpot = false;
+				break;
 		}
-		isAnimating = false;
-		CR_Running = false;
-		activePlayer.IsTappingSpot = false;
 	}
 
 	protected override IEnumerator ActionNeve()
