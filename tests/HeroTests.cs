@@ -164,6 +164,26 @@ public class HeroTests : GameTest
     }
 
     [Theory]
+    [InlineData("Neve", "Neve/Neve_Passi")]
+    [InlineData("Nuvola", "Nuvola/Nuvola_Volo")]
+    [InlineData("Pioggia", "Pioggia/Pioggia_Passi")]
+    public void AHeroDisabledAndEnabledAgainStillSoundsHisRun(string hero, string clip)
+    {
+        var steps = new AudioClip { length = 1f };
+        Host.AddAsset("Sounds/Heroes/" + clip, steps);
+        Build(hero);
+        level.Hero.gameObject.SetActive(false);
+        level.Hero.gameObject.SetActive(true);
+
+        Host.TouchDown(Host.ScreenPoint(new Vector3(0f, -4f, 2f)));
+        Host.Frame();
+        Host.TouchMove(Host.ScreenPoint(new Vector3(8f, -4f, 2f)));
+        Host.Run(0.5f);
+        Assert.Contains(level.Camera.GetComponents<AudioSource>(), s => s.isPlaying && s.clip == steps);
+        Release();
+    }
+
+    [Theory]
     [InlineData(false)]
     [InlineData(true)]
     public void NoPowerWhileTheTutorialIsOnOrAGuiIsOpen(bool tutorial)

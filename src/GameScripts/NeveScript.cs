@@ -18,8 +18,6 @@ public class NeveScript : PlayerHandler
     void Awake()
     {
         characterName = GameCommonVariables.Neve;
-		audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Neve/Neve_Passi", loop: true);
-		audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Neve/Neve_Potere carica");
     }
 
     private void Update()
@@ -37,6 +35,8 @@ public class NeveScript : PlayerHandler
         onMainActionStopSpot += NeveScript_onMainActionStopSpot;
 
         resetAllTrigger += NeveScript_resetAllTrigger;
+		audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Neve/Neve_Passi", loop: true);
+		audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Neve/Neve_Potere carica");
 
     }
 
@@ -64,6 +64,8 @@ public class NeveScript : PlayerHandler
         resetAllTrigger -= NeveScript_resetAllTrigger;
 		Destroy(audioCorsa.source);
 		Destroy(audioPotereCarica.source);
+		CR_MainAction = false;
+		CR_MainActionStop = false;
 	}
 
     public override void SetAnimatorBool(string name, bool toggle)

@@ -18,8 +18,6 @@ public class NuvolaScript : PlayerHandler
     void Awake()
     {
         characterName = GameCommonVariables.Nuvola;
-		audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Nuvola/Nuvola_Volo", loop: true);
-		audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Nuvola/Nuvola_Potere carica");
 	}
 
     private void Update()
@@ -38,6 +36,8 @@ public class NuvolaScript : PlayerHandler
         onMainActionStart += NuvolaScript_onMainActionStart;
 
         resetAllTrigger += NuvolaScript_resetAllTrigger;
+		audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Nuvola/Nuvola_Volo", loop: true);
+		audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Nuvola/Nuvola_Potere carica");
 
     }
 
@@ -65,6 +65,7 @@ public class NuvolaScript : PlayerHandler
         resetAllTrigger -= NuvolaScript_resetAllTrigger;
 		Destroy(audioCorsa.source);
 		Destroy(audioPotereCarica.source);
+		CR_isRunning = false;
 	}
 
     public override void SetAnimatorBool(string name, bool toggle)

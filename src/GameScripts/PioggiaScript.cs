@@ -18,7 +18,6 @@ public class PioggiaScript : PlayerHandler
     void Awake()
     {
         characterName = GameCommonVariables.Pioggia;
-		audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Pioggia/Pioggia_Passi", loop:true);
     }
 
     private void Update()
@@ -36,6 +35,7 @@ public class PioggiaScript : PlayerHandler
         onMainActionStopSpot += PioggiaScript_onMainActionStopSpot;
 
         resetAllTrigger += PioggiaScript_resetAllTrigger;
+		audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Pioggia/Pioggia_Passi", loop:true);
 
     }
 
@@ -62,6 +62,8 @@ public class PioggiaScript : PlayerHandler
 
         resetAllTrigger -= PioggiaScript_resetAllTrigger;
 		Destroy(audioCorsa.source);
+		CR_MainAction = false;
+		CR_MainActionStop = false;
 	}
 
     public override void SetAnimatorBool(string name, bool toggle)

@@ -17,9 +17,6 @@ public class FulmineScript : PlayerHandler
 		void Awake ()
 		{
 				characterName = GameCommonVariables.Fulmine;
-				
-				audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Fulmine/Fulmine_Passi", true, false, null);
-				audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Fulmine/Fulmine_Potere carica", false, false, null);
 		}
 
 		void Update ()
@@ -37,6 +34,9 @@ public class FulmineScript : PlayerHandler
 				onMainActionStart += FulmineScript_onMainActionStart;
 				
 				resetAllTrigger += FulmineScript_resetAllTrigger;
+				
+				audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Fulmine/Fulmine_Passi", true, false, null);
+				audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Fulmine/Fulmine_Potere carica", false, false, null);
 		}
 		
 		void FulmineScript_resetAllTrigger ()
@@ -64,6 +64,7 @@ public class FulmineScript : PlayerHandler
 				
 				Destroy(audioCorsa.source);
 				Destroy(audioPotereCarica.source);
+				CR_isRunning = false;
 		}
 
 		public override void SetAnimatorBool (string name, bool toggle)
