@@ -183,6 +183,21 @@ public class HeroTests : GameTest
         Release();
     }
 
+    [Fact]
+    public void FulminesSeaLoopSoundsAgainWhenHeCrossesBackAfterArrivingBySea()
+    {
+        var loop = new AudioClip { length = 1f };
+        Host.AddAsset("Sounds/Heroes/Fulmine/Fulmine_attraversata_loop", loop);
+        Build("Fulmine");
+        // The events of his arrival clip, then of his leaving clip.
+        level.Hero.SendMessage("PlayTrasportoB");
+        level.Hero.SendMessage("PlayTrasportoC");
+        Host.Run(1f);
+        level.Hero.SendMessage("PlayTrasportoA");
+        level.Hero.SendMessage("PlayTrasportoB");
+        Assert.Contains(level.Camera.GetComponents<AudioSource>(), s => s.isPlaying && s.clip == loop);
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

@@ -138,7 +138,7 @@ public class FulmineScript : PlayerHandler
 		public void PlayTrasportoB()
 		{
 			
-						if(corsaMare == null)
+						if(corsaMare == null || !corsaMare.playing)
 			{
 			isPlayingSound = true;
 			corsaMare = AudioManager.Main.PlayNewSound("Sounds/Heroes/Fulmine/Fulmine_attraversata_loop", true, false, new System.Action<Sound>((s) => {IsNotPlaying(); }));
