@@ -167,6 +167,31 @@ public class WorldJobsTests : GameTest
     }
 
     [Fact]
+    public void ASpotAnswersTheHeroAddedToTheScene()
+    {
+        var level = Level.Build("Fulmine");
+        level.Manager.buttonGUI = HeroMenu();
+        Host.AddAsset("HeroesGame/Termo", Level.NewHero("Termo", new Vector3(0f, -4f, 2f), prefab: true).gameObject);
+        var masso = Inactive("Masso");
+        masso.tag = "Spot";
+        masso.transform.position = new Vector3(4f, 0f, 4f);
+        masso.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+        var spot = masso.AddComponent<MassoController>();
+        spot.animator = masso.AddComponent<Animator>();
+        masso.SetActive(true);
+        Host.Frame();
+
+        level.Manager.addAMeteoHeroToTheScene(4);
+        Host.Frame();
+        level.Manager.currentPlayer.SendMessage("finishedChangingHero");   // the end of his entrance clip
+        Hold(new Vector3(-5f, -6f, 2f), 1.5f);                             // his power, slid onto the boulder
+        Host.TouchMove(Host.ScreenPoint(masso.transform.position));
+        Host.Run(5f);
+        Assert.Contains("termo", Host.Triggers(spot.animator));
+        Release();
+    }
+
+    [Fact]
     public void TheHeroScenesLoaderHidesTheLevelChangerAndStartsTheMusic()
     {
         MainCamera();
@@ -184,7 +209,7 @@ public class WorldJobsTests : GameTest
     static readonly Vector3 MenuButton = new Vector3(-8f, 4f, 0f);
 
     /// <summary>The hero button (CharactersGUI) on its canvas, with the Multi-button icons and the other button.</summary>
-    static CharactersGUI HeroMenu()
+    internal static CharactersGUI HeroMenu()
     {
         var multi = new GameObject("Multi-button");
         new GameObject("Mask").transform.parent = multi.transform;

@@ -13,6 +13,7 @@ public class MassoController : ActivableSpot {
 	}
 
     void Update () {
+		activePlayer = MainSceneLevelManager.Brain.currentPlayer;
 		if(!isAnimating && Input.GetButton("Fire1") && !activePlayer.isMoving && activePlayer.mainAction) {
 			touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, this.transform.position.z);
 	        Collider2D hit = Physics2D.OverlapPoint(new Vector2(touchPosition.x, touchPosition.y));
