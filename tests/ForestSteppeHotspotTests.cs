@@ -296,6 +296,26 @@ public class ForestSteppeHotspotTests : GameTest
     }
 
     [Fact]
+    public void AFlameTappedWhileANewHeroComesInLeavesHimFreeToTapIt()
+    {
+        Build("Pioggia", WorldPlace.bosco, -6f);
+        var forest = BuildForest();
+        level.Manager.buttonGUI = WorldJobsTests.HeroMenu();
+        Host.AddAsset("HeroesGame/Fulmine", Level.NewHero("Fulmine", new Vector3(0f, -4f, 2f), prefab: true).gameObject);
+        Host.Frame();
+        Walk(level, 10f);
+
+        level.Manager.addAMeteoHeroToTheScene(0);
+        Host.Frame();
+        var flame = forest.Flames[0];
+        Tap(flame.transform.position);
+        level.Manager.currentPlayer.SendMessage("finishedChangingHero");   // the end of his entrance clip
+        Tap(flame.transform.position);
+        Host.Run(1f);
+        Assert.True(flame.animator.GetBool("AlzaFiamma"));
+    }
+
+    [Fact]
     public void WalkingAwayFromTheFireTakesOffTheBarsTempusAndTheHotspotMusic()
     {
         Host.AddAsset("Sounds/Mondo", new AudioClip { name = "mondo", length = 60f });

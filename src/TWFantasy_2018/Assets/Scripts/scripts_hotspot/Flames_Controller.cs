@@ -106,6 +106,8 @@ public class Flames_Controller : ActivableSpot
 				break;
 			}
 		}
+		else
+			MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
 	}
 
 	protected override IEnumerator ActionPioggia()
