@@ -411,7 +411,7 @@ public class BridgeController : MonoBehaviour
 			}
 		}
 		
-		if (((float)System.Math.Round (tempCalcValues, 2) < 1.9f) && ((float)System.Math.Round (tempCalcValues, 2) >= 1.6f)) {
+		else if (((float)System.Math.Round (tempCalcValues, 2) < 1.9f) && ((float)System.Math.Round (tempCalcValues, 2) >= 1.6f)) {
 			tempCalcValues += 0.1f;
 			
 			if (tempCalcValues < this.yHero) {
@@ -419,7 +419,7 @@ public class BridgeController : MonoBehaviour
 			}
 		}
 		
-		if (((float)System.Math.Round (tempCalcValues, 2) < 2.2f) && ((float)System.Math.Round (tempCalcValues, 2) >= 1.9f)) {
+		else if (((float)System.Math.Round (tempCalcValues, 2) < 2.2f) && ((float)System.Math.Round (tempCalcValues, 2) >= 1.9f)) {
 			tempCalcValues += 0.1f;
 			
 			if (tempCalcValues < this.yHero) {

@@ -112,6 +112,7 @@ public class CorrentiAscensionali2 : ActivableSpot
 
     protected override IEnumerator ActionTermo()
     {
+        CR_Action = true;
         MainSceneLevelManager.Brain.currentPlayer.isCold = false;
 
         if (!MainSceneLevelManager.Brain.currentPlayer.isAnimating)

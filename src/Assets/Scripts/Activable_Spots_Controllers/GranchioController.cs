@@ -130,6 +130,7 @@ public class GranchioController : ActivableSpot
         else
         {
             CR_Running = false;
+            controllerAnimator.enabled = true;
             activePlayer.IsTappingSpot = false;
         }
     

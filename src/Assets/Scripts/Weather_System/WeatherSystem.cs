@@ -187,7 +187,7 @@ public class WeatherSystem : MonoBehaviour {
         float time = Time.time;
         while (Time.time - time < 1.2f)
         {
-             audioPioggia.volume -= 0.05f * Time.deltaTime;
+             audioPioggia.volume -= Time.deltaTime / 1.2f;
              yield return null;
         }
 
