@@ -187,6 +187,9 @@ public class HeroTests : GameTest
     [InlineData("Neve", "Neve/Neve_Passi")]
     [InlineData("Nuvola", "Nuvola/Nuvola_Volo")]
     [InlineData("Pioggia", "Pioggia/Pioggia_Passi")]
+    [InlineData("Fulmine", "Fulmine/Fulmine_Passi")]
+    [InlineData("Vento", "Vento/Vento_Passi")]
+    [InlineData("Termo", "Termo/Termo_Passi")]
     public void AHeroDisabledAndEnabledAgainStillSoundsHisRun(string hero, string clip)
     {
         var steps = new AudioClip { length = 1f };

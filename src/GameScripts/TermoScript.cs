@@ -22,8 +22,6 @@ public class TermoScript : PlayerHandler
     void Awake()
     {
         characterName = GameCommonVariables.Termo;
-        audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Termo/Termo_Passi", loop: true);
-        audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Termo/Termo_Potere carica");
     }
 
     private void Update()
@@ -41,6 +39,8 @@ public class TermoScript : PlayerHandler
         onMainActionStopSpot += TermoScript_onMainActionStopSpot;
 
         resetAllTrigger += TermoScript_resetAllTrigger;
+        audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Termo/Termo_Passi", loop: true);
+        audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Termo/Termo_Potere carica");
 
     }
 
@@ -71,6 +71,8 @@ public class TermoScript : PlayerHandler
         resetAllTrigger -= TermoScript_resetAllTrigger;
         Destroy(audioCorsa.source);
         Destroy(audioPotereCarica.source);
+        CR_MainAction = false;
+        CR_MainActionStop = false;
     }
 
     public override void SetAnimatorBool(string name, bool toggle)

@@ -18,8 +18,6 @@ public class VentoScript : PlayerHandler
     void Awake()
     {
         characterName = GameCommonVariables.Vento;
-        audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Vento/Vento_Passi", loop: true);
-        audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Vento/Vento_Potere carica");
     }
 
     private void Update()
@@ -37,6 +35,8 @@ public class VentoScript : PlayerHandler
         onMainActionStopSpot += VentoScript_onMainActionStopSpot;
 
         resetAllTrigger += VentoScript_resetAllTrigger;
+        audioCorsa = AudioManager.Main.NewSound("Sounds/Heroes/Vento/Vento_Passi", loop: true);
+        audioPotereCarica = AudioManager.Main.NewSound("Sounds/Heroes/Vento/Vento_Potere carica");
 
     }
 
@@ -66,6 +66,8 @@ public class VentoScript : PlayerHandler
         resetAllTrigger -= VentoScript_resetAllTrigger;
         Destroy(audioCorsa.source);
         Destroy(audioPotereCarica.source);
+        CR_MainAction = false;
+        CR_MainActionStop = false;
     }
 
     public override void SetAnimatorBool(string name, bool toggle)
