@@ -126,6 +126,8 @@ public class RoviController : ActivableSpot
                     break;
             }
         }       
+        else
+            MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
     }
 
     protected override IEnumerator ActionPioggia()

@@ -133,6 +133,8 @@ public class PezzoScioglie : ActivableSpot
                     break;
             }
         }
+        else
+            activePlayer.IsTappingSpot = false;
     }
 
     protected override IEnumerator ActionTermo()

@@ -117,6 +117,8 @@ public class DesertoTapDetect : ActivableSpot
 				break;
 			}
 		}
+		else
+			MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
 	}
 
 	protected override IEnumerator ActionNeve()

@@ -108,6 +108,8 @@ public class NebbiaPic : ActivableSpot {
 				break;
 			}
 		}
+		else
+			activePlayer.IsTappingSpot = false;
 	}
 
 	protected override IEnumerator ActionVento(){

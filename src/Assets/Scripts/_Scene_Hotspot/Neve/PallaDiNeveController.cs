@@ -144,6 +144,8 @@ public class PallaDiNeveController : ActivableSpot
 				break;
 			}
 		}
+		else
+			MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
 	}
 				
 

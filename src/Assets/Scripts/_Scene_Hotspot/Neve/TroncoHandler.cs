@@ -102,6 +102,8 @@ public class TroncoHandler : ActivableSpot
 				break;
 			}
 		}
+		else
+			MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
 	}
 				
 
