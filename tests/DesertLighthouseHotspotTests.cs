@@ -299,6 +299,21 @@ public class DesertLighthouseHotspotTests : GameTest
         Assert.True(Said(level, "HS_4_Ventum_1"));
     }
 
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ARayOrAFogTappedWhileANewHeroComesInLeavesHimFreeToTapIt(bool desert)
+    {
+        var level = World("Nuvola");
+        var spot = desert ? (ActivableSpot)BuildDesert(level).Rays[0] : BuildLighthouse(level).Fog[0];
+        Approach(level);
+
+        var fulmine = level.FulmineComesInWhileTapping(spot.transform.position);
+        Tap(spot.transform.position);
+        Host.Run(1f);
+        Assert.True(Triggered(fulmine.animator, "Fulmina_Deluso"));
+    }
+
     [Fact]
     public void ACloudDroppedAwayFromTheTargetsFixesNothingAndFadesAway()
     {

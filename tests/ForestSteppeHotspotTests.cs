@@ -295,24 +295,28 @@ public class ForestSteppeHotspotTests : GameTest
             Assert.True(spot.animator.GetBool("AlzaFiamma"));   // the fire grows
     }
 
-    [Fact]
-    public void AFlameTappedWhileANewHeroComesInLeavesHimFreeToTapIt()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AFlameOrABrambleTappedWhileANewHeroComesInLeavesHimFree(bool bosco)
     {
-        Build("Pioggia", WorldPlace.bosco, -6f);
-        var forest = BuildForest();
-        level.Manager.buttonGUI = WorldJobsTests.HeroMenu();
-        Host.AddAsset("HeroesGame/Fulmine", Level.NewHero("Fulmine", new Vector3(0f, -4f, 2f), prefab: true).gameObject);
+        Build("Pioggia", bosco ? WorldPlace.bosco : WorldPlace.steppa, -6f);
+        var spot = bosco ? (ActivableSpot)BuildForest().Flames[0] : BuildSteppe().Brambles[0];
         Host.Frame();
-        Walk(level, 10f);
+        Walk(level, spot.transform.position.x);
 
-        level.Manager.addAMeteoHeroToTheScene(0);
-        Host.Frame();
-        var flame = forest.Flames[0];
-        Tap(flame.transform.position);
-        level.Manager.currentPlayer.SendMessage("finishedChangingHero");   // the end of his entrance clip
-        Tap(flame.transform.position);
-        Host.Run(1f);
-        Assert.True(flame.animator.GetBool("AlzaFiamma"));
+        var fulmine = level.FulmineComesInWhileTapping(spot.transform.position);
+        if (bosco)
+        {
+            Tap(spot.transform.position);
+            Host.Run(1f);
+            Assert.True(spot.animator.GetBool("AlzaFiamma"));
+        }
+        else   // a bramble does not wait for a free tap: the one it kept would leave Fulmine deaf to every touch
+        {
+            Hold(spot.transform.position + new Vector3(0f, 6f, 0f), 1f);
+            Assert.Contains("Fulmina", Host.Triggers(fulmine.animator));
+        }
     }
 
     [Fact]

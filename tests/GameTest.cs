@@ -191,6 +191,19 @@ public class Level
         return level;
     }
 
+    /// <summary>Fulmine comes in from the hero menu; the player taps the spot while his entrance clip plays, and the
+    /// clip ends (finishedChangingHero). Returns Fulmine, who should now be free to act.</summary>
+    public PlayerHandler FulmineComesInWhileTapping(Vector3 spot)
+    {
+        Manager.buttonGUI = WorldJobsTests.HeroMenu();
+        Host.AddAsset("HeroesGame/Fulmine", NewHero("Fulmine", new Vector3(0f, -4f, 2f), true).gameObject);
+        Manager.addAMeteoHeroToTheScene(0);
+        Host.Frame();
+        GameTest.Tap(spot);
+        Manager.currentPlayer.SendMessage("finishedChangingHero");   // the end of his entrance clip
+        return Manager.currentPlayer;
+    }
+
     /// <summary>A hero as his prefab holds him: his script, an Animator, a SpriteRenderer and a collider.</summary>
     public static PlayerHandler NewHero(string name, Vector3 position, bool prefab)
     {

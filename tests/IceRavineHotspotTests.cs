@@ -403,4 +403,31 @@ public class IceRavineHotspotTests : GameTest
         Assert.False(Bars(level));
         Assert.StartsWith("Keep up with the training!", level.Tempus.testo.text); // the missing cards, no hotspot
     }
+
+    [Theory]
+    [InlineData("piece")]
+    [InlineData("log")]
+    [InlineData("ball")]
+    public void AnIcePieceTheLogOrTheSnowballTappedWhileANewHeroComesInLeavesHimFree(string spotName)
+    {
+        bool ice = spotName == "piece";
+        var level = World("Neve", ice ? WorldPlace.artico : WorldPlace.grotta);
+        var r = ice ? null : BuildRavine();
+        var spot = ice ? BuildIce().Pieces[0][0] : spotName == "log" ? (ActivableSpot)r.Log : r.Ball;
+        Host.Frame();
+        StepBackEnds(level);
+
+        var fulmine = level.FulmineComesInWhileTapping(spot.transform.position);
+        if (ice)
+        {
+            Tap(spot.transform.position);
+            Host.Run(1f);
+            Assert.Contains("Fulminato", Host.Triggers(fulmine.animator));
+        }
+        else   // the log and the snowball do not wait for a free tap: the one they kept would leave Fulmine deaf to every touch
+        {
+            Hold(spot.transform.position + new Vector3(0f, 4f, 0f), 1f);
+            Assert.Contains("Fulmina", Host.Triggers(fulmine.animator));
+        }
+    }
 }
