@@ -308,7 +308,7 @@ public class DesertLighthouseHotspotTests : GameTest
         var spot = desert ? (ActivableSpot)BuildDesert(level).Rays[0] : BuildLighthouse(level).Fog[0];
         Approach(level);
 
-        var fulmine = level.FulmineComesInWhileTapping(spot.transform.position);
+        var fulmine = level.HeroComesIn("Fulmine", spot.transform.position);
         Tap(spot.transform.position);
         Host.Run(1f);
         Assert.True(Triggered(fulmine.animator, "Fulmina_Deluso"));

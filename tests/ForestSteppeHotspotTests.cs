@@ -305,7 +305,7 @@ public class ForestSteppeHotspotTests : GameTest
         Host.Frame();
         Walk(level, spot.transform.position.x);
 
-        var fulmine = level.FulmineComesInWhileTapping(spot.transform.position);
+        var fulmine = level.HeroComesIn("Fulmine", spot.transform.position);
         if (bosco)
         {
             Tap(spot.transform.position);

@@ -191,15 +191,16 @@ public class Level
         return level;
     }
 
-    /// <summary>Fulmine comes in from the hero menu; the player taps the spot while his entrance clip plays, and the
-    /// clip ends (finishedChangingHero). Returns Fulmine, who should now be free to act.</summary>
-    public PlayerHandler FulmineComesInWhileTapping(Vector3 spot)
+    /// <summary>The hero comes in from the hero menu; the player taps the spot (if any) while his entrance clip plays,
+    /// and the clip ends (finishedChangingHero). Returns the hero, who should now be free to act.</summary>
+    public PlayerHandler HeroComesIn(string hero, Vector3? tapWhileComing = null)
     {
         Manager.buttonGUI = WorldJobsTests.HeroMenu();
-        Host.AddAsset("HeroesGame/Fulmine", NewHero("Fulmine", new Vector3(0f, -4f, 2f), true).gameObject);
-        Manager.addAMeteoHeroToTheScene(0);
+        Host.AddAsset("HeroesGame/" + hero, NewHero(hero, new Vector3(0f, -4f, 2f), true).gameObject);
+        Manager.addAMeteoHeroToTheScene(System.Array.IndexOf(Heroes, hero));
         Host.Frame();
-        GameTest.Tap(spot);
+        if (tapWhileComing.HasValue)
+            GameTest.Tap(tapWhileComing.Value);
         Manager.currentPlayer.SendMessage("finishedChangingHero");   // the end of his entrance clip
         return Manager.currentPlayer;
     }

@@ -417,7 +417,7 @@ public class IceRavineHotspotTests : GameTest
         Host.Frame();
         StepBackEnds(level);
 
-        var fulmine = level.FulmineComesInWhileTapping(spot.transform.position);
+        var fulmine = level.HeroComesIn("Fulmine", spot.transform.position);
         if (ice)
         {
             Tap(spot.transform.position);

@@ -170,8 +170,6 @@ public class WorldJobsTests : GameTest
     public void ASpotAnswersTheHeroAddedToTheScene()
     {
         var level = Level.Build("Fulmine");
-        level.Manager.buttonGUI = HeroMenu();
-        Host.AddAsset("HeroesGame/Termo", Level.NewHero("Termo", new Vector3(0f, -4f, 2f), prefab: true).gameObject);
         var masso = Inactive("Masso");
         masso.tag = "Spot";
         masso.transform.position = new Vector3(4f, 0f, 4f);
@@ -181,10 +179,8 @@ public class WorldJobsTests : GameTest
         masso.SetActive(true);
         Host.Frame();
 
-        level.Manager.addAMeteoHeroToTheScene(4);
-        Host.Frame();
-        level.Manager.currentPlayer.SendMessage("finishedChangingHero");   // the end of his entrance clip
-        Hold(new Vector3(-5f, -6f, 2f), 1.5f);                             // his power, slid onto the boulder
+        level.HeroComesIn("Termo");
+        Hold(new Vector3(-5f, -6f, 2f), 1.5f);   // his power, slid onto the boulder
         Host.TouchMove(Host.ScreenPoint(masso.transform.position));
         Host.Run(5f);
         Assert.Contains("termo", Host.Triggers(spot.animator));
