@@ -158,7 +158,7 @@ public class CharactersGUI : MonoBehaviour
 		{
 		case 0:
         {
-            if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+            if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
             {
                 nextSceneIndex = 9;
             }
@@ -182,7 +182,7 @@ public class CharactersGUI : MonoBehaviour
 		}
             case 1:
                 {
-                    if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                    if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                     {
                         nextSceneIndex = 12;
                     }
@@ -206,7 +206,7 @@ public class CharactersGUI : MonoBehaviour
                 }
             case 2:
             {
-                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
                     nextSceneIndex = 14;
                 }
@@ -230,7 +230,7 @@ public class CharactersGUI : MonoBehaviour
 		    }
 		    case 3:
             {
-                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
                     nextSceneIndex = 11;
                 }
@@ -254,7 +254,7 @@ public class CharactersGUI : MonoBehaviour
             }
             case 4:
             {
-                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
                     nextSceneIndex = 13;
                 }
@@ -278,7 +278,7 @@ public class CharactersGUI : MonoBehaviour
             }
             case 5:
             {
-                if ((int)MainSceneLevelManager.Brain.currentPlace == (int)WorldPlace.centrale)
+                if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
                     nextSceneIndex = 10;
                 }
