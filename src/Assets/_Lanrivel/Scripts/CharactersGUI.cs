@@ -160,23 +160,23 @@ public class CharactersGUI : MonoBehaviour
         {
             if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
             {
-                nextSceneIndex = 9;
+                nextSceneIndex = (int)SceneNumber.boscoFulmine;
             }
             if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
             {
-                nextSceneIndex = 15;
+                nextSceneIndex = (int)SceneNumber.steppaFulmine;
             }
             if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
             {
-                nextSceneIndex = 21;
+                nextSceneIndex = (int)SceneNumber.mareFulmine;
             }
             if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
             {
-                nextSceneIndex = 27;
+                nextSceneIndex = (int)SceneNumber.articoFulmine;
             }
             if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
             {
-                nextSceneIndex = 33;
+                nextSceneIndex = (int)SceneNumber.grottaFulmine;
             }
                 break;
 		}
@@ -184,23 +184,23 @@ public class CharactersGUI : MonoBehaviour
                 {
                     if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                     {
-                        nextSceneIndex = 12;
+                        nextSceneIndex = (int)SceneNumber.boscoPioggia;
                     }
                     if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
                     {
-                        nextSceneIndex = 18;
+                        nextSceneIndex = (int)SceneNumber.steppaPioggia;
                     }
                     if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
                     {
-                        nextSceneIndex = 24;
+                        nextSceneIndex = (int)SceneNumber.marePioggia;
                     }
                     if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
                     {
-                        nextSceneIndex = 30;
+                        nextSceneIndex = (int)SceneNumber.articoPioggia;
                     }
                     if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
                     {
-                        nextSceneIndex = 36;
+                        nextSceneIndex = (int)SceneNumber.grottaPioggia;
                     }
                     break;
                 }
@@ -208,23 +208,23 @@ public class CharactersGUI : MonoBehaviour
             {
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
-                    nextSceneIndex = 14;
+                    nextSceneIndex = (int)SceneNumber.boscoVento;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
                 {
-                    nextSceneIndex = 20;
+                    nextSceneIndex = (int)SceneNumber.steppaVento;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
                 {
-                    nextSceneIndex = 26;
+                    nextSceneIndex = (int)SceneNumber.mareVento;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
                 {
-                    nextSceneIndex = 32;
+                    nextSceneIndex = (int)SceneNumber.articoVento;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
                 {
-                    nextSceneIndex = 38;
+                    nextSceneIndex = (int)SceneNumber.grottaVento;
                 }
 			    break;
 		    }
@@ -232,23 +232,23 @@ public class CharactersGUI : MonoBehaviour
             {
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
-                    nextSceneIndex = 11;
+                    nextSceneIndex = (int)SceneNumber.boscoNuvola;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
                 {
-                    nextSceneIndex = 17;
+                    nextSceneIndex = (int)SceneNumber.steppaNuvola;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
                 {
-                    nextSceneIndex = 23;
+                    nextSceneIndex = (int)SceneNumber.mareNuvola;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
                 {
-                    nextSceneIndex = 29;
+                    nextSceneIndex = (int)SceneNumber.articoNuvola;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
                 {
-                    nextSceneIndex = 35;
+                    nextSceneIndex = (int)SceneNumber.grottaNuvola;
                 }
                 break;
             }
@@ -256,23 +256,23 @@ public class CharactersGUI : MonoBehaviour
             {
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
-                    nextSceneIndex = 13;
+                    nextSceneIndex = (int)SceneNumber.boscoTermo;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
                 {
-                    nextSceneIndex = 19;
+                    nextSceneIndex = (int)SceneNumber.steppaTermo;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
                 {
-                    nextSceneIndex = 25;
+                    nextSceneIndex = (int)SceneNumber.mareTermo;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
                 {
-                    nextSceneIndex = 31;
+                    nextSceneIndex = (int)SceneNumber.articoTermo;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
                 {
-                    nextSceneIndex = 37;
+                    nextSceneIndex = (int)SceneNumber.grottaTermo;
                 }
                 break;
             }
@@ -280,23 +280,23 @@ public class CharactersGUI : MonoBehaviour
             {
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.centrale)
                 {
-                    nextSceneIndex = 10;
+                    nextSceneIndex = (int)SceneNumber.boscoNeve;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.steppa)
                 {
-                    nextSceneIndex = 16;
+                    nextSceneIndex = (int)SceneNumber.steppaNeve;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.mare)
                 {
-                    nextSceneIndex = 22;
+                    nextSceneIndex = (int)SceneNumber.mareNeve;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.artico)
                 {
-                    nextSceneIndex = 28;
+                    nextSceneIndex = (int)SceneNumber.articoNeve;
                 }
                 if (MainSceneLevelManager.Brain.currentPlace == WorldPlace.grotta)
                 {
-                    nextSceneIndex = 34;
+                    nextSceneIndex = (int)SceneNumber.grottaNeve;
                 }
                 break;
             }
