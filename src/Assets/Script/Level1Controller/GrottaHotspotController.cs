@@ -140,8 +140,8 @@ public class GrottaHotspotController : ActivableHotspot {
     {
         if (PlayerPrefs.HasKey(GameCommonVariables.HotspotBurrone))
         {
-            int flag = PlayerPrefs.GetInt(GameCommonVariables.HotspotBurrone);
-            if (flag == 1)
+            int status = PlayerPrefs.GetInt(GameCommonVariables.HotspotBurrone);
+            if (status == 1)
             {
                 this.palladiNeve.gameObject.SetActive(false);
                 alberoSecco2.SetActive(true);
