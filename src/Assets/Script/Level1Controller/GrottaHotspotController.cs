@@ -131,8 +131,8 @@ public class GrottaHotspotController : ActivableHotspot {
 
     protected override void SaveGame()
     {
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotBurrone, 1);
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotBurroneMappa, 1);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotBurrone, HotspotState.resolved);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotBurroneMappa, HotspotState.resolved);
         PlayerPrefs.Save();
     }
 
@@ -141,7 +141,7 @@ public class GrottaHotspotController : ActivableHotspot {
         if (PlayerPrefs.HasKey(GameCommonVariables.HotspotBurrone))
         {
             int status = PlayerPrefs.GetInt(GameCommonVariables.HotspotBurrone);
-            if (status == 1)
+            if (status == HotspotState.resolved)
             {
                 this.palladiNeve.gameObject.SetActive(false);
                 alberoSecco2.SetActive(true);
