@@ -10,7 +10,7 @@ public class BordoCheck : MonoBehaviour {
 		if(PlayerPrefs.HasKey(GameCommonVariables.HotspotBurrone))
 		{
 			int status = PlayerPrefs.GetInt(GameCommonVariables.HotspotBurrone);
-			if (status == 1) {
+			if (status == HotspotState.resolved) {
 				bridge.SetActive(true);
 				bordoExit.SetActive(true);
 				gameObject.SetActive(false);
@@ -23,7 +23,7 @@ public class BordoCheck : MonoBehaviour {
 			if(PlayerPrefs.HasKey(GameCommonVariables.HotspotBurrone))
 			{
 				int status = PlayerPrefs.GetInt(GameCommonVariables.HotspotBurrone);
-				if (status == 1) {
+				if (status == HotspotState.resolved) {
 					bridge.SetActive(true);
 					bordoExit.SetActive(true);
 					gameObject.SetActive(false);
