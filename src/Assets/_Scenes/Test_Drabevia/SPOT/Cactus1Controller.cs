@@ -109,7 +109,7 @@ public class Cactus1Controller : ActivableSpot {
 	protected override IEnumerator ActionFulmine ()
 	{
 	//animatore Fulmine
-		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition , 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition , EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds (0.5f);
 
 		TriggerAnimator ("fulmine");
@@ -172,7 +172,7 @@ public class Cactus1Controller : ActivableSpot {
 	{
 		if(!activePlayer.isAnimating)
 		{
-			activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 3);
+			activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.noPower);
 			yield return new WaitForSeconds(1.5f);
 		}
 		

@@ -97,7 +97,7 @@ public class AlberoSeccoController : ActivableSpot {
 	
 	protected override IEnumerator ActionFulmine()
 	{
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 
 		TriggerAnimator("fulmine");
@@ -127,7 +127,7 @@ public class AlberoSeccoController : ActivableSpot {
 
 	protected override IEnumerator ActionNuvola()
 	{
-		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 3);
+		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.noPower);
 		yield return new WaitForSeconds(1.5f);
 
 		TriggerAnimator("nuvola");
