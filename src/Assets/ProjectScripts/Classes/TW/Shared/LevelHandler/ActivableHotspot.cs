@@ -7,7 +7,7 @@ public class ActivableHotspot : MonoBehaviour {
 
     protected bool objectCompleted = false;
 
-	// proprietà che caratterizzano i personaggi che hanno già essayato questo hotspot
+	// proprietà che caratterizzano i personaggi che hanno già provato questo hotspot
 	protected bool fulmineTried = false;
 	protected bool pioggiaTried = false;
 	protected bool ventoTried = false;
