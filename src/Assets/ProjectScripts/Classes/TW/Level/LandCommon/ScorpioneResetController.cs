@@ -7,7 +7,7 @@ public class ScorpioneResetController : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Alla end dell'animazione si chiama in automatico la callback, che riattiva lo spot sul protagonista corrente
+	/// Alla fine dell'animazione si chiama in automatico la callback, che riattiva lo spot sul protagonista corrente
 	/// </summary>
 	void callback()
 	{
