@@ -353,7 +353,7 @@ public class CharactersGUI : MonoBehaviour
 			Transform multiButtonIcon = multiButton.transform.FindChild("Icone");
 			Transform mask = multiButton.transform.FindChild("Mask");
 
-			mask.transform.rotation = Quaternion.Euler(0f,0f,angleRotation);
+			mask.rotation = Quaternion.Euler(0f,0f,angleRotation);
 		
 			Transform[] allChildren = multiButtonIcon.GetComponentsInChildren<Transform>(true);
 			foreach (Transform child in allChildren)
