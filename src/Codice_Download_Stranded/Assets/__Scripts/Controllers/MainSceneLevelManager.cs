@@ -76,7 +76,7 @@ public class MainSceneLevelManager : MonoBehaviour
 
         if (PlayerPrefs.HasKey("TransitionMode"))
         {
-            if (PlayerPrefs.GetInt("TransitionMode") == 0)
+            if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkLeft)
             {
                 mainCamera.GetComponent<CameraController>().target = null;
                 mainCamera.transform.position = new Vector3(cameraXRight,
@@ -89,7 +89,7 @@ public class MainSceneLevelManager : MonoBehaviour
 
                 StartCoroutine(walkingIn(true));
             }
-            else if (PlayerPrefs.GetInt("TransitionMode") == 1)
+            else if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkRight)
             {
                 mainCamera.GetComponent<CameraController>().target = null;
                 mainCamera.transform.position = new Vector3(cameraXLeft,
@@ -104,7 +104,7 @@ public class MainSceneLevelManager : MonoBehaviour
                 StartCoroutine(walkingIn(false));
 				
             }
-            else if (PlayerPrefs.GetInt("TransitionMode") == 2)
+            else if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.jump)
             {
                 if (currentPlace == WorldPlace.artico)
                 {
@@ -233,7 +233,7 @@ public class MainSceneLevelManager : MonoBehaviour
         Brain.isExitingLevel = true;
         yield return new WaitForSeconds(1.25f);
 
-        if (PlayerPrefs.GetInt("TransitionMode") == 0 || PlayerPrefs.GetInt("TransitionMode") == 1)
+        if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkLeft || PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkRight)
         {
             currentPlayer.StartRunning();
         }
@@ -248,7 +248,7 @@ public class MainSceneLevelManager : MonoBehaviour
             while (Mathf.Abs(startingX - currentPlayer.transform.position.x) < 30f)
             {
                 currentPlayer.isMoving = true; 
-                if (PlayerPrefs.GetInt("TransitionMode") == 2)
+                if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.jump)
                 {
                     currentPlayer.transform.Translate(Vector3.left * Time.deltaTime * 25f);
                 }
@@ -266,7 +266,7 @@ public class MainSceneLevelManager : MonoBehaviour
             while (Mathf.Abs(currentPlayer.transform.position.x - startingX) < 30f)
             {
                 currentPlayer.isMoving = true;
-                if (PlayerPrefs.GetInt("TransitionMode") == 2)
+                if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.jump)
                 {
                     currentPlayer.transform.Translate(Vector3.right * Time.deltaTime * 25f);
                 }
@@ -283,11 +283,11 @@ public class MainSceneLevelManager : MonoBehaviour
 
         mainCamera.GetComponent<CameraController>().target = currentPlayer.transform;
 
-        if (PlayerPrefs.GetInt("TransitionMode") == 0 || PlayerPrefs.GetInt("TransitionMode") == 1)
+        if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkLeft || PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkRight)
         {
             currentPlayer.StopRunning();
         }
-        else if(PlayerPrefs.GetInt("TransitionMode") == 2)
+        else if(PlayerPrefs.GetInt("TransitionMode") == TransitionMode.jump)
         {
             switch(currentPlayer.name)
             {
