@@ -78,7 +78,7 @@ public class MainSceneLevelManager : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkLeft)
             {
-                mainCamera.GetComponent<CameraController>().target = null;
+                mainCamera.target = null;
                 mainCamera.transform.position = new Vector3(cameraXRight,
                                                             mainCamera.transform.position.y,
                                                             mainCamera.transform.position.z);
@@ -91,7 +91,7 @@ public class MainSceneLevelManager : MonoBehaviour
             }
             else if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkRight)
             {
-                mainCamera.GetComponent<CameraController>().target = null;
+                mainCamera.target = null;
                 mainCamera.transform.position = new Vector3(cameraXLeft,
                                                             mainCamera.transform.position.y,
                                                             mainCamera.transform.position.z);
@@ -123,7 +123,7 @@ public class MainSceneLevelManager : MonoBehaviour
                     }
                     else
                     {
-                        mainCamera.GetComponent<CameraController>().target = null;
+                        mainCamera.target = null;
                         mainCamera.transform.position = new Vector3(cameraXLeft,
                                                                     mainCamera.transform.position.y,
                                                                     mainCamera.transform.position.z);
@@ -155,7 +155,7 @@ public class MainSceneLevelManager : MonoBehaviour
                     }
                     else
                     {
-                        mainCamera.GetComponent<CameraController>().target = null;
+                        mainCamera.target = null;
                         mainCamera.transform.position = new Vector3(cameraXRight,
                                                                     mainCamera.transform.position.y,
                                                                     mainCamera.transform.position.z);
@@ -281,7 +281,7 @@ public class MainSceneLevelManager : MonoBehaviour
         
         Brain.isExitingLevel = false;
 
-        mainCamera.GetComponent<CameraController>().target = currentPlayer.transform;
+        mainCamera.target = currentPlayer.transform;
 
         if (PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkLeft || PlayerPrefs.GetInt("TransitionMode") == TransitionMode.walkRight)
         {
@@ -493,7 +493,7 @@ public class MainSceneLevelManager : MonoBehaviour
 			currentPlayer.isOnTheBridge = onBridge;
 		}
 		
-		mainCamera.GetComponent<CameraController>().target = currentHero.transform;
+		mainCamera.target = currentHero.transform;
         GUIOpen = false;
 		if (onChangeCharacter != null)
 		{
