@@ -218,9 +218,9 @@ public class MainSceneLevelManager : MonoBehaviour
 
         currentPlayer.gameObject.GetComponent<SpriteRenderer>().enabled = true;
 
-        SpriteRenderer[] objects = currentPlayer.transform.FindChild("TeletrasportoFulmine").GetComponentsInChildren<SpriteRenderer>();
+        SpriteRenderer[] childRenderers = currentPlayer.transform.FindChild("TeletrasportoFulmine").GetComponentsInChildren<SpriteRenderer>();
 
-        foreach (SpriteRenderer renderer in objects)
+        foreach (SpriteRenderer renderer in childRenderers)
         {
             renderer.enabled = true;
         }
