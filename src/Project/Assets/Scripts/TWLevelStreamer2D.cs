@@ -140,9 +140,9 @@ public class TWLevelStreamer2D : MonoBehaviour
 
                 LeftScene = asyncRequest.asset as GameObject;
 
-                GameObject grottaLevel = Instantiate(LeftScene, new Vector3(-223f, 11.73539f, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-                grottaLevel.name = PlayerPrefs.GetString(GameCommonVariables.LeftScene);
-                currentLevels.Add(grottaLevel.name);
+                GameObject leftLevel = Instantiate(LeftScene, new Vector3(-223f, 11.73539f, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+                leftLevel.name = PlayerPrefs.GetString(GameCommonVariables.LeftScene);
+                currentLevels.Add(leftLevel.name);
 
                 asyncRequest = Resources.LoadAsync("World/" + PlayerPrefs.GetString(GameCommonVariables.RightScene));
                 yield return asyncRequest;
@@ -158,9 +158,9 @@ public class TWLevelStreamer2D : MonoBehaviour
 
                 RightScene = asyncRequest.asset as GameObject;
 
-                GameObject grottaLevel = Instantiate(RightScene, new Vector3(223f, 11.73539f, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-                grottaLevel.name = PlayerPrefs.GetString(GameCommonVariables.RightScene);
-                currentLevels.Add(grottaLevel.name);
+                GameObject rightLevel = Instantiate(RightScene, new Vector3(223f, 11.73539f, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+                rightLevel.name = PlayerPrefs.GetString(GameCommonVariables.RightScene);
+                currentLevels.Add(rightLevel.name);
 
                 asyncRequest = Resources.LoadAsync("World/" + PlayerPrefs.GetString(GameCommonVariables.LeftScene));
                 yield return asyncRequest;
