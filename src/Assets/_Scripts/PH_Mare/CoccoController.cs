@@ -81,7 +81,7 @@ public class CoccoController : ActivableSpot {
 	}
 
 	protected override IEnumerator ActionFulmine(){
-		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition,0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition,EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 
 		TriggerAnimator ("fulmine");
@@ -99,7 +99,7 @@ public class CoccoController : ActivableSpot {
 		TriggerAnimator ("vento");
 
 		if (!Input.GetButton("Fire1")){
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		}
 		else{
 			activePlayer.mainAction = true;

@@ -106,7 +106,7 @@ public class FolgoriteController : ActivableSpot {
 	protected override IEnumerator ActionFulmine(){
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition,0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition,EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 
 		TriggerAnimator ("fulmine");
@@ -130,7 +130,7 @@ public class FolgoriteController : ActivableSpot {
 			yield return new WaitForSeconds (3f);
 		}
 		yield return new WaitForSeconds (1f);
-		activePlayer.TriggerMainActionStopFromSpot (2);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoImbarazzato);
 		isAnimating = false;
 		CR_Action = false;
 		activePlayer.IsTappingSpot = false;
@@ -146,7 +146,7 @@ public class FolgoriteController : ActivableSpot {
 		}
 		activePlayer.IsTappingSpot = false;
 
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 
 
 		CR_Action = false;
@@ -160,7 +160,7 @@ public class FolgoriteController : ActivableSpot {
 			activePlayer.TriggerMainActionFromSpot(touchPosition);
 			yield return new WaitForSeconds (2.5f);
 		}
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
@@ -176,7 +176,7 @@ public class FolgoriteController : ActivableSpot {
 			yield return new WaitForSeconds (2.5f);
 		}
 
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
@@ -185,7 +185,7 @@ public class FolgoriteController : ActivableSpot {
 	protected override IEnumerator ActionNuvola(){
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition,1);
+		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition,EsitoHotspot.esitoDeluso);
 
 		yield return new WaitForSeconds (2.5f);
 

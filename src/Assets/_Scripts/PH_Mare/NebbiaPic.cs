@@ -125,7 +125,7 @@ public class NebbiaPic : ActivableSpot {
 		TriggerAnimator ("vento");
 
 		if (!Input.GetButton("Fire1")){
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		}
 
 	}
@@ -155,7 +155,7 @@ public class NebbiaPic : ActivableSpot {
 			activePlayer.TriggerMainActionFromSpot(touchPosition);
 			yield return new WaitForSeconds (2.5f);
 		}
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		nebbia.MessagePlayerWithTempus ();
 
 		CR_Action = false;
@@ -167,7 +167,7 @@ public class NebbiaPic : ActivableSpot {
 		
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition,1);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition,EsitoHotspot.esitoDeluso);
 
 		yield return new WaitForSeconds(0.5f);
 
@@ -189,7 +189,7 @@ public class NebbiaPic : ActivableSpot {
 			yield return new WaitForSeconds (3f);
 		}
 		yield return new WaitForSeconds (1f);
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 		nebbia.MessagePlayerWithTempus ();
 		CR_Action = false;
 		activePlayer.IsTappingSpot = false;
@@ -199,7 +199,7 @@ public class NebbiaPic : ActivableSpot {
 		
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition,1);
+		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition,EsitoHotspot.esitoDeluso);
 
 		yield return new WaitForSeconds (2.5f);
 

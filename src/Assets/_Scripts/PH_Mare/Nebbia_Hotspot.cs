@@ -87,7 +87,7 @@ public class Nebbia_Hotspot : ActivableHotspot {
 
 		if (Input.GetButton ("Fire1")) {
 
-			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (0);
+			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 			yield return new WaitForSeconds (0.44f);
 		
 		}

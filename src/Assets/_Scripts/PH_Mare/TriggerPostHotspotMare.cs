@@ -128,7 +128,7 @@ public class TriggerPostHotspotMare : ActivableSpot {
 			yield return new WaitForSeconds (3f);
 		}
 		yield return new WaitForSeconds (1f);
-		activePlayer.TriggerMainActionStopFromSpot (2);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoImbarazzato);
 		isAnimating = false;
 		CR_Action = false;
 		activePlayer.IsTappingSpot = false;
@@ -143,7 +143,7 @@ public class TriggerPostHotspotMare : ActivableSpot {
 			activePlayer.TriggerMainActionFromSpot(touchPosition);
 			yield return new WaitForSeconds (2.5f);
 		}
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
@@ -162,7 +162,7 @@ public class TriggerPostHotspotMare : ActivableSpot {
 		}
 		activePlayer.IsTappingSpot = false;
 
-		activePlayer.TriggerMainActionStopFromSpot(0);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 
 
 		TriggerAnimator ("active");
@@ -177,7 +177,7 @@ public class TriggerPostHotspotMare : ActivableSpot {
 	protected override IEnumerator ActionFulmine(){
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition,1);
+		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition,EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds(0.5f);
 
 		CR_Action = false;
@@ -192,7 +192,7 @@ public class TriggerPostHotspotMare : ActivableSpot {
 			yield return new WaitForSeconds (2.5f);
 		}
 
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
@@ -202,7 +202,7 @@ public class TriggerPostHotspotMare : ActivableSpot {
 	protected override IEnumerator ActionNuvola(){
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition,1);
+		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition,EsitoHotspot.esitoDeluso);
 
 		yield return new WaitForSeconds (2.5f);
 

@@ -112,7 +112,7 @@ public class Bloccoghiaccio1Controller : ActivableSpot {
 
         if (!Input.GetButton("Fire1"))
         {
-            activePlayer.TriggerMainActionStopFromSpot(0);
+            activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
         }
         else
         {

@@ -121,7 +121,7 @@ public class Bloccoghiaccio2Controller : ActivableSpot {
 
         if (!Input.GetButton("Fire1"))
         {
-            activePlayer.TriggerMainActionStopFromSpot(0);
+            activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
         }
         else
         {

@@ -118,7 +118,7 @@ public class DinoController : ActivableSpot {
 
 			if (!Input.GetButton("Fire1"))
 			{
-				activePlayer.TriggerMainActionStopFromSpot(0);
+				activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 			}
 			else
 			{
