@@ -21,7 +21,7 @@ public class BoscoMappa : ActivableSpot {
         if (PlayerPrefs.HasKey(GameCommonVariables.HotspotBoscoMappa))
         {
             int key = PlayerPrefs.GetInt(GameCommonVariables.HotspotBoscoMappa);
-            if (key == 1)
+            if (key == HotspotState.resolved)
             {
                 SetAnimatorBool("active", true);
                 isActive = true;

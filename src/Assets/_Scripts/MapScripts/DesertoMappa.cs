@@ -22,7 +22,7 @@ public class DesertoMappa : ActivableSpot {
         if (PlayerPrefs.HasKey(GameCommonVariables.HotspotDesertoMappa))
         {
             int key = PlayerPrefs.GetInt(GameCommonVariables.HotspotDesertoMappa);
-            if (key == 1)
+            if (key == HotspotState.resolved)
             {
                 SetAnimatorBool("active", true);
                 isActive = true;
@@ -88,8 +88,8 @@ public class DesertoMappa : ActivableSpot {
 
     private void ResetKeys()
     {
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotBosco, 1);
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotRovi, 1);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotBosco, HotspotState.resolved);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotRovi, HotspotState.resolved);
         if (PlayerPrefs.HasKey(GameCommonVariables.HotspotDeserto))
         {
             PlayerPrefs.DeleteKey(GameCommonVariables.HotspotDeserto);

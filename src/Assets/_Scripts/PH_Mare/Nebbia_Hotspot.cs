@@ -134,8 +134,8 @@ public class Nebbia_Hotspot : ActivableHotspot {
 	}		
 
 	protected override void SaveGame(){
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaroMappa, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaroMappa, HotspotState.resolved);
 		PlayerPrefs.Save ();
 	}
 
@@ -144,7 +144,7 @@ public class Nebbia_Hotspot : ActivableHotspot {
 
 			int x = PlayerPrefs.GetInt (GameCommonVariables.HotspotFaro);
 
-			if (x == 1) {
+			if (x == HotspotState.resolved) {
 				postHotspot.SetActive (true);
 				gameObject.SetActive (false);
 			}
