@@ -142,9 +142,9 @@ public class Nebbia_Hotspot : ActivableHotspot {
 	protected override void LoadGame(){
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaro)) {
 
-			int x = PlayerPrefs.GetInt (GameCommonVariables.HotspotFaro);
+			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotFaro);
 
-			if (x == HotspotState.resolved) {
+			if (value == HotspotState.resolved) {
 				postHotspot.SetActive (true);
 				gameObject.SetActive (false);
 			}
