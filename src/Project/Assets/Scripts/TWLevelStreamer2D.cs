@@ -103,14 +103,14 @@ public class TWLevelStreamer2D : MonoBehaviour
     {
         if (!PlayerPrefs.HasKey(GameCommonVariables.MainScene) && !PlayerPrefs.HasKey(GameCommonVariables.LeftScene) && !PlayerPrefs.HasKey(GameCommonVariables.RightScene))
         {
-            ResourceRequest asyncRequest = Resources.LoadAsync("World/Bosco");
+            ResourceRequest asyncRequest = Resources.LoadAsync(GameCommonVariables.BoscoPath);
             yield return asyncRequest;
 
             GameObject startingLevel = Instantiate(asyncRequest.asset as GameObject, new Vector3(0, 11.73539f, 0), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             startingLevel.name = "Bosco";
             currentLevels.Add(startingLevel.name);
 
-            asyncRequest = Resources.LoadAsync("World/Grotta");
+            asyncRequest = Resources.LoadAsync(GameCommonVariables.GrottaPath);
             yield return asyncRequest;
             LeftScene = asyncRequest.asset as GameObject;
 
@@ -118,7 +118,7 @@ public class TWLevelStreamer2D : MonoBehaviour
             grottaLevel.name = "Grotta";
             currentLevels.Add(grottaLevel.name);
 
-            asyncRequest = Resources.LoadAsync("World/Steppa");
+            asyncRequest = Resources.LoadAsync(GameCommonVariables.SteppaPath);
             yield return asyncRequest;
             RightScene = asyncRequest.asset as GameObject;
 
