@@ -43,19 +43,19 @@ public class EcoMappa : ActivableSpot
 	{
 		switch (heroIndex) {
 		case 0:
-			return 9;
+			return (int)SceneNumber.boscoFulmine;
 		case 5:
-			return 10;
+			return (int)SceneNumber.boscoNeve;
 		case 3:
-			return 11;
+			return (int)SceneNumber.boscoNuvola;
 		case 1:
-			return 12;
+			return (int)SceneNumber.boscoPioggia;
 		case 4:
-			return 13;
+			return (int)SceneNumber.boscoTermo;
 		case 2:
-			return 14;
+			return (int)SceneNumber.boscoVento;
 		default:
-			return 9;
+			return (int)SceneNumber.boscoFulmine;
 		}
 	}
 

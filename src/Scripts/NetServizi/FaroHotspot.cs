@@ -54,19 +54,19 @@ public class FaroHotspot : ActivableSpot
 	{
 		switch (heroIndex) {
 		case 0:
-			return 21;
+			return (int)SceneNumber.mareFulmine;
 		case 5:
-			return 22;
+			return (int)SceneNumber.mareNeve;
 		case 3:
-			return 23;
+			return (int)SceneNumber.mareNuvola;
 		case 1:
-			return 24;
+			return (int)SceneNumber.marePioggia;
 		case 4:
-			return 25;
+			return (int)SceneNumber.mareTermo;
 		case 2:
-			return 26;
+			return (int)SceneNumber.mareVento;
 		default:
-			return 21;
+			return (int)SceneNumber.mareFulmine;
 		}
 	}
 

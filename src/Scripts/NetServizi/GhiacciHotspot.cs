@@ -54,19 +54,19 @@ public class GhiacciHotspot : ActivableSpot
 	{
 		switch (heroIndex) {
 		case 0:
-			return 27;
+			return (int)SceneNumber.articoFulmine;
 		case 5:
-			return 28;
+			return (int)SceneNumber.articoNeve;
 		case 3:
-			return 29;
+			return (int)SceneNumber.articoNuvola;
 		case 1:
-			return 30;
+			return (int)SceneNumber.articoPioggia;
 		case 4:
-			return 31;
+			return (int)SceneNumber.articoTermo;
 		case 2:
-			return 32;
+			return (int)SceneNumber.articoVento;
 		default:
-			return 27;
+			return (int)SceneNumber.articoFulmine;
 		}
 	}
 

@@ -55,19 +55,19 @@ public class MontagnaHotspot : ActivableSpot
 	{
 		switch (heroIndex) {
 		case 0:
-			return 33;
+			return (int)SceneNumber.grottaFulmine;
 		case 5:
-			return 34;
+			return (int)SceneNumber.grottaNeve;
 		case 3:
-			return 35;
+			return (int)SceneNumber.grottaNuvola;
 		case 1:
-			return 36;
+			return (int)SceneNumber.grottaPioggia;
 		case 4:
-			return 37;
+			return (int)SceneNumber.grottaTermo;
 		case 2:
-			return 38;
+			return (int)SceneNumber.grottaVento;
 		default:
-			return 33;
+			return (int)SceneNumber.grottaFulmine;
 		}
 	}
 

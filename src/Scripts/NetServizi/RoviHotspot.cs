@@ -53,19 +53,19 @@ public class RoviHotspot : ActivableSpot
 	{
 		switch (heroIndex) {
 		case 0:
-			return 15;
+			return (int)SceneNumber.steppaFulmine;
 		case 5:
-			return 16;
+			return (int)SceneNumber.steppaNeve;
 		case 3:
-			return 17;
+			return (int)SceneNumber.steppaNuvola;
 		case 1:
-			return 18;
+			return (int)SceneNumber.steppaPioggia;
 		case 4:
-			return 19;
+			return (int)SceneNumber.steppaTermo;
 		case 2:
-			return 20;
+			return (int)SceneNumber.steppaVento;
 		default:
-			return 15;
+			return (int)SceneNumber.steppaFulmine;
 		}
 	}
 
