@@ -147,8 +147,8 @@ public class SteppaHotspotController : ActivableHotspot
 
     protected override void SaveGame()
     {
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotRovi, 1);
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotRoviMappa, 1);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotRovi, HotspotState.resolved);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotRoviMappa, HotspotState.resolved);
         PlayerPrefs.Save();
     }
 
@@ -158,7 +158,7 @@ public class SteppaHotspotController : ActivableHotspot
         {
             int were = PlayerPrefs.GetInt(GameCommonVariables.HotspotRovi);
 
-            if (were == 1)
+            if (were == HotspotState.resolved)
             {
                 for (int i = 0; i < spotToReveal.Length; i++)
                 {

@@ -22,7 +22,7 @@ public class FaroHotspot : ActivableSpot
 		//check if this spot is active or not
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaroMappa)) {
 			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotFaroMappa);
-			if (value == 1) {
+			if (value == HotspotState.resolved) {
 				SetAnimatorBool ("active", true);
 				isActive = true;
 			} else {
@@ -73,9 +73,9 @@ public class FaroHotspot : ActivableSpot
 	private void ResetKeys ()
 	{
 		//reset chiavi Artico, Burrone
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, HotspotState.resolved);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaro))
 			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotFaro);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArtico))

@@ -22,7 +22,7 @@ public class GhiacciHotspot : ActivableSpot
 		//check if this spot is active or not
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArticoMappa)) {
 			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotArticoMappa);
-			if (value == 1) {
+			if (value == HotspotState.resolved) {
 				SetAnimatorBool ("active", true);
 				isActive = true;
 			} else {
@@ -73,10 +73,10 @@ public class GhiacciHotspot : ActivableSpot
 	private void ResetKeys ()
 	{
 		//reset chiavi Artico, Burrone
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, HotspotState.resolved);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArtico))
 			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotArtico);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))

@@ -22,7 +22,7 @@ public class MareHotspot : ActivableSpot
 		//check if this spot is active or not
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotFaroMappa)) {
 			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotFaroMappa);
-			if (value == 1) {
+			if (value == HotspotState.resolved) {
 				SetAnimatorBool ("active", true);
 				isActive = true;
 			} else {
@@ -72,10 +72,10 @@ public class MareHotspot : ActivableSpot
 	private void ResetKeys ()
 	{
 		//reset chiavi Artico, Burrone
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, HotspotState.resolved);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotArtico))
 			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotArtico);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))

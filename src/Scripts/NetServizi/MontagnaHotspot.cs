@@ -22,7 +22,7 @@ public class MontagnaHotspot : ActivableSpot
 		//check if this spot is active or not
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurroneMappa)) {
 			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotBurroneMappa);
-			if (value == 1) {
+			if (value == HotspotState.resolved) {
 				SetAnimatorBool ("active", true);
 				isActive = true;
 			} else {
@@ -74,11 +74,11 @@ public class MontagnaHotspot : ActivableSpot
 	private void ResetKeys ()
 	{
 		//reset chiavi
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotArtico, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotFaro, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotArtico, HotspotState.resolved);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBurrone))
 			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotBurrone);
 	}

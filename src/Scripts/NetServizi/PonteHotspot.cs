@@ -22,7 +22,7 @@ public class PonteHotspot : ActivableSpot
 		//check if this spot is active or not
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotBoscoMappa)) {
 			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotBoscoMappa);
-			if (value == 1) {
+			if (value == HotspotState.resolved) {
 				SetAnimatorBool ("active", true);
 				isActive = true;
 			} else {
@@ -73,7 +73,7 @@ public class PonteHotspot : ActivableSpot
 	private void ResetKeys ()
 	{
 		//reset chiavi
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotRovi))
 			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotRovi);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotDeserto))

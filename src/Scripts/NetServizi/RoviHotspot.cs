@@ -21,7 +21,7 @@ public class RoviHotspot : ActivableSpot
 		//check if this spot is active or not
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotRoviMappa)) {
 			int value = PlayerPrefs.GetInt (GameCommonVariables.HotspotRoviMappa);
-			if (value == 1) {
+			if (value == HotspotState.resolved) {
 				SetAnimatorBool ("active", true);
 				isActive = true;
 			} else {
@@ -72,7 +72,7 @@ public class RoviHotspot : ActivableSpot
 	private void ResetKeys ()
 	{
 		//reset chiavi
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotRovi))
 			PlayerPrefs.DeleteKey (GameCommonVariables.HotspotRovi);
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotDeserto))
