@@ -90,7 +90,7 @@ public class SteppaHotspotController : ActivableHotspot
     public void CheckCompletion()
     {
         bool isTheLast = true;
-        bool copyright = false;
+        bool firstFound = false;
         GameObject toViz = null;
 
         if (roviRimasti > 0) {
@@ -99,10 +99,10 @@ public class SteppaHotspotController : ActivableHotspot
             {
                 if (r.activeSelf)
                 {
-                    if (!copyright)
+                    if (!firstFound)
                     {
                         toViz = r;
-                        copyright = true;
+                        firstFound = true;
                     }
                     if (r.transform.position.x <= toViz.transform.position.x)
                     {
@@ -156,9 +156,9 @@ public class SteppaHotspotController : ActivableHotspot
     {
         if (PlayerPrefs.HasKey(GameCommonVariables.HotspotRovi))
         {
-            int were = PlayerPrefs.GetInt(GameCommonVariables.HotspotRovi);
+            int value = PlayerPrefs.GetInt(GameCommonVariables.HotspotRovi);
 
-            if (were == HotspotState.resolved)
+            if (value == HotspotState.resolved)
             {
                 for (int i = 0; i < spotToReveal.Length; i++)
                 {
