@@ -465,7 +465,7 @@ public class PlayerHandler : MonoBehaviour
     {
         PlayerPrefs.SetInt("TransitionMode", TransitionMode.jump); // setta la camera viene usata sia da mare destra che mare sinistra
         Camera.main.GetComponent<CameraController>().target = null; // rimuove camera target un oggetto qualsiasi del livello
-        this.SetAnimatorBool("Corre", false); // tiene fermo PG senza andare più come assonito verso dx
+        this.SetAnimatorBool(GameCommonVariables.Corre_tuttiPG, false); // tiene fermo PG senza andare più come assonito verso dx
         switch (this.characterName)
         {
             case "Fulmine":
