@@ -262,7 +262,7 @@ public class PlayerHandler : MonoBehaviour
                 {
                     if (!MainSceneLevelManager.Brain.isChangingHero && isAnimating && characterName != GameCommonVariables.Termo && this.mainAction) // secondo chat questo è il fix safe-use di not changing hero
                     {
-                        Vector3 tempPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, 2f);
+                        Vector3 tempPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, zValue);
 
                         if (tempPosition.x < this.transform.position.x && !this.isFlipped)
                         {
@@ -423,7 +423,7 @@ public class PlayerHandler : MonoBehaviour
 
             this.newObjectCenter = this.touchPosition - offset;
             this.newObjectCenter.y = this.yValue;
-            this.newObjectCenter.z = 2; // lock, il personaggio deve muoversi solo sull'asse X definito da newObjectCenter
+            this.newObjectCenter.z = zValue; // lock, il personaggio deve muoversi solo sull'asse X definito da newObjectCenter
 
             // player character fixing di sicurezza per non andare sotto yValue
             if (this.transform.position.y < this.yValue)
