@@ -349,9 +349,9 @@ public class PlayerHandler : MonoBehaviour
             if (spotPoint && spotPoint.tag == "Spot")
             {
                 Debug.Log("Toccato un Bottone/Spot " + spotPoint.name);
-                var temp = GameObject.Find(spotPoint.name);
+                var spot = GameObject.Find(spotPoint.name);
 
-                temp.SendMessage("SelectCorrectActionToShow", this.touchPosition);
+                spot.SendMessage("SelectCorrectActionToShow", this.touchPosition);
 
                 TapActionMethod = false;
 
