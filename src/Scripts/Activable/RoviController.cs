@@ -141,7 +141,7 @@ public class RoviController : ActivableSpot
         }
 
         activePlayer.IsTappingSpot = false;
-        activePlayer.TriggerMainActionStopFromSpot(2);
+        activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoImbarazzato);
 
 		hotspot_Steppa.MessagePlayerWithTempus ();
 
@@ -164,7 +164,7 @@ public class RoviController : ActivableSpot
         {
 			if (!activePlayer.isAnimating)
             {
-				activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+				activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 				yield return new WaitForSeconds(0.5f);
 			}
             else if (activePlayer.isAnimating)
@@ -182,7 +182,7 @@ public class RoviController : ActivableSpot
         {
 			if (!activePlayer.isAnimating)
             {
-				activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+				activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 				yield return new WaitForSeconds(0.5f);
 			}
             else if (activePlayer.isAnimating
@@ -227,7 +227,7 @@ public class RoviController : ActivableSpot
 	protected override IEnumerator ActionNuvola()
 	{
 		CR_Action = true;
-		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, 4);
+		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, EsitoHotspot.forbici);
 		yield return new WaitForSeconds (2.5f);
         hotspot_Steppa.MessagePlayerWithTempus();
         CR_Action = false;
@@ -248,7 +248,7 @@ public class RoviController : ActivableSpot
 
 			yield return new WaitForSeconds (1);
 			MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
-			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (2);
+			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoImbarazzato);
         hotspot_Steppa.MessagePlayerWithTempus();
         CR_Action = false;
 	}
@@ -264,7 +264,7 @@ public class RoviController : ActivableSpot
 		}
 
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(2);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoImbarazzato);
 
         hotspot_Steppa.MessagePlayerWithTempus();
 
