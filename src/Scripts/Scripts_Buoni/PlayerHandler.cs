@@ -835,17 +835,17 @@ public class PlayerHandler : MonoBehaviour
         throw new System.MissingMethodException("Non è stato implementato il metodo TriggerMainActionFromSpot per la classe figlio");
     }
 
-    public virtual void TriggerMainActionStopFromSpot(int endSpot) // passare un int @endSpot con 1 per anche lo stop e -1 per escluderlo
+    public virtual void TriggerMainActionStopFromSpot(int endSpot) // passare in @endSpot un valore di EsitoHotspot
     {
     }
 
 
-    public virtual void TriggerMainActionFromSpot_Fulmine(Vector3 touchPosition, int esito) // passare un int @esito con 1 per anche lo stop e -1 per escluderlo
+    public virtual void TriggerMainActionFromSpot_Fulmine(Vector3 touchPosition, int esito) // passare in @esito un valore di EsitoHotspot
     {
         throw new System.MissingMethodException("Non è stato implementato il metodo TriggerMainActionFromSpot_Fulmine per la classe figlio");
     }
 
-    public virtual void TriggerMainActionFromSpot_Nuvola(Vector3 touchPosition, int esito) // passare un int @esito con 1 per anche lo stop e -1 per escluderlo
+    public virtual void TriggerMainActionFromSpot_Nuvola(Vector3 touchPosition, int esito) // passare in @esito un valore di EsitoHotspot
     {
         throw new System.MissingMethodException("Non è stato implementato il metodo TriggerMainActionFromSpot_Nuvola per la classe figlio");
     }
