@@ -72,7 +72,7 @@ public class FaroHotspot : ActivableSpot
 
 	private void ResetKeys ()
 	{
-		//reset chiavi Artico, Burrone
+		//reset chiavi Faro, Artico, Burrone
 		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
 		PlayerPrefs.SetInt (GameCommonVariables.HotspotRovi, HotspotState.resolved);
 		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, HotspotState.resolved);
