@@ -405,8 +405,8 @@ public class CardHandler : ActivableSpot {
 
         #endregion
 
-        dictionary.Add("IT", dictionaryIta);
-        dictionary.Add("EN", dictionaryEng);
+        dictionary.Add(GameCommonVariables.LanguageITA, dictionaryIta);
+        dictionary.Add(GameCommonVariables.LanguageENG, dictionaryEng);
     }
 
     public void DismissCard() {

@@ -15,8 +15,8 @@ public class MappaTempusHandler : MonoBehaviour {
         sub_IT.Add("MapExpl", "Con questo terminale potete accedere alle zone di allenamento, e leggere le speciali card che avete trovato!");
         sub_EN.Add("MapExpl", "From this screen you can access the training zones and read the special cards you find!");
 
-        dictionary.Add("IT", sub_IT);
-        dictionary.Add("EN", sub_EN);
+        dictionary.Add(GameCommonVariables.LanguageITA, sub_IT);
+        dictionary.Add(GameCommonVariables.LanguageENG, sub_EN);
     }
 	
 	void OnTriggerEnter2D(Collider2D other)

@@ -205,8 +205,8 @@ public class TempusHandler : MonoBehaviour {
         sub_IT.Add("HS_6_Nubes_2", "Un po' d'ombra non aiuta a passare il burrone. Prova con un eroe che fa la neve!");
         sub_EN.Add("HS_6_Nubes_2", "A little shade won't get us across the ravine. Try a hero who makes snow!");
 
-        dictionary.Add("IT", sub_IT);
-        dictionary.Add("EN", sub_EN);
+        dictionary.Add(GameCommonVariables.LanguageITA, sub_IT);
+        dictionary.Add(GameCommonVariables.LanguageENG, sub_EN);
 
         // All'inizio Tempus non è in scena.
         isInTheScene = false;

@@ -27,8 +27,8 @@ public class TempusWelcomeMessageHandler : MonoBehaviour {
         sub_IT.Add("Welcome", "Benvenuti! Sono Tempus. Scegliete un eroe e partite per l'allenamento: ci sono tante MeteoCard da trovare!");
         sub_EN.Add("Welcome", "Welcome! I'm Tempus. Pick a hero and start training: there are lots of MeteoCards to find!");
 
-        dictionary.Add("IT", sub_IT);
-        dictionary.Add("EN", sub_EN);
+        dictionary.Add(GameCommonVariables.LanguageITA, sub_IT);
+        dictionary.Add(GameCommonVariables.LanguageENG, sub_EN);
     }
 
     /// <summary>
