@@ -104,7 +104,7 @@ public class GrottaHotspotController : ActivableHotspot {
         this.hotspotCompleted = true;
 
         if (Input.GetButton("Fire1"))
-            MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(0);
+            MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 
             TempusHandler.Tempus.callByDictionary(PlayerPrefs.GetString("Lingua"), GameCommonVariables.HS6Nix1, false, 8.0f);
             TempusHandler.Tempus.sendAwayWithDelay(8.0f);

@@ -126,7 +126,7 @@ public class Cactus1Controller : ActivableSpot {
 	TriggerAnimator ("vento");
 
 		if (Input.GetButton ("Fire1") == false) {
-			this.activePlayer.TriggerMainActionStopFromSpot (0);
+			this.activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		} else {
 			this.activePlayer.mainAction = true;
 		}
@@ -148,7 +148,7 @@ public class Cactus1Controller : ActivableSpot {
 				TriggerAnimator("pioggia");
 				if(Input.GetButton("Fire1") == false)
 				{
-					this.activePlayer.TriggerMainActionStopFromSpot(0);
+					this.activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 				}
 				else
 				{
@@ -196,7 +196,7 @@ public class Cactus1Controller : ActivableSpot {
 		TriggerAnimator("termo");
 		yield return new WaitForSeconds (1f);
 		if (Input.GetButton ("Fire1") == false) {
-			this.activePlayer.TriggerMainActionStopFromSpot (0);
+			this.activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		} else {
 			this.activePlayer.mainAction = true;
 		}

@@ -91,7 +91,7 @@ public class Cactus2Controller : ActivableSpot {
 				TriggerAnimator("pioggia");
 				if(Input.GetButton("Fire1") == false)
 				{
-					this.activePlayer.TriggerMainActionStopFromSpot(0);
+					this.activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 				}
 				else
 				{

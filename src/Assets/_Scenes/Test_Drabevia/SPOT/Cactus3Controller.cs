@@ -89,7 +89,7 @@ public class Cactus3Controller : ActivableSpot {
 				TriggerAnimator("pioggia");
 				if(Input.GetButton("Fire1") == false)
 				{
-					this.activePlayer.TriggerMainActionStopFromSpot(0);
+					this.activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 				}
 				else
 				{

@@ -118,7 +118,7 @@ public class AlberoSeccoController : ActivableSpot {
 		TriggerAnimator("pioggia");
 		
 		if(!Input.GetButton ("Fire1")) {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} 
 		else {
 			activePlayer.mainAction = true;

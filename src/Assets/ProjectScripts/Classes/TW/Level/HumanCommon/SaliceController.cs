@@ -96,7 +96,7 @@ public class SaliceController : ActivableSpot {
 		TriggerAnimator("vento");
 
 		if(!Input.GetButton ("Fire1")) {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} 
 		else {
 			activePlayer.mainAction = true;

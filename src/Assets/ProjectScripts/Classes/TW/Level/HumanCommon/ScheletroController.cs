@@ -103,7 +103,7 @@ public class ScheletroController : ActivableSpot {
 		}
 		
 		TriggerAnimator("vento");
-		activePlayer.TriggerMainActionStopFromSpot(0);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 	}
 	
 	protected override IEnumerator ActionFulmine()

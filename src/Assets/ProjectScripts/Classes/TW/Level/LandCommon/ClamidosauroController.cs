@@ -99,7 +99,7 @@ public class ClamidosauroController : ActivableSpot {
 		TriggerAnimator("vento");
 
 		if(!Input.GetButton ("Fire1")) {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} 
 		else {
 			activePlayer.mainAction = true;
