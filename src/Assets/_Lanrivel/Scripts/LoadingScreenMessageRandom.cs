@@ -30,8 +30,8 @@ public class LoadingScreenMessageRandom : MonoBehaviour
 		en.Add("Differenziata", "Fight pollution! Remember to always sort your garbage separating paper, plastic, glass and so on. Try to recycle as much as you can.");
 		en.Add("Natura", "Respect Nature! Don't leave garbage around in woods, beaches and meadows, don't light fires, damage plants or bother the wild animals.");
 
-		dictionary.Add ("IT", ita);
-		dictionary.Add ("EN", en);
+		dictionary.Add (GameCommonVariables.LanguageITA, ita);
+		dictionary.Add (GameCommonVariables.LanguageENG, en);
 
 
 	}
