@@ -563,25 +563,25 @@ public static class GameCommonVariables {
 
 	public static string Pioggia {
 		get {
-			return "Pioggia";
+			return pioggia;
 		}
 	}
 
 	public static string Neve {
 		get {
-			return "Neve";
+			return neve;
 		}
 	}
 
 	public static string Vento {
 		get {
-			return "Vento";
+			return vento;
 		}
 	}
 
 	public static string Nuvola {
 		get {
-			return "Nuvola";
+			return nuvola;
 		}
 	}
 
@@ -672,13 +672,13 @@ public static class GameCommonVariables {
 
 	public static string Pioggia_trasportoB {
 		get {
-			return "Trasporto_B";
+			return pioggia_trasportoB;
 		}
 	}
 
 	public static string Pioggia_trasportoA {
 		get {
-			return "Trasporto_A";
+			return pioggia_trasportoA;
 		}
 	}
 
@@ -714,7 +714,7 @@ public static class GameCommonVariables {
 
 	public static string Pioggia_action {
 		get {
-			return "Pioggia";
+			return pioggia_action;
 		}
 	}
 
@@ -762,7 +762,7 @@ public static class GameCommonVariables {
 
 	public static string Vento_action {
 		get {
-			return "Vento";
+			return vento_action;
 		}
 	}
 
@@ -818,7 +818,7 @@ public static class GameCommonVariables {
 
 	public static string Nuvola_action {
 		get {
-			return "Nuvola";
+			return nuvola_action;
 		}
 	}
 
@@ -902,13 +902,13 @@ public static class GameCommonVariables {
 
 	public static string Neve_trasportoB {
 		get {
-			return "Trasporto_B";
+			return neve_trasportoB;
 		}
 	}
 
 	public static string Neve_trasportoA {
 		get {
-			return "Trasporto_A";
+			return neve_trasportoA;
 		}
 	}
 
@@ -932,7 +932,7 @@ public static class GameCommonVariables {
 
 	public static string Neve_action {
 		get {
-			return "Neve";
+			return neve_action;
 		}
 	}
 
