@@ -52,7 +52,7 @@ public class BordoExit : MonoBehaviour
 						yield return null;
 				}
 				Debug.Log("Fine");
-				PlayerPrefs.SetInt("TransitionMode", 1);
+				PlayerPrefs.SetInt("TransitionMode", TransitionMode.walkRight);
 				StartCoroutine(LoadNextScene(false));
 
 		}
@@ -67,7 +67,7 @@ public class BordoExit : MonoBehaviour
 						yield return null;
 				}	
 				Debug.Log("Fine");
-				PlayerPrefs.SetInt("TransitionMode", 0);
+				PlayerPrefs.SetInt("TransitionMode", TransitionMode.walkLeft);
 				StartCoroutine(LoadNextScene(true));
 		}
 
