@@ -195,7 +195,7 @@ public class FulmineScript : PlayerHandler
 				CR_isRunning = false;
 		}
 
-		IEnumerator MainActionSpotAnimation (Vector3 touchPosition, int positivo)
+		IEnumerator MainActionSpotAnimation (Vector3 touchPosition, int esito)
 		{
 				CR_isRunning = true;
 			
@@ -206,7 +206,7 @@ public class FulmineScript : PlayerHandler
 			
 				yield return new WaitForSeconds (0.1f);
 			
-				switch (positivo) {
+				switch (esito) {
 				case 0:
 						TriggerAnimator (GameCommonVariables.Fulmine_base);
 						break;
