@@ -207,19 +207,19 @@ public class FulmineScript : PlayerHandler
 				yield return new WaitForSeconds (0.1f);
 			
 				switch (esito) {
-				case 0:
+				case EsitoHotspot.esitoBase:
 						TriggerAnimator (GameCommonVariables.Fulmine_base);
 						break;
-				case 1:
+				case EsitoHotspot.esitoDeluso:
 						yield return new WaitForSeconds (0.5f);
 						TriggerAnimator (GameCommonVariables.Fulmine_deluso);
 						break;
-				case 2:
+				case EsitoHotspot.esitoImbarazzato:
 						yield return new WaitForSeconds (0.5f);
 						TriggerAnimator (GameCommonVariables.Fulmine_imbarazzato);
 						break;
 						
-				case 6:
+				case EsitoHotspot.fulminato:
 
 						TriggerAnimator (GameCommonVariables.Fulmine_fulminato);
 						break;
