@@ -403,7 +403,7 @@ public class WeatherSystem : MonoBehaviour {
     {
         DestroyTermoPower();
 
-        if (type == 0)
+        if (type == TermoPower.freddo)
         {
             termoPowerSound = AudioManager.Main.PlayNewSound("Sounds/Heroes/Termo/Termo_Potere freddo", true, false);
 
@@ -413,7 +413,7 @@ public class WeatherSystem : MonoBehaviour {
             termoPowerController.Callback(touch, type);
 
         }
-        else if (type == 1)
+        else if (type == TermoPower.caldo)
         {
             termoPowerSound = AudioManager.Main.PlayNewSound("Sounds/Heroes/Termo/Termo_Potere caldo", true, false);
 
