@@ -61,8 +61,8 @@ public class WeatherSystem : MonoBehaviour {
 
         fulmine = fulmini[indexFulmini];
 
-        snowPlane = currentSnow.transform.FindChild("Collider_PlaneTransform").GetComponent<Transform>();
-        rainPlane = currentRain.transform.FindChild("Collider_PlaneTransform").GetComponent<Transform>();
+        snowPlane = currentSnow.transform.FindChild("Collider_PlaneTransform");
+        rainPlane = currentRain.transform.FindChild("Collider_PlaneTransform");
 
         rain = currentRain.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
         snow = currentSnow.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
@@ -255,7 +255,7 @@ public class WeatherSystem : MonoBehaviour {
 
         currentRain = pioggia[indexRain].gameObject;
 
-        rainPlane = currentRain.transform.FindChild("Collider_PlaneTransform").GetComponent<Transform>();
+        rainPlane = currentRain.transform.FindChild("Collider_PlaneTransform");
         rain = currentRain.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
     }
 
@@ -367,7 +367,7 @@ public class WeatherSystem : MonoBehaviour {
 
         currentSnow = neve[indexSnow].gameObject;
 
-        snowPlane = currentSnow.transform.FindChild("Collider_PlaneTransform").GetComponent<Transform>();
+        snowPlane = currentSnow.transform.FindChild("Collider_PlaneTransform");
         snow = currentSnow.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
     }
 
