@@ -56,16 +56,16 @@ public class WeatherSystem : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        currentSnow = neve[indexSnow].gameObject;
-        currentRain = pioggia[indexRain].gameObject;
+        currentSnow = neve[indexSnow];
+        currentRain = pioggia[indexRain];
 
         fulmine = fulmini[indexFulmini];
 
         snowPlane = currentSnow.transform.FindChild("Collider_PlaneTransform");
         rainPlane = currentRain.transform.FindChild("Collider_PlaneTransform");
 
-        rain = currentRain.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
-        snow = currentSnow.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
+        rain = currentRain.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
+        snow = currentSnow.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
 
         audioPioggia = AudioManager.Main.NewSound("Sounds/Heroes/Pioggia/Pioggia_Potere", loop: true);
     }
@@ -253,10 +253,10 @@ public class WeatherSystem : MonoBehaviour {
         indexRain = indexRain == 1 ? indexRain = 0 : indexRain = 1;
 
 
-        currentRain = pioggia[indexRain].gameObject;
+        currentRain = pioggia[indexRain];
 
         rainPlane = currentRain.transform.FindChild("Collider_PlaneTransform");
-        rain = currentRain.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
+        rain = currentRain.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
     }
 
     public GameObject CurrentRain
@@ -365,10 +365,10 @@ public class WeatherSystem : MonoBehaviour {
         indexSnow = indexSnow == 1 ? indexSnow = 0 : indexSnow = 1;
 
 
-        currentSnow = neve[indexSnow].gameObject;
+        currentSnow = neve[indexSnow];
 
         snowPlane = currentSnow.transform.FindChild("Collider_PlaneTransform");
-        snow = currentSnow.gameObject.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
+        snow = currentSnow.transform.FindChild("PS_RainStreak").GetComponent<ParticleSystem>();
     }
 
     public GameObject CurrentSnow
