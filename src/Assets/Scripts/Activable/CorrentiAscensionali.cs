@@ -36,7 +36,7 @@ public class CorrentiAscensionali : ActivableSpot
 
     void Update()
     {
-        if ((PlayerPrefs.HasKey(GameCommonVariables.HotspotRovi) && PlayerPrefs.GetInt(GameCommonVariables.HotspotRovi) == 1) && !isAnimating && Input.GetButton ("Fire1") && !MainSceneLevelManager.Brain.currentPlayer.IsMoving) {
+        if ((PlayerPrefs.HasKey(GameCommonVariables.HotspotRovi) && PlayerPrefs.GetInt(GameCommonVariables.HotspotRovi) == HotspotState.resolved) && !isAnimating && Input.GetButton ("Fire1") && !MainSceneLevelManager.Brain.currentPlayer.IsMoving) {
 			touchPosition = UsefulFunction.GetWorldPositionOnPlane (Input.mousePosition, transform.position.z);
 
             Collider2D _touchedCollider = Physics2D.OverlapPoint (new Vector2 (touchPosition.x, touchPosition.y));
