@@ -127,7 +127,7 @@ public class CorrentiAscensionali : ActivableSpot
 		}
 
 		yield return new WaitForSeconds (1);
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (0);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
         MainSceneLevelManager.Brain.currentPlayer.TriggerAnimator(GameCommonVariables.Termo_yeah);
 
 		if (!PlayerPrefs.HasKey(GameCommonVariables.CardPHtermo)) {
@@ -148,7 +148,7 @@ public class CorrentiAscensionali : ActivableSpot
             yield return new WaitForSeconds(2.5f);
         }
 
-        activePlayer.TriggerMainActionStopFromSpot(1);
+        activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
         CR_Action = false;
 
         isAnimating = false;
@@ -167,7 +167,7 @@ public class CorrentiAscensionali : ActivableSpot
         }
 
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 
@@ -178,7 +178,7 @@ public class CorrentiAscensionali : ActivableSpot
     {
         CR_Action = true;
 
-        activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition, 1);
+        activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition, EsitoHotspot.esitoDeluso);
 
         yield return new WaitForSeconds(0.5f);
 
@@ -197,7 +197,7 @@ public class CorrentiAscensionali : ActivableSpot
             yield return new WaitForSeconds(2.5f);
         }
 
-        activePlayer.TriggerMainActionStopFromSpot(1);
+        activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 
         CR_Action = false;
 
@@ -209,7 +209,7 @@ public class CorrentiAscensionali : ActivableSpot
     {
         CR_Action = true;
 
-        activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, 1);
+        activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, EsitoHotspot.esitoDeluso);
 
         yield return new WaitForSeconds(2.5f);
 

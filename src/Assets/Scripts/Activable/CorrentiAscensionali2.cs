@@ -133,7 +133,7 @@ public class CorrentiAscensionali2 : ActivableSpot
         }
 
         yield return new WaitForSeconds(1);
-        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(0);
+        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
         MainSceneLevelManager.Brain.currentPlayer.TriggerAnimator(GameCommonVariables.Termo_yeah);
 
         if (!PlayerPrefs.HasKey(GameCommonVariables.CardPHtermo))
@@ -155,7 +155,7 @@ public class CorrentiAscensionali2 : ActivableSpot
             yield return new WaitForSeconds(2.5f);
         }
 
-        activePlayer.TriggerMainActionStopFromSpot(1);
+        activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
         CR_Action = false;
 
         isAnimating = false;
@@ -174,7 +174,7 @@ public class CorrentiAscensionali2 : ActivableSpot
         }
 
         activePlayer.IsTappingSpot = false;
-        activePlayer.TriggerMainActionStopFromSpot(1);
+        activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 
         CR_Action = false;
 
@@ -185,7 +185,7 @@ public class CorrentiAscensionali2 : ActivableSpot
     {
         CR_Action = true;
 
-        activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 1);
+        activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoDeluso);
 
         yield return new WaitForSeconds(0.5f);
 
@@ -204,7 +204,7 @@ public class CorrentiAscensionali2 : ActivableSpot
             yield return new WaitForSeconds(2.5f);
         }
 
-        activePlayer.TriggerMainActionStopFromSpot(1);
+        activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 
         CR_Action = false;
 
@@ -216,7 +216,7 @@ public class CorrentiAscensionali2 : ActivableSpot
     {
         CR_Action = true;
 
-        activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 1);
+        activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.esitoDeluso);
 
         yield return new WaitForSeconds(2.5f);
 

@@ -107,7 +107,7 @@ public class GranchioController : ActivableSpot
 
     protected override IEnumerator ActionFulmine()
     {
-        activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition,0);
+        activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition,EsitoHotspot.esitoBase);
         yield return new WaitForSeconds(0.5f);
         TriggerAnimator("fulmine");
     
@@ -125,7 +125,7 @@ public class GranchioController : ActivableSpot
                 TriggerAnimator("pioggia");
                 
                 if (!Input.GetButton("Fire1"))
-                    activePlayer.TriggerMainActionStopFromSpot(0);
+                    activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
         }
         else
         {
@@ -140,7 +140,7 @@ public class GranchioController : ActivableSpot
     {
         if (!activePlayer.isAnimating)
         {
-            activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 3);
+            activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.noPower);
 
             yield return new WaitForSeconds(1.5f);
         }
