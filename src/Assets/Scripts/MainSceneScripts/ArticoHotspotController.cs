@@ -164,7 +164,7 @@ public class ArticoHotspotController : ActivableHotspot
     {
         if (Input.GetButton("Fire1"))
         {
-            MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(0);
+            MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
             yield return new WaitForSeconds(0.48f);
         }
 

@@ -152,7 +152,7 @@ public class PezzoScioglie : ActivableSpot
 
         if (!Input.GetButton("Fire1"))
         {
-            activePlayer.TriggerMainActionStopFromSpot(0);
+            activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
         }
         else
         {
@@ -188,7 +188,7 @@ public class PezzoScioglie : ActivableSpot
         AudioManager.Main.PlayNewSound("Sounds/Heroes/Pioggia/Pioggia_si ghiaccia", false, false, null);
         yield return new WaitForSeconds(1.75f);
 
-        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(5);
+        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.ghiaccio);
         WeatherSystem.Weather.StopAudioPioggia();
         WeatherSystem.Weather.StopAllCoroutines();
 
@@ -201,7 +201,7 @@ public class PezzoScioglie : ActivableSpot
     protected override IEnumerator ActionFulmine()
     {
         CR_Action = true;
-        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(MainSceneLevelManager.Brain.currentPlayer.transform.position, 6);
+        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(MainSceneLevelManager.Brain.currentPlayer.transform.position, EsitoHotspot.fulminato);
 
         yield return new WaitForSeconds(0.5f);
         artico.MessagePlayerWithTempus();
@@ -220,7 +220,7 @@ public class PezzoScioglie : ActivableSpot
             yield return new WaitForSeconds(2.5f);
         }
 
-        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(7);
+        MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.scoreggia);
         artico.MessagePlayerWithTempus();
         CR_Action = false;
         isAnimating = false;
@@ -230,7 +230,7 @@ public class PezzoScioglie : ActivableSpot
     protected override IEnumerator ActionNuvola()
     {
         CR_Action = true;
-        activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 8);
+        activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.drago);
         yield return new WaitForSeconds(2.5f);
 
         artico.MessagePlayerWithTempus();

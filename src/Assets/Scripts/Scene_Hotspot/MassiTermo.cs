@@ -111,7 +111,7 @@ public class MassiTermo : ActivableSpot
 
 				if (!Input.GetButton("Fire1"))
 				{
-					activePlayer.TriggerMainActionStopFromSpot(0);
+					activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 				}
 				else
 				{
@@ -149,7 +149,7 @@ public class MassiTermo : ActivableSpot
 
 		if (!Input.GetButton("Fire1"))
 		{
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		}
 		else
 		{

@@ -139,7 +139,7 @@ public class DesertoTapDetect : ActivableSpot
 			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot(touchPosition);
 			yield return new WaitForSeconds(2.5f);
 		}
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(1);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		deserto.MessagePlayerWithTempus ();
 		CR_Action = false;
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
@@ -148,7 +148,7 @@ public class DesertoTapDetect : ActivableSpot
 	protected override IEnumerator ActionFulmine()
 	{
 		CR_Action = true;
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 1);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds(0.5f);
 		deserto.MessagePlayerWithTempus ();
 		CR_Action = false;
@@ -166,7 +166,7 @@ public class DesertoTapDetect : ActivableSpot
 		}
 		
 		yield return new WaitForSeconds(1);
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(1);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		deserto.MessagePlayerWithTempus ();
 		CR_Action = false;
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
@@ -181,7 +181,7 @@ public class DesertoTapDetect : ActivableSpot
 			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot(touchPosition);
 			yield return new WaitForSeconds(2.5f);
 		}
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(1);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		deserto.MessagePlayerWithTempus ();
 		CR_Action = false;
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
@@ -191,7 +191,7 @@ public class DesertoTapDetect : ActivableSpot
 	{
 		CR_Action = true;
 		Vector3 touchPosition = UsefulFunction.GetWorldPositionOnPlane(Input.mousePosition, 2);
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 0);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.esitoBase);
 		yield return null;
 		CR_Action = false;
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;

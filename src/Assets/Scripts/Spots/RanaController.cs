@@ -98,7 +98,7 @@ public class RanaController : ActivableSpot
 
 	protected override IEnumerator ActionFulmine()
 	{
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 		TriggerAnimator("fulmine");
 	}
@@ -115,7 +115,7 @@ public class RanaController : ActivableSpot
 		TriggerAnimator("neve");
 		if (!Input.GetButton("Fire1"))
 		{
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		}
 		else
 		{
@@ -133,7 +133,7 @@ public class RanaController : ActivableSpot
 		TriggerAnimator("vento");
 		if (!Input.GetButton("Fire1"))
 		{
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		}
 		else
 		{

@@ -82,7 +82,7 @@ public class PallaDiNeveController : ActivableSpot
         {
             if (!Input.GetButton("Fire1"))
             {
-                activePlayer.TriggerMainActionStopFromSpot(0);
+                activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
             }
             else
             {
@@ -171,7 +171,7 @@ public class PallaDiNeveController : ActivableSpot
 			yield return new WaitForSeconds(1.5f);
 			if(tapToFall == 0)
 			{
-				activePlayer.TriggerMainActionStopFromSpot(0);
+				activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 			}
 			grotta.CheckCompletion();
 		}
@@ -197,7 +197,7 @@ public class PallaDiNeveController : ActivableSpot
 		}
 
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		grotta.MessagePlayerWithTempus();
 		CR_Action = false;
 	}
@@ -207,7 +207,7 @@ public class PallaDiNeveController : ActivableSpot
 
 		touchPosition.z = 4;
 
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds(.5f);
 		activePlayer.IsTappingSpot = false;
 
@@ -231,7 +231,7 @@ public class PallaDiNeveController : ActivableSpot
 
 		activePlayer.IsTappingSpot = false;
 		yield return new WaitForSeconds(1);
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		grotta.MessagePlayerWithTempus();
 		CR_Action = false;
 
@@ -249,7 +249,7 @@ public class PallaDiNeveController : ActivableSpot
 			yield return new WaitForSeconds(2.5f);
 		}
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		grotta.MessagePlayerWithTempus();
 		CR_Action = false;
 	}
@@ -261,7 +261,7 @@ public class PallaDiNeveController : ActivableSpot
 		touchPosition.z = 4;
 
 	
-		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds(2.5f);
 
 		

@@ -148,7 +148,7 @@ public class PostHotspotNeve : ActivableSpot
 		}
 
 		yield return new WaitForSeconds(1);
-		activePlayer.TriggerMainActionStopFromSpot(2);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoImbarazzato);
 		isAnimating = false;
 
 		CR_Action = false;
@@ -167,7 +167,7 @@ public class PostHotspotNeve : ActivableSpot
 		}
 
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		CR_Action = false;
 		isAnimating = false;
 
@@ -186,7 +186,7 @@ public class PostHotspotNeve : ActivableSpot
 		}
 
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		CR_Action = false;
 		isAnimating = false;
 	}
@@ -196,7 +196,7 @@ public class PostHotspotNeve : ActivableSpot
 
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds(.5f);
 		CR_Action = false;
 		isAnimating = false;
@@ -219,7 +219,7 @@ public class PostHotspotNeve : ActivableSpot
 
 		animator.SetTrigger("bufera");
 
-		activePlayer.TriggerMainActionStopFromSpot(0);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		activePlayer.TriggerAnimator(GameCommonVariables.Vento_yeah);
 
 		if (!PlayerPrefs.HasKey(GameCommonVariables.CardPHvento))
@@ -240,7 +240,7 @@ public class PostHotspotNeve : ActivableSpot
 
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds(2.5f);
 		CR_Action = false;
 		isAnimating = false;

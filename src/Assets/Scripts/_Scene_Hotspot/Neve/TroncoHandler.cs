@@ -113,7 +113,7 @@ public class TroncoHandler : ActivableSpot
 		activePlayer.TriggerMainActionFromSpot(touchPosition);
 		yield return new WaitForSeconds(3);
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(0);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		CR_Action = false;
 	}
 
@@ -128,7 +128,7 @@ public class TroncoHandler : ActivableSpot
 		}
 
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		grotta.MessagePlayerWithTempus();
 		CR_Action = false;
 	}
@@ -136,7 +136,7 @@ public class TroncoHandler : ActivableSpot
 	{
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds(.5f);
 		activePlayer.IsTappingSpot = false;
 
@@ -157,7 +157,7 @@ public class TroncoHandler : ActivableSpot
 
 		activePlayer.IsTappingSpot = false;
 		yield return new WaitForSeconds(1);
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		grotta.MessagePlayerWithTempus();
 		CR_Action = false;
 
@@ -172,7 +172,7 @@ public class TroncoHandler : ActivableSpot
 			yield return new WaitForSeconds(2.5f);
 		}
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot(1);
+		activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoDeluso);
 		grotta.MessagePlayerWithTempus();
 		CR_Action = false;
 	}
@@ -180,7 +180,7 @@ public class TroncoHandler : ActivableSpot
 	{
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 8);
+		activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.drago);
 		yield return new WaitForSeconds(2.5f);
 		
 		activePlayer.IsTappingSpot = false;
