@@ -189,8 +189,8 @@ public class ArticoHotspotController : ActivableHotspot
 
     protected override void SaveGame()
     {
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotArtico, 1);
-        PlayerPrefs.SetInt(GameCommonVariables.HotspotArticoMappa, 1);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotArtico, HotspotState.resolved);
+        PlayerPrefs.SetInt(GameCommonVariables.HotspotArticoMappa, HotspotState.resolved);
         PlayerPrefs.Save();
     }
 
@@ -201,7 +201,7 @@ public class ArticoHotspotController : ActivableHotspot
         {
             int result = PlayerPrefs.GetInt(GameCommonVariables.HotspotArtico);
 
-            if (result == 1)
+            if (result == HotspotState.resolved)
             {
                 massoCaduto1.SetActive(true);
                 massoCaduto2.SetActive(true);

@@ -25,7 +25,7 @@ public class DesertoController : ActivableSpot
 		colliderPosition = this.transform.TransformPoint (myCollider.center);
 
 		if (PlayerPrefs.HasKey (GameCommonVariables.HotspotDeserto)) {
-			if (PlayerPrefs.GetInt (GameCommonVariables.HotspotDeserto) == 1) {
+			if (PlayerPrefs.GetInt (GameCommonVariables.HotspotDeserto) == HotspotState.resolved) {
 				nuvola.SetActive(true);
 			}
 		}

@@ -78,8 +78,8 @@ public class Deserto_Hotspot : ActivableHotspot {
 
 	protected override void SaveGame()
 	{
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotDesertoMappa, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDeserto, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotDesertoMappa, HotspotState.resolved);
 		PlayerPrefs.Save ();
 	}
 
@@ -88,7 +88,7 @@ public class Deserto_Hotspot : ActivableHotspot {
 		if (PlayerPrefs.HasKey(GameCommonVariables.HotspotDeserto)) {
 			int load = PlayerPrefs.GetInt(GameCommonVariables.HotspotDeserto);
 			
-			if (load == 1) {
+			if (load == HotspotState.resolved) {
 				foreach (GameObject fiore in raggi){
 					string triggerText = "step1";
 					
