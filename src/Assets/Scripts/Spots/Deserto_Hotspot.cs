@@ -106,25 +106,25 @@ public class Deserto_Hotspot : ActivableHotspot {
 
 	public void CheckCompletion(){
 		nuvoleFixed ++;
-		bool t = true;
+		bool tuttiFissati = true;
 		bool primo = false;
-		GameObject temp = null;
+		GameObject prossimoRaggio = null;
 		if (nuvoleFixed < 6) {
 			foreach (GameObject fiore in raggi){
 				if(!fiore.GetComponent<DesertoTapDetect>().isFixed){
 					if(!primo){
-						temp = fiore;
+						prossimoRaggio = fiore;
 						primo = true;
 					}
-					if(fiore.transform.position.x <= temp.transform.position.x){
-						temp = fiore;
-						t = false;
+					if(fiore.transform.position.x <= prossimoRaggio.transform.position.x){
+						prossimoRaggio = fiore;
+						tuttiFissati = false;
 					}
 				}
 
 			}
-			if(!t){
-				primoRaggio = temp;
+			if(!tuttiFissati){
+				primoRaggio = prossimoRaggio;
 				MainSceneLevelManager.Brain.currentPlayer.BlockByHotspot (false);
 			}
 		}else{
