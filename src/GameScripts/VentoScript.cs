@@ -200,16 +200,16 @@ public class VentoScript : PlayerHandler
         {
             switch (endSpot)
             {
-                case 0: // EsitoHotspot.esitoBase
+                case EsitoHotspot.esitoBase:
                     TriggerAnimator(GameCommonVariables.Vento_base);
                     break;
-                case 1: // EsitoHotspot.esitoDeluso
+                case EsitoHotspot.esitoDeluso:
                     TriggerAnimator(GameCommonVariables.Vento_deluso);
                     break;
-                case 2: // EsitoHotspot.esitoImbarazzato
+                case EsitoHotspot.esitoImbarazzato:
                     TriggerAnimator(GameCommonVariables.Vento_imbarazzato);
                     break;
-                case 7: // EsitoHotspot.scoreggia
+                case EsitoHotspot.scoreggia:
                     TriggerAnimator(GameCommonVariables.Vento_scoreggia);
                     break;
                 default:
