@@ -196,13 +196,13 @@ public class TermoScript : PlayerHandler
         {
             switch (endSpot)
             {
-                case 0: // EsitoHotspot.esitoBase
+                case EsitoHotspot.esitoBase:
                     TriggerAnimator(GameCommonVariables.Termo_base);
                     break;
-                case 1: // EsitoHotspot.esitoDeluso
+                case EsitoHotspot.esitoDeluso:
                     TriggerAnimator(GameCommonVariables.Termo_deluso);
                     break;
-                case 2: // EsitoHotspot.esitoImbarazzato
+                case EsitoHotspot.esitoImbarazzato:
                     TriggerAnimator(GameCommonVariables.Termo_imbarazzato);
                     break;
                 default:
