@@ -154,10 +154,10 @@ public class NeveScript : PlayerHandler
         {
             switch (endSpot)
             {
-                case 0:
+                case EsitoHotspot.esitoBase:
                     TriggerAnimator(GameCommonVariables.Neve_base);
                     break;
-                case 1:
+                case EsitoHotspot.esitoDeluso:
                     TriggerAnimator(GameCommonVariables.Neve_deluso);
                     break;
                 default:
