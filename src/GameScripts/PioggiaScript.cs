@@ -167,16 +167,16 @@ public class PioggiaScript : PlayerHandler
         {
             switch (endSpot)
             {
-                case 0:
+                case EsitoHotspot.esitoBase:
                     TriggerAnimator(GameCommonVariables.Pioggia_base);
                     break;
-                case 1:
+                case EsitoHotspot.esitoDeluso:
                     TriggerAnimator(GameCommonVariables.Pioggia_deluso);
                     break;
-                case 2:
+                case EsitoHotspot.esitoImbarazzato:
                     TriggerAnimator(GameCommonVariables.Pioggia_imbarazzato);
                     break;
-                case 5:
+                case EsitoHotspot.ghiaccio:
                     WeatherSystem.Weather.StopRain();
                     TriggerAnimator(GameCommonVariables.Pioggia_ghiaccio);
                     break;
