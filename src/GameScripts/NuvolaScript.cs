@@ -226,30 +226,30 @@ public class NuvolaScript : PlayerHandler
         {
             switch (esito)
             {
-                case 0:
+                case EsitoHotspot.esitoBase:
                     TriggerAnimator(GameCommonVariables.Nuvola_action);
                     yield return new WaitForSeconds(1);
                     WeatherSystem.Weather.CallNuvolaPower(touchPosition);
                     yield return new WaitForSeconds(0.3f);
                     TriggerAnimator(GameCommonVariables.Nuvola_base);
                     break;
-                case 1:
+                case EsitoHotspot.esitoDeluso:
                     TriggerAnimator(GameCommonVariables.Nuvola_action);
                     yield return new WaitForSeconds(1);
                     WeatherSystem.Weather.CallNuvolaPower(touchPosition);
                     yield return new WaitForSeconds(0.3f);
                     TriggerAnimator(GameCommonVariables.Nuvola_deluso);
                     break;
-                case 3:
+                case EsitoHotspot.noPower:
                     TriggerAnimator(GameCommonVariables.Nuvola_action);
                     yield return new WaitForSeconds(1);
                     yield return new WaitForSeconds(0.3f);
                     TriggerAnimator(GameCommonVariables.Nuvola_base);
                     break;
-                case 4:
+                case EsitoHotspot.forbici:
                     TriggerAnimator(GameCommonVariables.Nuvola_forbici);
                     break;
-                case 8:
+                case EsitoHotspot.drago:
                     TriggerAnimator(GameCommonVariables.Nuvola_drago);
                     break;
                 default:
