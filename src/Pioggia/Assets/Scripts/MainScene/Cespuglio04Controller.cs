@@ -91,7 +91,7 @@ public class Cespuglio04Controller : ActivableSpot {
 	}
 
 	protected override IEnumerator ActionFulmine() {
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 		TriggerAnimator("fulmine");
 	}
@@ -112,7 +112,7 @@ public class Cespuglio04Controller : ActivableSpot {
 					TriggerAnimator("pioggia");
 
 					if(!Input.GetButton("Fire1")) {
-						activePlayer.TriggerMainActionStopFromSpot(0);
+						activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 					} else {
 						activePlayer.mainAction = true;
 					}
@@ -145,7 +145,7 @@ public class Cespuglio04Controller : ActivableSpot {
 		TriggerAnimator("termo");
 
 		if(!Input.GetButton("Fire1")) {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} else {
 			activePlayer.mainAction = true;
 		}
@@ -161,7 +161,7 @@ public class Cespuglio04Controller : ActivableSpot {
 		TriggerAnimator("vento");
 
 		if(!Input.GetButton("Fire1")) {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} else {
 			activePlayer.mainAction = true;
 		}

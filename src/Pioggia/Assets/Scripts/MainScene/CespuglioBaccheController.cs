@@ -84,7 +84,7 @@ public class CespuglioBaccheController : ActivableSpot {
 	}
 
 	protected override IEnumerator ActionFulmine() {
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 		TriggerAnimator("fulmine");
 	}
@@ -105,7 +105,7 @@ public class CespuglioBaccheController : ActivableSpot {
 					TriggerAnimator("pioggiaB");
 
 					if(!Input.GetButton("Fire1")) {
-						activePlayer.TriggerMainActionStopFromSpot(0);
+						activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 					} else {
 						activePlayer.mainAction = true;
 					}
@@ -133,7 +133,7 @@ public class CespuglioBaccheController : ActivableSpot {
 		TriggerAnimator(triggerAction);
         if(!Input.GetButton("Fire1"))
         {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} else {
 			activePlayer.mainAction = true;
         }

@@ -77,7 +77,7 @@ public class FunghiController : ActivableSpot {
 	}
 
 	protected override IEnumerator ActionFulmine() {
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 		TriggerAnimator("fulmine");
 	}
@@ -97,7 +97,7 @@ public class FunghiController : ActivableSpot {
 					yield return new WaitForSeconds(1f);
 
 					if(!Input.GetButton("Fire1")) {
-						activePlayer.TriggerMainActionStopFromSpot(0);
+						activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 					} else {
 						activePlayer.mainAction = true;
 					}

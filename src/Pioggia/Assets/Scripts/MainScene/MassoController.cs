@@ -57,7 +57,7 @@ public class MassoController : ActivableSpot {
 		TriggerAnimator("termo");
 		yield return new WaitForSeconds(1f);
 		if(!Input.GetButton("Fire1")) {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} else {
 			activePlayer.mainAction = true;
 		}

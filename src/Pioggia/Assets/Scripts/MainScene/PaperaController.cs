@@ -90,7 +90,7 @@ public class PaperaController : ActivableSpot {
 
 	protected override IEnumerator ActionFulmine() {
 
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 		yield return new WaitForSeconds(0.5f);
 		TriggerAnimator("fulmine");
 	}
@@ -109,7 +109,7 @@ public class PaperaController : ActivableSpot {
 					TriggerAnimator("pioggia");
 
 					if(!Input.GetButton("Fire1")) {
-						activePlayer.TriggerMainActionStopFromSpot(0);
+						activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 					} else {
 						activePlayer.mainAction = true;
 					}
@@ -140,7 +140,7 @@ public class PaperaController : ActivableSpot {
 		yield return new WaitForSeconds(1f);
 
 		if(!Input.GetButton("Fire1")) {
-			activePlayer.TriggerMainActionStopFromSpot(0);
+			activePlayer.TriggerMainActionStopFromSpot(EsitoHotspot.esitoBase);
 		} else {
 			activePlayer.mainAction = true;
 		}
