@@ -116,7 +116,7 @@ public class PenitentesController : ActivableSpot
 		}
 		
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot (0);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		
 		TriggerAnimator ("penitentes");
 		activePlayer.TriggerAnimator(GameCommonVariables.Neve_yeah);
@@ -144,7 +144,7 @@ public class PenitentesController : ActivableSpot
 
 		yield return new WaitForSeconds(1f);
 		
-		activePlayer.TriggerMainActionStopFromSpot (2);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoImbarazzato);
 
 		isAnimating = false;
 		CR_Action = false;
@@ -166,7 +166,7 @@ public class PenitentesController : ActivableSpot
 
 		activePlayer.IsTappingSpot = false;
 
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 				
 		CR_Action = false;
 		isAnimating = false;
@@ -178,7 +178,7 @@ public class PenitentesController : ActivableSpot
 		
 		CR_Action = true;
 		
-		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition, EsitoHotspot.esitoDeluso);
 		
 		yield return new WaitForSeconds (0.5f);
 		
@@ -199,7 +199,7 @@ public class PenitentesController : ActivableSpot
 			yield return new WaitForSeconds (2.5f);
 		}
 			
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
@@ -211,7 +211,7 @@ public class PenitentesController : ActivableSpot
 	{		
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, EsitoHotspot.esitoDeluso);
 
 		yield return new WaitForSeconds (2.5f);
 
