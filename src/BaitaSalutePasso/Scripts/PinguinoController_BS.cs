@@ -104,7 +104,7 @@ public class PinguinoController : ActivableSpot
 		yield return new WaitForSeconds(1f);
 		
 		if (!Input.GetButton("Fire1"))
-			activePlayer.TriggerMainActionStopFromSpot (0);
+			activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		else
 			activePlayer.mainAction = true;
 		
@@ -125,7 +125,7 @@ public class PinguinoController : ActivableSpot
 
 				TriggerAnimator ("pioggia");
 				if (!Input.GetButton("Fire1"))
-					activePlayer.TriggerMainActionStopFromSpot (0);
+					activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 				else
 					activePlayer.mainAction = true;
 
