@@ -123,7 +123,7 @@ public class PortaGhiacciata : ActivableSpot
 		yield return new WaitForSeconds(1f);
 
 		if (!Input.GetButton("Fire1"))
-			activePlayer.TriggerMainActionStopFromSpot (0);
+			activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		else
 			activePlayer.mainAction = true;
 
@@ -167,7 +167,7 @@ public class PortaGhiacciata : ActivableSpot
 		
 		yield return new WaitForSeconds(1.75f);
 		
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(5);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot(EsitoHotspot.ghiaccio);
 		WeatherSystem.Weather.StopAudioPioggia();
 		WeatherSystem.Weather.StopAllCoroutines();
 
@@ -184,7 +184,7 @@ public class PortaGhiacciata : ActivableSpot
 
 		CR_Action = true;			
 		
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(MainSceneLevelManager.Brain.currentPlayer.transform.position, 6);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(MainSceneLevelManager.Brain.currentPlayer.transform.position, EsitoHotspot.fulminato);
 		
 		yield return new WaitForSeconds(0.5f);				
 
@@ -209,7 +209,7 @@ public class PortaGhiacciata : ActivableSpot
 
 		}
 
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (7);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.scoreggia);
 		
 		artico.MessagePlayerWithTempus ();
 
@@ -224,7 +224,7 @@ public class PortaGhiacciata : ActivableSpot
 
 		CR_Action = true;
 
-		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, 8);
+		activePlayer.TriggerMainActionFromSpot_Nuvola (touchPosition, EsitoHotspot.drago);
 		
 		yield return new WaitForSeconds(2.5f);
 
