@@ -141,7 +141,7 @@ public class StellalpinaController : ActivableSpot
 		yield return new WaitForSeconds(1f);
 		
 		if (!Input.GetButton("Fire1"))
-			activePlayer.TriggerMainActionStopFromSpot (0);
+			activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		else
 			activePlayer.mainAction = true;
 		
@@ -149,7 +149,7 @@ public class StellalpinaController : ActivableSpot
 	
 	override protected IEnumerator ActionFulmine ()
 	{
-		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine (touchPosition, EsitoHotspot.esitoBase);
 		
 		yield return new WaitForSeconds (0.5f);
 		
