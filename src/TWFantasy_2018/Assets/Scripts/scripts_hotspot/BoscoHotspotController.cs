@@ -146,7 +146,7 @@ public class BoscoHotspotController : ActivableHotspot {
 
 			if(Input.GetButton ("Fire1"))
 			{
-				MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (0);
+				MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 				WeatherSystem.Weather.StopRain();
 			}
 			SaveGame ();
