@@ -149,7 +149,7 @@ public class BoscoPostHotspot : ActivableSpot
 			
 		}
 		yield return new WaitForSeconds (1f);
-		activePlayer.TriggerMainActionStopFromSpot (2);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoImbarazzato);
 
 		isAnimating = false;
 		CR_Action = false;
@@ -165,7 +165,7 @@ public class BoscoPostHotspot : ActivableSpot
 			yield return new WaitForSeconds (2.5f);
 		}
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
@@ -184,7 +184,7 @@ public class BoscoPostHotspot : ActivableSpot
 
 		}
 		activePlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
@@ -193,7 +193,7 @@ public class BoscoPostHotspot : ActivableSpot
 	protected override IEnumerator ActionFulmine()
 	{
 		CR_Action = true;
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 1);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoDeluso);
 		yield return new WaitForSeconds (0.5f);
 		CR_Action = false;
 		isAnimating = false;
@@ -209,7 +209,7 @@ public class BoscoPostHotspot : ActivableSpot
 			yield return new WaitForSeconds (2.5f);
 
 		}
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 
 		CR_Action = false;
 		isAnimating = false;
