@@ -118,7 +118,7 @@ public class Cespuglio03Controller : ActivableSpot
 
 		if (!Input.GetButton("Fire1"))
 		{
-			activePlayer.TriggerMainActionStopFromSpot (0);
+			activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		} 
 		else
 		{
@@ -131,7 +131,7 @@ public class Cespuglio03Controller : ActivableSpot
 
 	protected override IEnumerator ActionFulmine()
 	{
-		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 0);
+		activePlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoBase);
 
 
 		isAnimating = false;
@@ -153,7 +153,7 @@ public class Cespuglio03Controller : ActivableSpot
 
 		if (!Input.GetButton("Fire1"))
 		{
-			activePlayer.TriggerMainActionStopFromSpot (0);
+			activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		} 
 		else
 		{
@@ -174,7 +174,7 @@ public class Cespuglio03Controller : ActivableSpot
 		activePlayer.IsTappingSpot = false;
 		if (!Input.GetButton("Fire1"))
 		{
-			activePlayer.TriggerMainActionStopFromSpot (0);
+			activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		} 
 		else
 		{
