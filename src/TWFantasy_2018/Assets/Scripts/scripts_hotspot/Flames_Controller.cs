@@ -136,7 +136,7 @@ public class Flames_Controller : ActivableSpot
 
 				if (!Input.GetButton("Fire1"))
 				{
-					MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (0);
+					MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 				}
 				else
 				{
@@ -160,7 +160,7 @@ public class Flames_Controller : ActivableSpot
 
 				if (!Input.GetButton("Fire1"))
 				{
-					activePlayer.TriggerMainActionStopFromSpot (0);
+					activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 				}
 				else
 				{
@@ -178,7 +178,7 @@ public class Flames_Controller : ActivableSpot
 	{
 		if (!Input.GetButton("Fire1"))
 		{
-			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (0);
+			MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoBase);
 		}
 		else
 		{
@@ -201,7 +201,7 @@ public class Flames_Controller : ActivableSpot
 	protected override IEnumerator ActionFulmine()
 	{
 		CR_Action = true;
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, 2);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionFromSpot_Fulmine(touchPosition, EsitoHotspot.esitoImbarazzato);
 		yield return new WaitForSeconds (0.5f);
 		TriggerAnimator("AlzaFiamma");
 		hotspot_Bosco.MessagePlayerWithTempus();
@@ -218,7 +218,7 @@ public class Flames_Controller : ActivableSpot
 			yield return new WaitForSeconds (2.5f);
 		}
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot (1);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoDeluso);
 		hotspot_Bosco.MessagePlayerWithTempus();
 		CR_Action = false;
 	}
@@ -228,7 +228,7 @@ public class Flames_Controller : ActivableSpot
 		CR_Action = true;
 		if (!MainSceneLevelManager.Brain.currentPlayer.isAnimating)
 		{
-			activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, 1);
+			activePlayer.TriggerMainActionFromSpot_Nuvola(touchPosition, EsitoHotspot.esitoDeluso);
 		}
 		yield return new WaitForSeconds (2.5f);
 		hotspot_Bosco.MessagePlayerWithTempus();
@@ -247,7 +247,7 @@ public class Flames_Controller : ActivableSpot
 		}
 		TriggerAnimator("AlzaFiamma");
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
-		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (2);
+		MainSceneLevelManager.Brain.currentPlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoImbarazzato);
 		hotspot_Bosco.MessagePlayerWithTempus();
 		CR_Action = false;
 	}
@@ -262,7 +262,7 @@ public class Flames_Controller : ActivableSpot
 		}
 		TriggerAnimator("AlzaFiamma");
 		MainSceneLevelManager.Brain.currentPlayer.IsTappingSpot = false;
-		activePlayer.TriggerMainActionStopFromSpot (2);
+		activePlayer.TriggerMainActionStopFromSpot (EsitoHotspot.esitoImbarazzato);
 		hotspot_Bosco.MessagePlayerWithTempus();
 		CR_Action = false;
 	}
