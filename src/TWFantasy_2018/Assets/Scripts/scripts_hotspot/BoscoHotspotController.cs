@@ -272,8 +272,8 @@ TempusHandler.Tempus.callByDictionary(PlayerPrefs.GetString("Lingua"), "primacar
 
 	protected override void SaveGame()
 	{
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, 1);
-		PlayerPrefs.SetInt (GameCommonVariables.HotspotBoscoMappa, 1);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBosco, HotspotState.resolved);
+		PlayerPrefs.SetInt (GameCommonVariables.HotspotBoscoMappa, HotspotState.resolved);
 		PlayerPrefs.Save ();
 	}
 
@@ -286,7 +286,7 @@ TempusHandler.Tempus.callByDictionary(PlayerPrefs.GetString("Lingua"), "primacar
 		{
 			var value = PlayerPrefs.GetInt (GameCommonVariables.HotspotBosco);
 
-			if (value == 1) 
+			if (value == HotspotState.resolved) 
 			{
 				postHotspot.SetActive (true);
 				gameObject.SetActive (false);
