@@ -103,9 +103,9 @@ public class BoscoHotspotController : ActivableHotspot {
 	{
 		flamesLeft --;
 
-		bool firstCheck = true;
-		bool check = false;
-		GameObject rightestFlame = null;
+		bool noActiveFlame = true;
+		bool hasCandidate = false;
+		GameObject leftmostFlame = null;
 
 		if(flamesLeft > 0)
 		{
@@ -113,23 +113,23 @@ public class BoscoHotspotController : ActivableHotspot {
 			{
 				if(flame.activeSelf)
 				{
-					if(!check)
+					if(!hasCandidate)
 					{
-						rightestFlame = flame;
-						check = true;
+						leftmostFlame = flame;
+						hasCandidate = true;
 					}
 
-					if(flame.transform.position.x <= rightestFlame.transform.position.x)
+					if(flame.transform.position.x <= leftmostFlame.transform.position.x)
 					{
-						rightestFlame = flame;
-						firstCheck = false;
+						leftmostFlame = flame;
+						noActiveFlame = false;
 					}
 				}
 			}
 
-			if(!firstCheck)
+			if(!noActiveFlame)
 			{
-				currentFlame = rightestFlame;
+				currentFlame = leftmostFlame;
 				MainSceneLevelManager.Brain.currentPlayer.BlockByHotspot(false);
 			}
 
