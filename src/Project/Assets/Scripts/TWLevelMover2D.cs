@@ -86,7 +86,7 @@ public class TWLevelMover2D : MonoBehaviour
         UpdateWorldStartX();
     }
 
-    // Update worldStartX and worldEndX
+    // Update worldStartX and farPointX
     public void UpdateWorldStartX()
     {
         //Reset farPointX and worldStartX for MoveLeft

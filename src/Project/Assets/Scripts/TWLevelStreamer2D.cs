@@ -416,7 +416,7 @@ public class TWLevelStreamer2D : MonoBehaviour
         }
     }
 
-    // Update worldStartX and worldEndX
+    // Update worldStartX and farPointX
     public void UpdateWorldStartX()
     {
         //Reset worldStartX for changes
