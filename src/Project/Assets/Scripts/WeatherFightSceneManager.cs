@@ -12,7 +12,7 @@ public struct EsitoHotspot
     /// <summary>Il MeteoHero non fa molto di diverso dal comportamento base</summary>
     public const int noPower = 3;
 
-    /// <summary>Le forbici di Neve faranno sorridere i bambini</summary>
+    /// <summary>Le forbici di Nuvola faranno sorridere i bambini</summary>
     public const int forbici = 4;
 
     /// <summary>Nonostante il potere di Termo il ghiaccio è sempre ghiaccio ...</summary>
@@ -20,7 +20,7 @@ public struct EsitoHotspot
 
     public const int fulminato = 6;
 
-    /// <summary>Pioggia lascia partire una scoreggia</summary>
+    /// <summary>Vento lascia partire una scoreggia</summary>
     public const int scoreggia = 7;
 
     /// <summary>Lo Scontro diventa epico</summary>
