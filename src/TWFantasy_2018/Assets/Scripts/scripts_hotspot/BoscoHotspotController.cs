@@ -104,7 +104,7 @@ public class BoscoHotspotController : ActivableHotspot {
 		flamesLeft --;
 
 		bool noActiveFlame = true;
-		bool hasCandidate = false;
+		bool firstFound = false;
 		GameObject leftmostFlame = null;
 
 		if(flamesLeft > 0)
@@ -113,10 +113,10 @@ public class BoscoHotspotController : ActivableHotspot {
 			{
 				if(flame.activeSelf)
 				{
-					if(!hasCandidate)
+					if(!firstFound)
 					{
 						leftmostFlame = flame;
-						hasCandidate = true;
+						firstFound = true;
 					}
 
 					if(flame.transform.position.x <= leftmostFlame.transform.position.x)
